@@ -1,0 +1,10 @@
+using Foundation;
+
+namespace WorkSpacesClient.macOSNET
+{
+    [Register("PreSessionWindow")]
+    public class PreSessionWindow
+    {
+        public PreSessionWindow() { }
+    }
+}

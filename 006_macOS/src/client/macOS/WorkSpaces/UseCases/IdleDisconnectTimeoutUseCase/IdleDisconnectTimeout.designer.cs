@@ -1,0 +1,9 @@
+namespace WorkSpacesClient.macOS.UseCases.IdleDisconnectTimeout
+{
+	partial class IdleDisconnectTimeout
+	{
+		void ReleaseDesignerOutlets ()
+		{
+		}
+	}
+}

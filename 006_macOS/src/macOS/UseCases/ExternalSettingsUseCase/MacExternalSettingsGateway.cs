@@ -1,0 +1,66 @@
+using System;
+using Foundation;
+using WorkSpacesClient.Common.UseCases.ExternalSettingsUseCase;
+using ExternalSettingsNamespace = WorkSpacesClient.Common.UseCases.ExternalSettingsUseCase.ExternalSettingsNamespace;
+
+namespace WorkSpacesClient.macOS.UseCases.ExternalSettingsUseCase;
+
+public class MacExternalSettingsGateway : IExternalSettingsGateway
+{
+    public T ReadExternalSetting<T>(ExternalSettingsNamespace settingsNamespace, string key)
+    {
+        string domain = GetDefaultsDomain(settingsNamespace);
+        if (domain == null)
+        {
+            throw new ArgumentException($"No domain found for namespace: {settingsNamespace}");
+        }
+        NSUserDefaults defaults = new NSUserDefaults();
+        string? value = defaults?.PersistentDomainForName(domain)?.ValueForKey(new NSString(key))?.ToString();
+        if (value == null)
+        {
+            throw new Exception($"No value found for key: {key}");
+        }
+        defaults?.Dispose();
+        return (T)Convert.ChangeType(value, typeof(T));
+    }
+
+    public void WriteExternalSetting<T>(ExternalSettingsNamespace settingsNamespace, string key, T data)
+    {
+        string domain = GetDefaultsDomain(settingsNamespace);
+        if (domain == null)
+        {
+            throw new ArgumentException($"No domain found for namespace: {settingsNamespace}");
+        }
+        
+        NSUserDefaults defaults = new NSUserDefaults();
+        NSDictionary? domainDictionary = defaults?.PersistentDomainForName(domain);
+
+        if (domainDictionary is null)
+        {
+            throw new Exception($"Could not find defaults for domain: {domain}");
+        }
+        if (data == null)
+        {
+            throw new Exception($"No value found for key: {key}");
+        }
+
+        domainDictionary.SetValueForKey(Convert.ChangeType(data, typeof(T)) as NSString, new NSString(key));
+        defaults?.SetPersistentDomain(domainDictionary, domain);
+        defaults?.Dispose();
+    }
+
+    private string GetDefaultsDomain(ExternalSettingsNamespace settingsNamespace)
+    {
+        switch (settingsNamespace)
+        {
+            case ExternalSettingsNamespace.WorkSpacesClient:
+            {
+                return "com.amazon.workspaces";
+            }
+            default:
+            {
+                return null;
+            }
+        }
+    }
+}
