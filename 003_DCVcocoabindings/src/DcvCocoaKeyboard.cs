@@ -5,7 +5,7 @@ using Foundation;
 namespace DCVcocoabindings {
 	// @interface DcvCocoaKeyboard : NSObject
 	[BaseType (typeof(NSObject))]
-	unsafe public partial interface DcvCocoaKeyboard {
+	unsafe partial interface DcvCocoaKeyboard {
 		// -(BOOL)registerShortcut:(DcvCocoaShortcut * _Nonnull)shortcut :(void (^ _Nonnull)(void))handler;
 		[Export ("registerShortcut:handler:")]
 		bool RegisterShortcut (DcvCocoaShortcut shortcut, DcvCocoaKeyboardShortcutEventHandler handler);

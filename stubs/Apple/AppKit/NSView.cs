@@ -127,7 +127,7 @@ namespace AppKit
 
         public bool Hidden { get; set; }
         public string Identifier { get; set; }
-        public NSView Superview { get; private set; }
+        internal NSView Superview { get; private set; }
         public NSWindow Window => _window ?? Superview?.Window;
         public NSView[] Subviews => _subviews.ToArray();
         public NSLayoutConstraint[] Constraints => _constraints.ToArray();

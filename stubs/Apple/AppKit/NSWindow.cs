@@ -213,10 +213,6 @@ namespace AppKit
         readonly List<NSViewController> _children = new List<NSViewController>();
         NSView _view;
 
-        public NSViewController()
-        {
-        }
-
         protected internal NSViewController(NativeHandle handle) : base(handle)
         {
         }

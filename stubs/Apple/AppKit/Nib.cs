@@ -126,31 +126,30 @@ namespace AppKit
 
         static void WireActions(NSObject owner, List<(string Name, NSObject Item)> outlets)
         {
-            var unwired = new List<string>();
+            var actions = new List<string>();
             for (var type = owner.GetType(); type != typeof(NSObject) && type != null; type = type.BaseType)
             {
-                foreach (var method in type.GetMethods(Members))
+                actions.AddRange(type.GetMethods(Members).Select(m => m.GetCustomAttribute<ActionAttribute>(false)?.Selector).Where(s => s != null));
+            }
+            var buttons = outlets.Where(o => o.Item is NSButton).Select(o => (Key: Simplify(o.Name), Button: (NSButton)o.Item)).ToList();
+            foreach (var exact in new[] { true, false })
+            {
+                foreach (var selector in actions.ToList())
                 {
-                    if (method.GetCustomAttribute<ActionAttribute>(false)?.Selector is not { } selector)
-                    {
-                        continue;
-                    }
                     var key = Simplify(selector);
-                    if (outlets.FirstOrDefault(o => o.Item is NSControl { Action: null } && Simplify(o.Name) == key).Item is NSControl control)
+                    var button = buttons.FirstOrDefault(b => b.Button.Action == null && (exact ? b.Key == key : Math.Min(b.Key.Length, key.Length) > 3 && (b.Key.Contains(key) || key.Contains(b.Key)))).Button;
+                    if (button != null)
                     {
-                        control.Target = owner;
-                        control.Action = new Selector(selector);
-                    }
-                    else
-                    {
-                        unwired.Add(selector);
+                        button.Target = owner;
+                        button.Action = new Selector(selector);
+                        actions.Remove(selector);
                     }
                 }
             }
-            _actions.AddOrUpdate(owner, unwired);
+            _actions.AddOrUpdate(owner, actions);
         }
 
-        // "OnSaveClicked:" and "SaveButton" both become "save".
+        // "OnSaveClicked:" and "SaveButton" both become "save"; a button whose name matches an action (else contains it) sends it.
         static string Simplify(string name)
         {
             name = name.TrimEnd(':');

@@ -1,0 +1,44 @@
+// Binding-generator input for the DCV classes that 003's definitions name but do not declare (their generated output is in 003 or in stubs/DcvSdk).
+using Foundation;
+
+namespace DCVcocoabindings {
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaAudio {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaConnectionStats {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaCredentials {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaCustomChannel {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaDisplay {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaDisplayHead {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaPrinter {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaProbeEndpoint {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaProxyConfig {
+	}
+
+	[BaseType (typeof (NSObject))]
+	public interface DcvCocoaWebcam {
+	}
+}
