@@ -40,6 +40,7 @@ namespace AppKit
         {
             _modal = true;
             Window.Show(true);
+            StandInConsole.Refresh();
             MainLoop.Run();
             NSApplication.SharedApplication.ContinueTerminating();
             return _modalResponse;
@@ -79,6 +80,8 @@ namespace AppKit
 
         internal sealed class AlertPanel : NSWindow
         {
+            NSTextField _informativeText;
+
             public AlertPanel(NSAlert alert)
             {
                 Alert = alert;
@@ -94,7 +97,9 @@ namespace AppKit
                 {
                     if (!string.IsNullOrEmpty(Alert.InformativeText))
                     {
-                        yield return ("InformativeText", new NSTextField { StringValue = Alert.InformativeText, Editable = false });
+                        _informativeText ??= new NSTextField { Editable = false };
+                        _informativeText.StringValue = Alert.InformativeText;
+                        yield return ("InformativeText", _informativeText);
                     }
                     var accessories = Alert.AccessoryView is NSScrollView scroll ? new[] { scroll.DocumentView }
                         : Alert.AccessoryView?.Subviews.Length > 0 ? Alert.AccessoryView.Subviews

@@ -39,6 +39,7 @@ namespace AppKit
         NSWindow _keyWindow;
         bool _terminateLater;
         bool _terminated;
+        int _modalSessions;
 
         NSApplication()
         {
@@ -113,13 +114,28 @@ namespace AppKit
 
         public nint RunModalForWindow(NSWindow theWindow)
         {
-            theWindow.Show(true);
-            MainLoop.Run();
+            _modalSessions++;
+            try
+            {
+                theWindow.Show(true);
+                StandInConsole.Refresh();
+                MainLoop.Run();
+            }
+            finally
+            {
+                _modalSessions--;
+            }
             ContinueTerminating();
             return ModalResponseStop;
         }
 
-        public void StopModal() => MainLoop.Stop();
+        public void StopModal()
+        {
+            if (_modalSessions > 0)
+            {
+                MainLoop.Stop();
+            }
+        }
 
         public void EndSheet(NSWindow sheetWindow) => (sheetWindow as NSAlert.AlertPanel)?.Alert.End();
 

@@ -17,13 +17,13 @@ namespace AppKit
             _blue = blue;
         }
 
-        public static NSColor Black => new NSColor(0, 0, 0);
-        public static NSColor Clear => new NSColor(0, 0, 0);
-        public static NSColor ControlAccent => new NSColor(0, 0.48f, 1);
-        public static NSColor Gray => new NSColor(0.5f, 0.5f, 0.5f);
-        public static NSColor Orange => new NSColor(1, 0.5f, 0);
-        public static NSColor Red => new NSColor(1, 0, 0);
-        public static NSColor White => new NSColor(1, 1, 1);
+        public static NSColor Black { get; } = new NSColor(0, 0, 0);
+        public static NSColor Clear { get; } = new NSColor(0, 0, 0);
+        public static NSColor ControlAccent { get; } = new NSColor(0, 0.48f, 1);
+        public static NSColor Gray { get; } = new NSColor(0.5f, 0.5f, 0.5f);
+        public static NSColor Orange { get; } = new NSColor(1, 0.5f, 0);
+        public static NSColor Red { get; } = new NSColor(1, 0, 0);
+        public static NSColor White { get; } = new NSColor(1, 1, 1);
 
         public static NSColor FromCalibratedRgb(NFloat red, NFloat green, NFloat blue) => new NSColor(red, green, blue);
 

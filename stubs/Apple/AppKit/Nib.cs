@@ -10,6 +10,7 @@ namespace AppKit
     internal static class Nib
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const string NamePrefix = "class:";
 
         // The table-cell prototypes that the app's nibs declare (the nibs themselves are not in the tree): identifier -> custom class.
         static readonly Dictionary<string, string> CellPrototypes = new Dictionary<string, string>
@@ -32,7 +33,7 @@ namespace AppKit
         internal static IEnumerable<string> ActionsOf(NSObject owner) =>
             _actions.TryGetValue(owner, out var actions) ? actions : Enumerable.Empty<string>();
 
-        // The class registered under the name that derives from baseType.
+        // The class registered under the name that derives from baseType, else the class of that name (a nib may name a class by either).
         internal static Type Lookup(string name, Type baseType)
         {
             lock (_registered)
@@ -46,15 +47,18 @@ namespace AppKit
                     }
                     foreach (var type in Types(assembly))
                     {
-                        if (type.GetCustomAttribute<RegisterAttribute>(false)?.Name is { } registered)
+                        foreach (var key in new[] { type.GetCustomAttribute<RegisterAttribute>(false)?.Name, NamePrefix + type.Name })
                         {
-                            (_registered.TryGetValue(registered, out var list) ? list : _registered[registered] = new List<Type>()).Add(type);
+                            if (key != null)
+                            {
+                                (_registered.TryGetValue(key, out var list) ? list : _registered[key] = new List<Type>()).Add(type);
+                            }
                         }
                     }
                 }
-                return name != null && _registered.TryGetValue(name, out var types)
+                return new[] { name, NamePrefix + name }.Select(key => key != null && _registered.TryGetValue(key, out var types)
                     ? types.FirstOrDefault(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters)
-                    : null;
+                    : null).FirstOrDefault(t => t != null);
             }
         }
 

@@ -2,7 +2,6 @@ using Foundation;
 
 namespace WorkSpacesClient.macOSNET
 {
-    [Register("PreSessionWindow")]
     public class PreSessionWindow
     {
         public PreSessionWindow() { }

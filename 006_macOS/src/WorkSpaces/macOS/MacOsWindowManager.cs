@@ -23,13 +23,12 @@ using WorkSpacesClient.macOS.InSession.InSessionWC;
 using WorkSpacesClient.macOS.InSession.Keyboard;
 using WorkSpacesClient.macOS.InSession.Mouse;
 using WorkSpacesClient.macOS.InSession.ProtocolAdapter;
-using WorkSpacesClient.macOS.InSession.Socket;
 using WorkSpacesClient.macOS.InSession.Webauthn;
 using WorkSpacesClient.macOS.Infrastructure;
 
 namespace WorkSpacesClient.macOS
 {
-    public class MacOsWindowManager : WindowManagerBase<InSessionWindowController>, InSession.IMacOsWindowManagerInterface.IMacOsWindowManager, IToggleFullScreenMenuAction
+    public class MacOsWindowManager : WindowManagerBase<InSessionWindowController>, InSession.IMacOsWindowManagerInterface.IMacOsWindowManager, IToggleFullScreenMenuAction, ISendCtrlAltDeleteMenuAction
     {
         private PreSessionWindowController _preSessionWindowController;
 
@@ -83,7 +82,7 @@ namespace WorkSpacesClient.macOS
             sessionWindow.Protocol = _sessionManager.CurrentSession.StreamableResource.Protocol;
 
             // Setup WebAuthn Handlers when a new window is created
-            sessionWindow.InitializeWebauthn(onWebauthnRequested: ShowOverlayViewOnAllWindows, onWebauthnCompleted: HideOverlayViewOnAllWindows, setPinHandler: _webauthnHandlerSetPin, confirmRegistrationHandler: _webauthnHandlerConfirmRegistration, setSelectedCredentialHandler: _webauthnHandlerSetSelectedCredential, cancelRequestHandler: _webauthnHandlerCancelRequest );
+            sessionWindow.InitializeWebauthn(ShowOverlayViewOnAllWindows, HideOverlayViewOnAllWindows, _webauthnHandlerSetPin, _webauthnHandlerConfirmRegistration, _webauthnHandlerSetSelectedCredential, _webauthnHandlerCancelRequest );
 
             _sessionWindows.Add(sessionWindow);
 

@@ -11,12 +11,13 @@ public class DialogService : BaseDialogService {
     readonly ISettingsInteractor _settings;
 
 
-    public DialogService(ILifetimeScope lifetimeScope, ISettingsInteractor settings) {
+    public DialogService(ILifetimeScope lifetimeScope, ISettingsInteractor settings) : base(lifetimeScope) {
         _lifetimeScope = lifetimeScope;
         _settings = settings;
     }
 
-    void PresentDialogViewController<TPresenter>(NSViewController controller, Func<bool> shouldCloseCallBack, bool showModally, bool shouldHideSystemClose) {
+    protected override void PresentDialogViewController<TPresenter>(object viewController, Func<bool> shouldCloseCallBack, bool showModally, bool shouldHideSystemClose) {
+        var controller = (NSViewController)viewController;
         if (showModally) {
             var modalController = new ModalDialogWindowController<TPresenter>(this);
 

@@ -24,12 +24,12 @@ public class RouterService {
         InternalNavigateToAsync<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(null);
     }
 
-    public void NavigateTo<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(Action<TViewController, TPresenter> action)
+    public void NavigateTo<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(Action<TViewController, TPresenter> configure)
         where TViewController : BaseViewController<TPresenterInput>, TPresenterOutput
         where TPresenter : PresenterBase<TPresenterOutput>, TPresenterInput
         where TPresenterInput : class, IPresenterInputBase
         where TPresenterOutput : class, IPresenterOutputBase {
-        InternalNavigateToAsync<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(action);
+        InternalNavigateToAsync<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(configure);
     }
 
     private void InternalNavigateToAsync<TViewController, TPresenter, TPresenterInput, TPresenterOutput>(Action<TViewController, TPresenter> action)

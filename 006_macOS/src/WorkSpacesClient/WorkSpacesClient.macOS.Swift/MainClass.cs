@@ -4,7 +4,6 @@ using AppKit;
 using Autofac;
 using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Services.CrashReporter;
-using WorkSpacesClient.Common.Services.Diagnostics;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
 using System;
 

@@ -6,10 +6,7 @@ using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.UI.Constant;
 using WorkSpacesClient.macOS.UI;
 using WorkSpacesClient.Common.UseCases.SessionEndedUseCase;
-using WorkSpacesClient.macOS.UI.Kuiper;
-using WorkSpacesClient.Common.UseCases.SelfServiceUseCase.RebootUseCase;
 using WorkSpacesClient.macOS.UseCases.BaseWorkspaceStatusUseCase;
-using WorkSpacesClient.macOS.Services;
 
 namespace WorkSpacesClient.macOS.UseCases.SessionEndedUseCase
 {

@@ -8,14 +8,12 @@ using WorkSpacesClient.Common.Infrastructure;
 using WorkSpacesClient.Common.Utils;
 using WorkSpacesClient.Common.UseCases.SmartCardPinUseCase;
 using System;
-using WorkSpacesClient.macOS.Services;
 using WorkSpacesClient.Common.UseCases.CoBrandingUseCase;
 using System.IO;
 using WorkSpacesClient.Common.UseCases.CommonGateways.ApiGateway.CustomizationService;
 using System.Security;
 using WorkSpacesClient.macOS.UI;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
-using WorkSpacesClient.Common.Http.MetricsHttpServer;
 using WorkSpacesClient.Common.Services.Metrics;
 using System.Threading.Tasks;
 

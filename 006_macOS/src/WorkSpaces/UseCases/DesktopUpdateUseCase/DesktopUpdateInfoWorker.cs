@@ -1,6 +1,5 @@
 using WorkSpacesClient.Common.UseCases.DesktopUpdateUseCase;
 using WorkSpacesClient.Common.Entity;
-using WorkSpacesClient.Common.Entity.Models;
 
 namespace WorkSpacesClient.macOS.UseCases.DesktopUpdateUseCase;
 

@@ -341,6 +341,8 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			public const ushort CapsLock = 0x39;
 			public const ushort Option = 0x3A;
 			public const ushort Control = 0x3B;
+			public const ushort LeftAlt = Option;
+			public const ushort LeftControl = Control;
 			public const ushort RightShift = 0x3C;
 			public const ushort RightOption = 0x3D;
 			public const ushort RightControl = 0x3E;

@@ -5,6 +5,7 @@ using WorkSpacesClient.Common.UseCases.MenuUseCase;
 using WorkSpacesClient.Common.UseCases.MenuUseCase.MenuActions;
 using WorkSpacesClient.macOS.InSession.IMacOsWindowManagerInterface;
 using Foundation;
+using static WorkSpacesClient.macOS.InSession.Keyboard.MacOSKeyboardMap;
 
 namespace WorkSpacesClient.macOS.InSession.Keyboard
 {

@@ -1,7 +1,6 @@
 using AppKit;
 using CoreGraphics;
 using Foundation;
-using WorkSpacesClient.Common.Diagnostics;
 using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.Common.UseCases.AboutWorkspaceUseCase;
 using WorkSpacesClient.Common.UseCases.BaseTransitionPageUseCase;

@@ -2,8 +2,6 @@ using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.UseCases.ErrorUseCase;
 using WorkSpacesClient.Common.UseCases.HighlanderHomerunUseCase;
 using WorkSpacesClient.Common.UseCases.RegistrationUseCase;
-using WorkSpacesClient.Common.UseCases.WorkspacesHomepageUseCase;
-using WorkSpacesClient.macOS.Exceptions;
 using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.InSession;
 using ErrorPresenter = WorkSpacesClient.Common.UseCases.ErrorUseCase.ErrorPresenter;

@@ -3,7 +3,6 @@ using Foundation;
 using ObjCRuntime;
 using WorkSpacesClient.Common.UseCases.HighlanderHomerunUseCase;
 using WorkSpacesClient.Common.UseCases.StartupUseCase;
-using WorkSpacesClient.Common.UseCases.WorkspacesHomepageUseCase;
 using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.UI.Constant;
 

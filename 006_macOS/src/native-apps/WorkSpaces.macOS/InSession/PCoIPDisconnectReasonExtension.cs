@@ -1,3 +1,4 @@
+using WorkSpacesClient.Binding.macOS.PCoIP;
 using WorkSpacesClient.Common.Protocol;
 using DisconnectReason = WorkSpacesClient.Common.Protocol.DisconnectReason;
 

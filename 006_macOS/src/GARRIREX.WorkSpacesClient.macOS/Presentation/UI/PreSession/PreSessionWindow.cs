@@ -4,6 +4,7 @@ using AppKit;
 using Foundation;
 using ObjCRuntime;
 
+[Register("PreSessionWindow")]
 public class PreSessionWindow : NSWindow
 {
     #region Constructors

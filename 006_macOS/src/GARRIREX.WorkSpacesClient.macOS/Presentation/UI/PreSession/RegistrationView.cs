@@ -3,7 +3,6 @@ using Foundation;
 using System.Collections.Generic;
 using System.Linq;
 using WorkSpacesClient.Common.Constants;
-using WorkSpacesClient.Common.Services.Utilities;
 using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
 using Constant = WorkSpacesClient.macOS.UI.Constant.Style;
 

@@ -11,6 +11,7 @@ using System.IO;
 using WorkSpacesClient.Common.Services.Metrics;
 using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.macOS.UI;
+using Constant = WorkSpacesClient.macOS.UI.Constant;
 using WorkSpacesClient.macOS.UI.CustomView;
 
 namespace WorkSpacesClient.macOS.UseCases.BaseWorkspaceStatusUseCase

@@ -1,8 +1,6 @@
 using AppKit;
 using Foundation;
 using WorkSpacesClient.Common.UseCases.Authenticate.DeviceAuthentication;
-using WorkSpacesClient.Common.UseCases.AuthenticateAllowedPage;
-using WorkSpacesClient.Common.UseCases.BaseAuthenticationUseCase;
 using WorkSpacesClient.Common.UseCases.BaseTransitionPageUseCase;
 using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.UseCases.BaseTransitionPageUseCase;

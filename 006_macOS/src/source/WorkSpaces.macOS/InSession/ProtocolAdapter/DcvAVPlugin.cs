@@ -8,7 +8,6 @@ using DCVcocoabindings;
 using WorkSpacesClient.Common.Constants;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.Protocol;
-using WorkSpacesClient.Common.Utilities;
 
 namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
 {

@@ -5,7 +5,6 @@ using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.Protocol;
 using WorkSpacesClient.Common.UseCases.CommonGateways.WsBroker.PerformResourceAction;
-using WorkSpacesClient.Common.Utilities;
 
 namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
 {

@@ -5,7 +5,6 @@ using System.CodeDom.Compiler;
 using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.Common.UseCases.IdleDisconnectTimeout;
 using WorkSpacesClient.macOS.Infrastructure;
-using WorkSpacesClient.macOS.Infrastructure.Resources;
 
 namespace WorkSpacesClient.macOS.UseCases.IdleDisconnectTimeout
 {

@@ -4,11 +4,9 @@ using System.Threading.Tasks;
 using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.Common.UseCases.KeySettingsUseCase;
-using WorkSpacesClient.macOS.Infrastructure.Resources;
 using AppKit;
 using Foundation;
 using ObjCRuntime;
-using WorkSpacesClient.Common.UseCases.CommonPresenters;
 
 namespace WorkSpacesClient.macOS.UseCases.KeySettingsUseCase;
 

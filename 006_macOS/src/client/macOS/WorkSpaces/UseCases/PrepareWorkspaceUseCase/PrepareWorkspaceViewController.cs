@@ -5,7 +5,6 @@ using AppKit;
 using CoreImage;
 using Foundation;
 using WorkSpacesClient.Common.UseCases.PrepareWorkspaceUseCase;
-using WorkSpacesClient.macOS.Infrastructure.Resources;
 using WorkSpacesClient.macOS.UseCases.BaseWorkspaceStatusUseCase;
 
 namespace WorkSpacesClient.macOS.UseCases.PrepareWorkspaceUseCase;

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using Foundation;
 using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.Common.UseCases.SessionProvisionUseCase;
-using WorkSpacesClient.macOS.Infrastructure.Resources;
 using WorkSpacesClient.macOS.UseCases.BaseWorkspaceStatusUseCase;
 
 namespace WorkSpacesClient.macOS.UseCases.SessionProvisionUseCase;

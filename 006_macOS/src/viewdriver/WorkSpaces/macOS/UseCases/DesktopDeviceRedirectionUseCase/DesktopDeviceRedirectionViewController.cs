@@ -202,6 +202,16 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
 			}
 		}
 
+		public void DeviceRedirectionChanged(int index, bool enabled)
+		{
+			if (enabled)
+			{
+				DisableRedirectionDevicesAtIndexes(GetRedirectedDeviceIndexesOfType(_deviceList[index].DeviceType));
+			}
+			_deviceList[index].DeviceRedirectToRemote = enabled;
+			DeviceRedirectionTableView.ReloadData();
+		}
+
         public void ShowDeviceDriverInstallUi(bool shouldShow)
         {
         }

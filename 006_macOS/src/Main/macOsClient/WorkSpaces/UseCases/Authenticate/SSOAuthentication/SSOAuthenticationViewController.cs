@@ -12,6 +12,7 @@ using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.Util;
 using WorkSpacesClient.macOS.Util.Error;
 using WorkSpacesClient.macOS.UI;
+using Constant = WorkSpacesClient.macOS.UI.Constant;
 using WebKit;
 using Foundation;
 using CoreGraphics;
@@ -118,7 +119,7 @@ namespace WorkSpacesClient.macOS.UseCases.Authenticate.SSOAuthentication
 
             _errView = new GenericErrorView
             (
-                frameRect: new CGRect(
+                new CGRect(
                     new CGPoint(x: 22, y: 85),
                     new CGSize(width: 330, height: 500)
                 )

@@ -5,7 +5,6 @@ using Foundation;
 using CoreFoundation;
 
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
-using WorkSpacesClient.Common.UseCases.CommonUseCase;
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
 
 namespace WorkSpacesClient.macOS.UseCases.CommonGateways.HttpClientWorker

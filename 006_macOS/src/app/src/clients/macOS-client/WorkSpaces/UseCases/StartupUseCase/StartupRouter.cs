@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using WorkSpacesClient.Common.Entity;
+using WorkSpacesClient.Common.Infrastructure;
 using WorkSpacesClient.Common.Services;
 using WorkSpacesClient.Common.Services.Metrics;
 using WorkSpacesClient.Common.UseCases.BeginPreSessionUseCase;
 using WorkSpacesClient.Common.UseCases.HealthCheckUseCase;
 using WorkSpacesClient.Common.UseCases.HighlanderHomerunUseCase;
-using WorkSpacesClient.Common.UseCases.HighlanderTripleSessionUseCase;
 using WorkSpacesClient.Common.UseCases.MenuUseCase;
 using WorkSpacesClient.Common.UseCases.RegistrationUseCase;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
@@ -14,7 +14,6 @@ using WorkSpacesClient.macOS.InSession;
 using WorkSpacesClient.macOS.Infrastructure;
 using WorkSpacesClient.macOS.UseCases.BeginPreSessionUseCase;
 using WorkSpacesClient.macOS.UseCases.HighlanderHomerunUseCase;
-using WorkSpacesClient.macOS.UI.InSession;
 using WorkSpacesClient.macOS.Util;
 
 namespace WorkSpacesClient.macOS.UseCases.StartupUseCase

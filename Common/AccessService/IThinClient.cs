@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.AccessService
+{
+    public interface IThinClient
+    {
+    }
+}

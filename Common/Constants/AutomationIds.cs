@@ -1,0 +1,9 @@
+namespace WorkSpacesClient.Common.Constants
+{
+    public static class AutomationIds
+    {
+        public const string MainWindow = "MainWindow";
+        public const string DialogWindow = "DialogWindow";
+        public const string SessionWindow = "SessionWindow";
+    }
+}

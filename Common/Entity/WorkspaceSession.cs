@@ -1,0 +1,16 @@
+using WorkSpacesClient.Common.UseCases.CommonGateways.WsBroker.PerformResourceAction;
+
+namespace WorkSpacesClient.Common.Entity
+{
+    public class WorkspaceSession
+    {
+        public StreamableResource StreamableResource { get; set; }
+
+        public ExtendedDCVEndpoint DcvConnectionEndpoint { get; set; }
+    }
+
+    public class StreamableResource
+    {
+        public Protocols Protocol { get; set; }
+    }
+}

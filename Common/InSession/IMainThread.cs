@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.InSession
+{
+    public interface IMainThread
+    {
+        void ExecuteOnMainThread(Action action);
+    }
+}

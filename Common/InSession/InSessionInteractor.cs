@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.InSession
+{
+    public class InSessionInteractor
+    {
+    }
+}

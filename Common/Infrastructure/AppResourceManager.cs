@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.Infrastructure
+{
+    public class AppResourceManager : IResourceManager
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace WorkSpacesClient.Common.Infrastructure.Diagnostics
+{
+    public enum LogLevel
+    {
+        VERBOSE,
+        DEBUG,
+        INFO,
+        WARNING,
+        ERROR
+    }
+}

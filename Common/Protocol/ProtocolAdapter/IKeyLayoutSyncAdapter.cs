@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.Protocol.ProtocolAdapter
+{
+    public interface IKeyLayoutSyncAdapter
+    {
+        void SendLayout(IKeyboardEventProtocolAdapter keyboardAdapter, bool force);
+    }
+}

@@ -1,0 +1,10 @@
+namespace WorkSpacesClient.Common.Protocol.ProtocolAdapter
+{
+    public enum LockKey
+    {
+        CapsLock,
+        NumLock,
+        ScrollLock,
+        Kana
+    }
+}

@@ -1,0 +1,28 @@
+namespace WorkSpacesClient.Common.Protocol.ProtocolAdapter
+{
+    public static class MouseAdapter
+    {
+        public enum MouseButtonChanged
+        {
+            MouseMove,
+            MOUSE_WHEEL
+        }
+
+        public class MouseButtonPressedState
+        {
+            public bool LeftPressed { get; set; }
+
+            public bool MiddlePressed { get; set; }
+
+            public bool RightPressed { get; set; }
+
+            public int MouseWheelChangedX { get; set; }
+
+            public int MouseWheelChangedY { get; set; }
+
+            public int MouseWheelChangedPreciseX { get; set; }
+
+            public int MouseWheelChangedPreciseY { get; set; }
+        }
+    }
+}

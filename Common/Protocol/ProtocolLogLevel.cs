@@ -1,0 +1,10 @@
+namespace WorkSpacesClient.Common.Protocol
+{
+    public enum ProtocolLogLevel
+    {
+        DEBUG,
+        INFO,
+        WARNING,
+        ERROR
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkSpacesClient.Common.Protocol
+{
+    public enum ShapeDataType
+    {
+        MonochromeCursor,
+        ColorCursor
+    }
+}

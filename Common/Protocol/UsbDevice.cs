@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.Protocol
+{
+    public class UsbDevice
+    {
+    }
+}

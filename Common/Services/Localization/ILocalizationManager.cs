@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.Services.Localization
+{
+    public interface ILocalizationManager
+    {
+        string Locale { set; }
+    }
+}

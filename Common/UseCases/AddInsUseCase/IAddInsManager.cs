@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.AddInsUseCase
+{
+    public interface IAddInsManager
+    {
+    }
+}

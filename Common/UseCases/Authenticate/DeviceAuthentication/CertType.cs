@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.UseCases.Authenticate.DeviceAuthentication
+{
+    public enum CertType
+    {
+        Device
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.Authenticate.DeviceAuthentication
+{
+    public interface IDeviceAuthenticationInteractor
+    {
+    }
+}

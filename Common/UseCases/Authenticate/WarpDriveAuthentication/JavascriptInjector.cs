@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
+{
+    public static class JavascriptInjector
+    {
+        public static string RetrievePageContent => throw new NotImplementedException();
+    }
+}

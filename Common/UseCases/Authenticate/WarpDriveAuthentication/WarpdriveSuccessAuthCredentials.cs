@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
+{
+    public class WarpdriveSuccessAuthCredentials
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using WorkSpacesClient.Common.Infrastructure;
+
+namespace WorkSpacesClient.Common.UseCases.BaseTransitionPageUseCase
+{
+    public interface IBaseTransitionPresenterOutput : IPresenterOutputBase
+    {
+        void SetTitle(string title);
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.CommonInteractors.AuthenticateInteractor
+{
+    public class AuthenticateInteractor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.DesktopDeviceRedirectionUseCase
+{
+    public interface IUsbDevicesWatcher
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.DesktopUpdateUseCase
+{
+    public class DesktopUpdateInteractor : IDesktopUpdateInteractor
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using WorkSpacesClient.Common.UseCases.BaseWorkspaceStatusUseCase;
+
+namespace WorkSpacesClient.Common.UseCases.DisplayWorkspaceStatusUseCase
+{
+    public interface IDisplayWorkspaceStatusPresenterInput : IBaseWorkspaceStatusPresenterInput
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkSpacesClient.Common.UseCases.ErrorUseCase
+{
+    public enum ButtonType
+    {
+        None,
+        Restart
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkSpacesClient.Common.UseCases.ErrorUseCase
+{
+    public class ErrorContextDto
+    {
+    }
+}

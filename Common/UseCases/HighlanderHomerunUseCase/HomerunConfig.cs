@@ -1,0 +1,7 @@
+namespace WorkSpacesClient.Common.UseCases.HighlanderHomerunUseCase
+{
+    public class HomerunConfig
+    {
+        public bool SkipUI { get; set; }
+    }
+}

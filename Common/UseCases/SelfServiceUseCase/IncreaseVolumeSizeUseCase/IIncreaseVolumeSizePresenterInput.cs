@@ -1,0 +1,9 @@
+using WorkSpacesClient.Common.Infrastructure;
+
+namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.IncreaseVolumeSizeUseCase
+{
+    public interface IIncreaseVolumeSizePresenterInput : IPresenterInputBase
+    {
+        void IncreaseVolumeSize();
+    }
+}

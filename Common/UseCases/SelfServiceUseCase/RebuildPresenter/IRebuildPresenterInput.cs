@@ -1,0 +1,9 @@
+using WorkSpacesClient.Common.Infrastructure;
+
+namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.RebuildPresenter
+{
+    public interface IRebuildPresenterInput : IPresenterInputBase
+    {
+        void Rebuild();
+    }
+}

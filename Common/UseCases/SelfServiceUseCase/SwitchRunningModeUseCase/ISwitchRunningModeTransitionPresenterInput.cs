@@ -1,0 +1,9 @@
+using WorkSpacesClient.Common.Infrastructure;
+
+namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.SwitchRunningModeUseCase
+{
+    public interface ISwitchRunningModeTransitionPresenterInput : IPresenterInputBase
+    {
+        void CancelPolling();
+    }
+}

@@ -1,0 +1,8 @@
+using WorkSpacesClient.Common.Infrastructure;
+
+namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.WorkspaceInfoUseCase
+{
+    public interface IWorkspaceInfoPresenterInput : IPresenterInputBase
+    {
+    }
+}

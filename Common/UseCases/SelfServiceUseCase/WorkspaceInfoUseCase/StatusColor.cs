@@ -1,0 +1,8 @@
+namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.WorkspaceInfoUseCase
+{
+    public enum StatusColor
+    {
+        Available,
+        NotFunctioning
+    }
+}

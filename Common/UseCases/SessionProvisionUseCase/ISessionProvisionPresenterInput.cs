@@ -1,0 +1,9 @@
+using WorkSpacesClient.Common.UseCases.BaseWorkspaceStatusUseCase;
+
+namespace WorkSpacesClient.Common.UseCases.SessionProvisionUseCase
+{
+    public interface ISessionProvisionPresenterInput : IBaseWorkspaceStatusPresenterInput
+    {
+        void CancelOperation();
+    }
+}

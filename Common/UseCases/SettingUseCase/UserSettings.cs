@@ -1,0 +1,28 @@
+using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
+using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
+
+namespace WorkSpacesClient.Common.UseCases.SettingUseCase
+{
+    public class UserSettings
+    {
+        public string Locale { get; set; }
+
+        public bool SaveRegistrations { get; set; } = true;
+
+        public List<RegistrationPersistenceDto> Registrations { get; set; } = new List<RegistrationPersistenceDto>();
+
+        public ProxySettings ProxySettings { get; set; } = new ProxySettings();
+
+        public bool IsWindowFullScreen { get; set; }
+
+        public bool IsWindowFullScreenSingleMonitor { get; set; }
+
+        public bool IsKeySettingsDefault { get; set; } = true;
+
+        public bool? CmdToCtrlEnabled { get; set; }
+
+        public bool? RightClickShortcutEnabled { get; set; }
+
+        public bool OptionToAltEnabled { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkSpacesClient.Common.WindowManager
+{
+    public enum ScreenRotation
+    {
+        Deg0,
+        Deg90
+    }
+}

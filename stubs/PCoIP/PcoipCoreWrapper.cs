@@ -1,0 +1,209 @@
+// Stand-in for the SWIG-generated PCoIP SDK binding (WorkSpacesClient.Binding.macOS.PCoIP): the functions PcoipProtocolAdapter calls, over a session simulator that connects to nothing and streams no pixels.
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using WorkSpacesClient.Common.Protocol;
+
+namespace WorkSpacesClient.Binding.macOS.PCoIP
+{
+    public static class PcoipCoreWrapper
+    {
+        private static readonly object _lock = new object();
+        private static readonly Stopwatch _sinceConnect = new Stopwatch();
+        private static Task _callbacks = Task.CompletedTask;
+        private static CsCallback_pcoip_client_connection_state_callback _connectionStateCallback;
+        private static IntPtr _connectionStateArg;
+        private static CsCallback_pcoip_client_display_topology_callback2 _topologyCallback;
+        private static IntPtr _topologyArg;
+        private static string _logFile;
+        private static bool _inSession;
+        private static long? _ssigTime;
+        private static long? _streamingTime;
+
+        [ModuleInitializer]
+        internal static void RegisterConsoleCommands() => AppKit.StandInConsole.Register("pcoip", OnConsoleCommand);
+
+        public static void pcoip_client_log_init(string filename, string folder, ProtocolLogLevel level)
+        {
+            Directory.CreateDirectory(folder);
+            _logFile = Path.Combine(folder, filename + ".log");
+            Trace($"log started at level {level}");
+        }
+
+        public static void pcoip_client_log_level_set(ProtocolLogLevel level) => Trace($"log level {level}");
+
+        public static void pcoip_client_log_set_session_log_id(string session_log_id) => Trace($"session log id {session_log_id}");
+
+        public static void pcoip_client_init(PcoipClientInitData init_data) => Trace($"init, feature flags {init_data.feature_flags}");
+
+        public static void pcoip_client_connection_state_callback_register(CsCallback_pcoip_client_connection_state_callback callback, IntPtr user_arg)
+        {
+            _connectionStateCallback = callback;
+            _connectionStateArg = user_arg;
+        }
+
+        public static void pcoip_client_display_topology_callback_register(CsCallback_pcoip_client_display_topology_callback2 callback, IntPtr user_arg)
+        {
+            _topologyCallback = callback;
+            _topologyArg = user_arg;
+        }
+
+        // The simulated agent sends neither keyboard lock states nor cursor shapes.
+        public static void pcoip_client_keyboard_state_callback_register(CsCallback_pcoip_client_keyboard_state_callback callback, IntPtr user_arg) => Trace("keyboard state callback registered");
+
+        public static void pcoip_client_cursor_callback_register(CsCallback_pcoip_client_cursor_callback callback, IntPtr user_arg) => Trace("cursor callback registered");
+
+        public static void pcoip_client_connect(sPCOIP_CLIENT_TARGET target, sPCOIP_CLIENT_ALT_TARGETS alt_targets, sPCOIP_CLIENT_GATEWAY_TICKET ticket, int connect_flags)
+        {
+            Trace($"connect to {target.ip_addr}:{target.port} session {target.session_id} sni {target.sni}");
+            _inSession = true;
+            _ssigTime = _streamingTime = null;
+            _sinceConnect.Restart();
+            ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_CONNECTING);
+            if (string.IsNullOrEmpty(target.ip_addr) || !ushort.TryParse(target.port, out var port) || port == 0 || string.IsNullOrEmpty(target.connect_tag))
+            {
+                Trace("no host, port or connect tag: the connection fails");
+                Disconnect(ePCOIP_DISCONNECT_CAUSE.PCOIP_DISCONNECT_CAUSE_SERVER_CONNECT);
+                return;
+            }
+            Post(() => _ssigTime = _sinceConnect.ElapsedMilliseconds);
+            ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_CONNECTED);
+        }
+
+        public static void pcoip_client_disconnect()
+        {
+            Trace("disconnect requested by the client");
+            Disconnect(ePCOIP_DISCONNECT_CAUSE.PCOIP_DISCONNECT_CAUSE_UNKNOWN);
+        }
+
+        public static void pcoip_client_exit()
+        {
+            Trace("exit");
+            _connectionStateCallback = null;
+            _topologyCallback = null;
+        }
+
+        // The simulated agent accepts the requested layout as it is.
+        public static void pcoip_client_display_topology_request(uint num_displays, sPCOIP_CLIENT_DISPLAY_TOPOLOGY[] topologies, uint primary_index, PCoIPClientDesktopMode desktop_mode)
+        {
+            Trace($"topology request: {num_displays} displays, primary {primary_index}, {desktop_mode}");
+            var callback = _topologyCallback;
+            var userArg = _topologyArg;
+            Post(() =>
+            {
+                var size = Marshal.SizeOf<sPCOIP_CLIENT_DISPLAY_TOPOLOGY>();
+                var memory = Marshal.AllocHGlobal(size * (int)num_displays);
+                try
+                {
+                    for (var i = 0; i < num_displays; i++)
+                    {
+                        Marshal.StructureToPtr(topologies[i], memory + i * size, false);
+                    }
+                    callback?.Invoke(num_displays, memory, userArg);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(memory);
+                }
+            });
+        }
+
+        // The first frame of a display is reported as one update of the whole buffer; its pixels are left as they are.
+        public static void pcoip_client_display_buffer_set(int display_id, IntPtr buffer, int width, int height, PCoIPClientDisplayRotation rotation, CsCallback_pcoip_client_display_buffer_set callback, IntPtr user_arg)
+        {
+            Trace($"display {display_id}: buffer {width}x{height}, {rotation}");
+            Post(() =>
+            {
+                _streamingTime ??= _sinceConnect.ElapsedMilliseconds;
+                callback?.Invoke(display_id, 0, 0, width, height, user_arg);
+            });
+        }
+
+        public static void pcoip_client_display_buffer_clear(int display_id) => Trace($"display {display_id}: buffer cleared");
+
+        public static void pcoip_client_keyboard_key_send(uint key, byte event_type) => Trace($"key 0x{key:X} {(PCoIPClientKeyEventType)event_type}");
+
+        public static void pcoip_client_mouse_send_absolute(int x, int y, int wheel_delta, uint buttons) => Trace($"mouse {x},{y} wheel {wheel_delta} buttons {buttons}");
+
+        // Round-trip latency is never measured: no packet leaves the machine.
+        public static int pcoip_client_session_stats_get(PCoIPClientStatU32DataEnum stat, SWIGTYPE_p_unsigned_int value)
+        {
+            var result = stat switch
+            {
+                PCoIPClientStatU32DataEnum.PCOIP_CLIENT_STATS_SSIG_TIME => _ssigTime,
+                PCoIPClientStatU32DataEnum.PCOIP_CLIENT_STATS_STREAMING_TIME => _streamingTime,
+                _ => null
+            };
+            if (result is null)
+            {
+                return 0;
+            }
+            Marshal.WriteInt32((IntPtr)SWIGTYPE_p_unsigned_int.getCPtr(value), (int)result);
+            return 1;
+        }
+
+        public static SWIGTYPE_p_unsigned_int new_unsigned_intp() => new SWIGTYPE_p_unsigned_int(Marshal.AllocHGlobal(sizeof(uint)));
+
+        public static void delete_unsigned_intp(SWIGTYPE_p_unsigned_int value) => Marshal.FreeHGlobal((IntPtr)SWIGTYPE_p_unsigned_int.getCPtr(value));
+
+        private static void Disconnect(ePCOIP_DISCONNECT_CAUSE cause)
+        {
+            if (!_inSession)
+            {
+                return;
+            }
+            _inSession = false;
+            ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_DISCONNECTED, cause);
+        }
+
+        private static void ReportState(PCoIPClientConnectState state, ePCOIP_DISCONNECT_CAUSE cause = ePCOIP_DISCONNECT_CAUSE.PCOIP_DISCONNECT_CAUSE_UNKNOWN)
+        {
+            var callback = _connectionStateCallback;
+            var userArg = _connectionStateArg;
+            Post(() =>
+            {
+                Trace($"state {state}, cause {cause}");
+                callback?.Invoke(state, cause, default, userArg);
+            });
+        }
+
+        // Callbacks come from an SDK thread, one after the other, in the order the events happen.
+        private static void Post(Action callback)
+        {
+            lock (_lock)
+            {
+                _callbacks = _callbacks.ContinueWith(_ => callback(), TaskScheduler.Default);
+            }
+        }
+
+        private static void Trace(string message)
+        {
+            lock (_lock)
+            {
+                if (_logFile != null)
+                {
+                    File.AppendAllText(_logFile, $"{DateTime.UtcNow:O} PCoIP stand-in: {message}{Environment.NewLine}");
+                }
+            }
+        }
+
+        private static void OnConsoleCommand(string[] args)
+        {
+            var causes = Enum.GetNames<ePCOIP_DISCONNECT_CAUSE>();
+            var cause = args.Length == 3 && args[1] == "disconnect" ? causes.FirstOrDefault(c => c.EndsWith(args[2], StringComparison.OrdinalIgnoreCase)) : null;
+            if (cause == null)
+            {
+                Console.WriteLine($"usage: pcoip disconnect CAUSE (the agent ends the session), CAUSE one of: {string.Join(", ", causes)}");
+            }
+            else if (!_inSession)
+            {
+                Console.WriteLine("pcoip: no PCoIP session");
+            }
+            else
+            {
+                Trace($"the agent ends the session: {cause}");
+                Disconnect(Enum.Parse<ePCOIP_DISCONNECT_CAUSE>(cause));
+            }
+        }
+    }
+}
