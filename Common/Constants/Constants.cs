@@ -20,6 +20,8 @@ namespace WorkSpacesClient.Common.Constants
         {
             public enum Action
             {
+                Rebuild,
+                ChangeComputeType
             }
         }
     }

@@ -44,7 +44,7 @@ namespace WorkSpacesClient.Common.Entity
 
         public static bool IsLegacyUpdateRegion(string endpointRegion)
         {
-            throw new NotImplementedException();
+            return Regions.LEGACY_UPDATE_REGIONS.Contains(endpointRegion);
         }
     }
 }

@@ -11,6 +11,9 @@ namespace WorkSpacesClient.Common.Entity
             [DefaultRegion.Name] = new Uri(DefaultRegion.Endpoint, "updates/").ToString()
         };
 
+        // Endpoint regions whose clients still read the first appcast format.
+        public static IReadOnlySet<string> LEGACY_UPDATE_REGIONS { get; } = new HashSet<string>();
+
         public static IReadOnlyDictionary<string, string> DCA_UPDATE_URLS => None;
 
         public static IReadOnlyDictionary<string, string> APA_UPDATE_URLS => None;

@@ -15,8 +15,16 @@ namespace WorkSpacesClient.Common.Entity
         public string IpVersion { get; set; }
     }
 
+    // What PrepareWorkspace hands to SessionProvision for a PCoIP workspace: who asks for which workspace.
     public class PcoipAllocatedResource
     {
+        public string WorkspaceId { get; set; }
+
+        public string SessionToken { get; set; }
+
+        public string Username { get; set; }
+
+        public string RegistrationCode { get; set; }
     }
 
     public class PreparedHighlanderResource

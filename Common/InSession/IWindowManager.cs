@@ -14,6 +14,8 @@ namespace WorkSpacesClient.Common.InSession
 
         void DisconnectComplete();
 
+        void DisconnectQuietly();
+
         void OnStreamingStarted();
 
         void BeginReconnectSession();

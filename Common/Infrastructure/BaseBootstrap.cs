@@ -35,6 +35,7 @@ namespace WorkSpacesClient.Common.Infrastructure
                 .AsImplementedInterfaces()
                 .SingleInstance();
             builder.RegisterType<StartupPresenter>().SingleInstance();
+            builder.RegisterType<Protocol.ProtocolMetricsCalculator>().As<Protocol.IProtocolMetricsCalculator>().SingleInstance();
             builder.RegisterType<MenuPresenter>().AsSelf().As<IMenuPresenterInput>().SingleInstance();
         }
     }

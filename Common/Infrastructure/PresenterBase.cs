@@ -1,3 +1,5 @@
+using WorkSpacesClient.Common.Services.Localization;
+
 namespace WorkSpacesClient.Common.Infrastructure
 {
     public interface IPresenterInputBase
@@ -27,6 +29,19 @@ namespace WorkSpacesClient.Common.Infrastructure
         public void SetInput(TPresenterOutput output)
         {
             Output = output;
+            if (output is ILanguageChangedListener listener)
+            {
+                LocalizationManager.CurrentLanguageChanged += listener.LanguageChanged;
+            }
+        }
+
+        public override void Dispose()
+        {
+            if (Output is ILanguageChangedListener listener)
+            {
+                LocalizationManager.CurrentLanguageChanged -= listener.LanguageChanged;
+            }
+            base.Dispose();
         }
 
         public abstract Task BeginUseCase();

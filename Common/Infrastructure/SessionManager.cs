@@ -5,7 +5,11 @@ namespace WorkSpacesClient.Common.Infrastructure
 {
     public interface ISessionManager
     {
-        WorkspaceSession CurrentSession { get; }
+        WorkspaceSession CurrentSession { get; set; }
+
+        string AuthToken { get; set; }
+
+        string UserName { get; set; }
 
         WarpDriveAuthenticationMethod GetFallbackAuthenticationMethod();
     }
@@ -14,9 +18,11 @@ namespace WorkSpacesClient.Common.Infrastructure
     {
         public WorkspaceSession CurrentSession { get; set; }
 
-        public WarpDriveAuthenticationMethod GetFallbackAuthenticationMethod()
-        {
-            throw new NotImplementedException();
-        }
+        public string AuthToken { get; set; }
+
+        public string UserName { get; set; }
+
+        // When the session refuses the sign-in it was given, the user signs in again on the directory's web login page.
+        public WarpDriveAuthenticationMethod GetFallbackAuthenticationMethod() => new WarpDriveAuthenticationMethod();
     }
 }

@@ -1,8 +1,10 @@
 using System.Drawing;
 using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Infrastructure;
+using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.InSession;
 using WorkSpacesClient.Common.Protocol;
+using WorkSpacesClient.Common.Protocol.ProtocolAdapter;
 using WorkSpacesClient.Common.UseCases.CommonGateways.Tracker;
 using WorkSpacesClient.Common.UseCases.MenuUseCase;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
@@ -27,6 +29,10 @@ namespace WorkSpacesClient.Common.WindowManager
         protected TopologyChangedHandler _topologyChangedHandler;
         protected ISessionFactory _sessionFactory;
         protected Action ctrlAltDelHanlder;
+        private bool _sessionRunning;
+        private bool _exiting;
+        private bool _userDisconnected;
+        private bool _quiet;
 
         protected WindowManagerBase(IStateManager stateManager, IInSessionRouter inSessionRouter, DisconnectEvent disconnectEvent,
             ProtocolManager protocolManager, BaseDialogService dialogService, ISettingsInteractor settingsInteractor, MenuInteractor menuInteractor,
@@ -70,15 +76,24 @@ namespace WorkSpacesClient.Common.WindowManager
             _sessionFactory = sessionFactory;
         }
 
-        // With no protocol adapter set there is no session to end: the application may quit at once.
+        // With no session running the application may quit at once; otherwise the session is ended first and the
+        // application is told to terminate once the window manager reaches the Disconnecting state.
         public bool Exit()
         {
-            if (_protocolManager.GetProtocolAdapter() == null)
+            var adapter = _protocolManager.GetProtocolAdapter();
+            if (adapter == null || !_sessionRunning)
             {
                 return true;
             }
-
-            throw new NotImplementedException();
+            Log.Info("Exit requested during a session: disconnecting first");
+            _exiting = true;
+            if (adapter is ISetupProtocolAdapter setup)
+            {
+                // An adapter that may not be terminated right after exit (PCoIP) still reports its disconnection.
+                setup.ShuttingDown = adapter.SafeTerminateAfterExit;
+                setup.DisconnectSession();
+            }
+            return false;
         }
 
         public void SetCtrlAltDelHandler(Action handler)
@@ -96,129 +111,276 @@ namespace WorkSpacesClient.Common.WindowManager
             return _sessionWindows.Count;
         }
 
+        // The session is over (the server or the user ended it, or it failed): close its windows and show why.
         public void CloseInSession(DisconnectReason reason, string reasonDetails)
         {
-            throw new NotImplementedException();
+            ExecuteOnMainThread(() =>
+            {
+                if (!_sessionRunning)
+                {
+                    return;
+                }
+                // The user's own disconnect is reported as such whatever cause the protocol gives.
+                reason = _userDisconnected ? DisconnectReason.ReceivedExit : reason;
+                _userDisconnected = false;
+                Log.Info("Closing session: {0} ({1})", reason, reasonDetails);
+                _sessionRunning = false;
+                _dialogService.CloseAllDialogs();
+                while (_sessionWindows.Count > 0)
+                {
+                    RemoveWindowAt(_sessionWindows.Count - 1);
+                }
+                var adapter = _protocolManager.GetProtocolAdapter();
+                (adapter as ISetupProtocolAdapter)?.ShutDown();
+                CleanupSessionAdapters();
+                UpdateAppState(WorkspaceAppState.IN_ACTIVE_SESSION, false);
+                if (_exiting)
+                {
+                    if (adapter?.SafeTerminateAfterExit != false)
+                    {
+                        UpdateAppState(WorkspaceAppState.Disconnecting, true);
+                    }
+                    return;
+                }
+                if (!_quiet)
+                {
+                    _inSessionRouter.SessionClosed(reason, reasonDetails);
+                }
+            });
         }
 
         public void DisconnectComplete()
         {
-            throw new NotImplementedException();
+            ExecuteOnMainThread(() =>
+            {
+                if (_exiting)
+                {
+                    UpdateAppState(WorkspaceAppState.Disconnecting, true);
+                }
+            });
         }
 
         public void DisconnectWorkspace()
         {
-            throw new NotImplementedException();
+            if (_protocolManager.GetProtocolAdapter() is ISetupProtocolAdapter setup && _sessionRunning)
+            {
+                Log.Info("User disconnects the session");
+                _userDisconnected = true;
+                setup.DisconnectSession();
+            }
+        }
+
+        // The workspace is changing (rebuild, compute type): its status page replaces the session ended page.
+        public void DisconnectQuietly()
+        {
+            _quiet = true;
+            DisconnectWorkspace();
         }
 
         public void OnStreamingStarted()
         {
-            throw new NotImplementedException();
+            ExecuteOnMainThread(() =>
+            {
+                foreach (var window in _sessionWindows)
+                {
+                    window.SetTrasitionViewVisbility(false);
+                }
+                OnInSessionWindowShown();
+                UpdateAppState(WorkspaceAppState.IN_ACTIVE_SESSION, true);
+            });
         }
 
         public void BeginReconnectSession()
         {
-            throw new NotImplementedException();
+            foreach (var window in _sessionWindows)
+            {
+                window.ShowOverlayScreen();
+            }
         }
 
         public void EndReconnectSession()
         {
-            throw new NotImplementedException();
+            foreach (var window in _sessionWindows)
+            {
+                window.HideOverlayScreen();
+            }
         }
 
         public void UpdateAppState(WorkspaceAppState state, bool value)
         {
-            throw new NotImplementedException();
+            _stateManager.UpdateState(state, value);
         }
 
+        // The user closed a session window: the last one ends the session, others leave the remaining layout.
         public void CloseWindow(IStreamingWindow window)
         {
-            throw new NotImplementedException();
+            var index = _sessionWindows.IndexOf(window as TWindow);
+            if (index < 0)
+            {
+                return;
+            }
+            if (_sessionWindows.Count == 1)
+            {
+                DisconnectWorkspace();
+                return;
+            }
+            _sessionWindows.RemoveAt(index);
+            (_protocolManager.GetProtocolAdapter() as ISetupProtocolAdapter)?.CleanupResourcesForWindow(index);
+            _topologyChangedHandler?.TopologyChanged(true);
         }
 
         public void SaveWindowPosition()
         {
-            throw new NotImplementedException();
+            if (_sessionWindows.Count == 0 || _settingsInteractor.IsWindowFullScreen || _settingsInteractor.IsWindowFullScreenSingleMonitor)
+            {
+                return;
+            }
+            var settings = _settingsInteractor.GetUserSettings();
+            settings.WindowPosition = _sessionWindows[0].GetPosition();
+            _settingsInteractor.SaveUserSettings(settings);
         }
 
         public bool IsPositionValid(List<Rectangle> screens, Rectangle position, bool mustBeFullyVisible)
         {
-            throw new NotImplementedException();
+            if (position.Width <= 0 || position.Height <= 0)
+            {
+                return false;
+            }
+            return mustBeFullyVisible ? screens.Any(s => s.Contains(position)) : screens.Any(s => s.IntersectsWith(position));
         }
 
         public bool IsHighDpiStreamingMode()
         {
-            throw new NotImplementedException();
+            return _settingsInteractor.GetUserSettings().StreamingSettings?.IsHighDpiMode == true;
         }
 
+        // The layout the server should stream: one head per session window, in platform and then protocol coordinates.
         public List<Topology> GetProtocolTopologies()
         {
-            throw new NotImplementedException();
+            var topologies = GetPlatformWindowLocations();
+            if (topologies.Count == 0)
+            {
+                return topologies;
+            }
+            topologies = AdjustScreenLocationsBasedOnPlatform(topologies);
+            return _protocolManager.GetProtocolAdapter() is ITopologyUpdateProtocolAdapter adapter
+                ? adapter.AdjustScreenLocationsBasedOnProtocol(topologies)
+                : topologies;
         }
 
         public List<Topology> GetPlatformWindowLocations()
         {
-            throw new NotImplementedException();
+            return _sessionWindows.Select(w =>
+            {
+                var area = w.GetLocation().ToRectangle();
+                w.LocalCachedWindowDimensions = area;
+                return new Topology { ScreenArea = area, IsPrimary = w.IsPrimary, DpiY = w.GetYDpi(), Rotation = w.Rotation };
+            }).ToList();
         }
 
+        // The server answered with its layout: each window shows the head of the same index.
         public void RealignWindowOrderBasedOnRetrievedTopologies(List<Topology> topologies)
         {
-            throw new NotImplementedException();
+            for (var i = 0; i < Math.Min(topologies.Count, _sessionWindows.Count); i++)
+            {
+                _sessionWindows[i].AgentPerceivedWindowDimensions = topologies[i].ScreenArea;
+            }
         }
 
         public Rectangle GetBoundingRectangle()
         {
-            throw new NotImplementedException();
+            return _sessionWindows.Select(w => w.GetLocation().ToRectangle()).DefaultIfEmpty(Rectangle.Empty).Aggregate(Rectangle.Union);
         }
 
         public void SetAgentPerceivedWindowDimension(int index, Rectangle dimension)
         {
-            throw new NotImplementedException();
+            _sessionWindows[index].AgentPerceivedWindowDimensions = dimension;
         }
 
         public void UpdateWindowViewSize(int index, Rectangle size)
         {
-            throw new NotImplementedException();
+            _sessionWindows[index].LocalImageDimension = size;
+            _sessionWindows[index].SetDrawingAreaSize(size.Width, size.Height);
         }
 
         public IntPtr GetImageBuffer(int index)
         {
-            throw new NotImplementedException();
+            return index < _sessionWindows.Count ? _sessionWindows[index].GetImagePointer() : IntPtr.Zero;
         }
 
         public void RefreshScreen(int index, Rectangle dirtyArea)
         {
-            throw new NotImplementedException();
+            if (index < _sessionWindows.Count)
+            {
+                _sessionWindows[index].UpdateDirtyArea(dirtyArea);
+            }
         }
 
         public void ToggleFullScreenMode()
         {
-            throw new NotImplementedException();
+            if (_settingsInteractor.IsWindowFullScreen || _settingsInteractor.IsWindowFullScreenSingleMonitor)
+            {
+                EnterSingleWindowMode();
+            }
+            else
+            {
+                EnterFullScreenMode();
+            }
         }
 
+        // A session begins: open its windows in the saved mode with the transition view, then let the protocol connect.
         protected void SetupInSession(TopologyChangedHandler topologyChangedHandler)
         {
-            throw new NotImplementedException();
+            _topologyChangedHandler = topologyChangedHandler;
+            _sessionRunning = true;
+            _exiting = false;
+            _quiet = false;
+            if (_settingsInteractor.IsWindowFullScreen)
+            {
+                EnterFullScreenMode();
+            }
+            else if (_settingsInteractor.IsWindowFullScreenSingleMonitor)
+            {
+                EnterFullScreenSingleMonitorMode();
+            }
+            else
+            {
+                EnterSingleWindowMode();
+            }
+            foreach (var window in _sessionWindows)
+            {
+                window.SetTrasitionViewVisbility(true);
+            }
+            (_protocolManager.GetProtocolAdapter() as ISetupProtocolAdapter)?.Initialize();
         }
 
         protected void SetupInSessionForAutoReconnect(TopologyChangedHandler topologyChangedHandler)
         {
-            throw new NotImplementedException();
+            _topologyChangedHandler = topologyChangedHandler;
+            _sessionRunning = true;
+            updateSessionWindow();
+            (_protocolManager.GetProtocolAdapter() as ISetupProtocolAdapter)?.Initialize();
         }
 
         protected void RemoveWindowAt(int index)
         {
-            throw new NotImplementedException();
+            var window = _sessionWindows[index];
+            _sessionWindows.RemoveAt(index);
+            (_protocolManager.GetProtocolAdapter() as ISetupProtocolAdapter)?.CleanupResourcesForWindow(index);
+            window.CloseWindow();
         }
 
         protected void UpdateFullScreenMenuText()
         {
-            throw new NotImplementedException();
+            var fullScreen = _settingsInteractor.IsWindowFullScreen || _settingsInteractor.IsWindowFullScreenSingleMonitor;
+            _menuInteractor.UpdateMenuText(MenuIdentifier.SwitchFullScreen, fullScreen ? "LEAVE_FULL_SCREEN" : "ENTER_FULL_SCREEN");
         }
 
         protected virtual void CleanupSessionAdapters()
         {
-            throw new NotImplementedException();
+            _topologyChangedHandler = null;
+            ctrlAltDelHanlder = null;
+            _protocolManager.SetProtocol(null);
         }
     }
 }

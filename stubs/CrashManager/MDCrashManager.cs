@@ -18,7 +18,7 @@ namespace CrashManager
         MDCrashManager(string appId)
         {
             _appId = appId;
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CrashManager", appId);
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "CrashManager", appId);
             _reports = Path.Combine(folder, "reports");
             _uploaded = Path.Combine(folder, "uploaded");
         }

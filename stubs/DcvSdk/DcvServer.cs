@@ -26,6 +26,7 @@ namespace DCVcocoabindings
             Messaging.AddMethod("DcvCocoaDisplayHead", "initWith:isPrimary:x:y:width:height:dpi:", (self, args) => Init(self, args, "name", "isPrimary", "x", "y", "width", "height", "dpi"));
             Messaging.AddMethod("DcvCocoaDisplay", "requestLayout:", RequestLayout);
             Messaging.AddMethod("DcvCocoaDisplay", "map:error:", Map);
+            Messaging.AddMethod("DcvCocoaAudio", "setMicrophone:", SetMicrophone);
             StandInConsole.Register("dcv", Command);
         }
 
@@ -91,6 +92,7 @@ namespace DCVcocoabindings
                 Print($"session {target.SessionId} connected on {endpoint} ({client.TransportSelection})");
                 completion(null);
                 client.SetStatus(DcvCocoaClientStatus.Streaming);
+                SetRecordingStatus(client, DcvCocoaStreamingStatus.Started);
             });
         }
 
@@ -122,6 +124,25 @@ namespace DCVcocoabindings
         {
             client.Display.SetValueForKey(layout, new NSString("layout"));
             client.DidChangeValue("display.layout");
+        });
+
+        // The server offers a microphone channel: it streams while the client has the microphone on.
+        static object SetMicrophone(NSObject audio, object[] args)
+        {
+            var on = Convert.ToBoolean(args[0]);
+            Set(audio, "microphone", on);
+            if (Current is { } client && client.Audio == audio)
+            {
+                Print($"microphone {(on ? "on" : "off")}");
+                SetRecordingStatus(client, on ? DcvCocoaStreamingStatus.Streaming : DcvCocoaStreamingStatus.Started);
+            }
+            return null;
+        }
+
+        static void SetRecordingStatus(DcvCocoaClient client, DcvCocoaStreamingStatus status) => client.InvokeOnMainThread(() =>
+        {
+            Set(client.Audio, "recordingStatus", (uint)status);
+            client.DidChangeValue("audio.recordingStatus");
         });
 
         static object Init(NSObject self, object[] args, params string[] keys)

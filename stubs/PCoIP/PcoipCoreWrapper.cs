@@ -66,7 +66,11 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
                 Disconnect(ePCOIP_DISCONNECT_CAUSE.PCOIP_DISCONNECT_CAUSE_SERVER_CONNECT);
                 return;
             }
-            Post(() => _ssigTime = _sinceConnect.ElapsedMilliseconds);
+            Post(() =>
+            {
+                _ssigTime = _sinceConnect.ElapsedMilliseconds;
+                Print($"session {target.session_id} connected to {target.ip_addr}:{port} (SNI {target.sni})");
+            });
             ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_CONNECTED);
         }
 
@@ -87,6 +91,7 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
         public static void pcoip_client_display_topology_request(uint num_displays, sPCOIP_CLIENT_DISPLAY_TOPOLOGY[] topologies, uint primary_index, PCoIPClientDesktopMode desktop_mode)
         {
             Trace($"topology request: {num_displays} displays, primary {primary_index}, {desktop_mode}");
+            Print("display layout " + string.Join(" ", topologies.Take((int)num_displays).Select(t => $"{t.width}x{t.height}+{t.x}+{t.y}")));
             var callback = _topologyCallback;
             var userArg = _topologyArg;
             Post(() =>
@@ -153,6 +158,8 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
                 return;
             }
             _inSession = false;
+            _ssigTime = _streamingTime = null;
+            Print($"session disconnected: {cause}");
             ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_DISCONNECTED, cause);
         }
 
@@ -176,6 +183,12 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
             }
         }
 
+        private static void Print(string message)
+        {
+            Console.WriteLine("pcoip: " + message);
+            Trace(message);
+        }
+
         private static void Trace(string message)
         {
             lock (_lock)
@@ -190,14 +203,29 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
         private static void OnConsoleCommand(string[] args)
         {
             var causes = Enum.GetNames<ePCOIP_DISCONNECT_CAUSE>();
+            var seconds = 0;
+            var reconnect = args.Length == 3 && args[1] == "reconnect" && int.TryParse(args[2], out seconds) && seconds >= 0;
             var cause = args.Length == 3 && args[1] == "disconnect" ? causes.FirstOrDefault(c => c.EndsWith(args[2], StringComparison.OrdinalIgnoreCase)) : null;
-            if (cause == null)
+            if (cause == null && !reconnect)
             {
-                Console.WriteLine($"usage: pcoip disconnect CAUSE (the agent ends the session), CAUSE one of: {string.Join(", ", causes)}");
+                Console.WriteLine($"usage: pcoip disconnect CAUSE (the agent ends the session) | pcoip reconnect SECONDS (the network drops for so long), CAUSE one of: {string.Join(", ", causes)}");
             }
             else if (!_inSession)
             {
                 Console.WriteLine("pcoip: no PCoIP session");
+            }
+            else if (reconnect)
+            {
+                Print($"network lost, reconnecting for {seconds} s");
+                ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_RECONNECTING);
+                Task.Delay(TimeSpan.FromSeconds(seconds)).ContinueWith(_ =>
+                {
+                    if (_inSession)
+                    {
+                        Print("reconnected");
+                        ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_CONNECTED);
+                    }
+                });
             }
             else
             {

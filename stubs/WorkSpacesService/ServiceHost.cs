@@ -16,7 +16,13 @@ namespace WorkSpacesService
             var data = ServiceData.Load(dataFile ?? Path.Combine(AppContext.BaseDirectory, "data.json"));
 
             var app = builder.Build();
-            app.MapGet("/health", () => Results.Ok(new { status = "healthy" }));
+            app.MapPcoipEndpoints(data);
+            app.MapRegistrationEndpoints(data);
+            app.MapUpdateEndpoints(data);
+            app.MapHealthEndpoints(data);
+            app.MapAuthEndpoints(data);
+            app.MapSelfServiceEndpoints(data);
+            app.MapWorkspacesEndpoints(data);
             return app;
         }
     }

@@ -11,7 +11,7 @@ namespace WorkSpacesClient.Common.Infrastructure.Diagnostics
 
         private static LogLevel _level = LogLevel.INFO;
         private static string _logFolder = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "WorkSpaces", "logs");
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "WorkSpaces", "logs");
         private static string _logFilePath;
         private static StreamWriter _writer;
         private static bool _fileFailed;

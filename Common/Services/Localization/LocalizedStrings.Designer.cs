@@ -28,6 +28,7 @@ namespace WorkSpacesClient.Common.Services.Localization
         public static string CLOSE_BUTTON => ResourceManager.GetString("CLOSE_BUTTON", Culture);
         public static string CLOSE_DIALOG_WITHOUT_SAVING_MSG => ResourceManager.GetString("CLOSE_DIALOG_WITHOUT_SAVING_MSG", Culture);
         public static string COMMAND_TO_CONTROL_LABEL => ResourceManager.GetString("COMMAND_TO_CONTROL_LABEL", Culture);
+        public static string COMPUTE_TYPE_DESCRIPTION => ResourceManager.GetString("COMPUTE_TYPE_DESCRIPTION", Culture);
         public static string CONNECTION_IN_PROGRESS_INTERNET => ResourceManager.GetString("CONNECTION_IN_PROGRESS_INTERNET", Culture);
         public static string CONNECTION_IN_PROGRESS_NETWORK => ResourceManager.GetString("CONNECTION_IN_PROGRESS_NETWORK", Culture);
         public static string CONNECTION_IN_PROGRESS_ROUND_TRIP_TIME => ResourceManager.GetString("CONNECTION_IN_PROGRESS_ROUND_TRIP_TIME", Culture);
@@ -126,6 +127,15 @@ namespace WorkSpacesClient.Common.Services.Localization
         public static string REBUILD_SUCCEEDED => ResourceManager.GetString("REBUILD_SUCCEEDED", Culture);
         public static string REBUILD_WORKSPACE => ResourceManager.GetString("REBUILD_WORKSPACE", Culture);
         public static string RECONNECT => ResourceManager.GetString("RECONNECT", Culture);
+        public static string ERROR_TITLE => ResourceManager.GetString("ERROR_TITLE", Culture);
+        public static string SIGN_IN_FAILED_TITLE => ResourceManager.GetString("SIGN_IN_FAILED_TITLE", Culture);
+        public static string SIGN_IN_FAILED => ResourceManager.GetString("SIGN_IN_FAILED", Culture);
+        public static string SIGN_IN_TIMED_OUT => ResourceManager.GetString("SIGN_IN_TIMED_OUT", Culture);
+        public static string SIGN_IN_PAGE_UNAVAILABLE => ResourceManager.GetString("SIGN_IN_PAGE_UNAVAILABLE", Culture);
+        public static string SIGNING_IN => ResourceManager.GetString("SIGNING_IN", Culture);
+        public static string RECONNECTING => ResourceManager.GetString("RECONNECTING", Culture);
+        public static string VERIFYING_DEVICE => ResourceManager.GetString("VERIFYING_DEVICE", Culture);
+        public static string DEVICE_NOT_TRUSTED => ResourceManager.GetString("DEVICE_NOT_TRUSTED", Culture);
         public static string REFRESH_BUTTON => ResourceManager.GetString("REFRESH_BUTTON", Culture);
         public static string REGION_NAME_TAG => ResourceManager.GetString("REGION_NAME_TAG", Culture);
         public static string REGISTER_BUTTON_TEXT_CONTINUE => ResourceManager.GetString("REGISTER_BUTTON_TEXT_CONTINUE", Culture);
@@ -152,8 +162,23 @@ namespace WorkSpacesClient.Common.Services.Localization
         public static string SELECT_RUNNING_MODE => ResourceManager.GetString("SELECT_RUNNING_MODE", Culture);
         public static string SELF_SERVICE_CHANGE_VOLUME_C_DRIVE => ResourceManager.GetString("SELF_SERVICE_CHANGE_VOLUME_C_DRIVE", Culture);
         public static string SELF_SERVICE_CHANGE_VOLUME_D_DRIVE => ResourceManager.GetString("SELF_SERVICE_CHANGE_VOLUME_D_DRIVE", Culture);
+        public static string SELF_SERVICE_ERROR_GENERIC => ResourceManager.GetString("SELF_SERVICE_ERROR_GENERIC", Culture);
+        public static string SELF_SERVICE_ERROR_INVALID_STATE => ResourceManager.GetString("SELF_SERVICE_ERROR_INVALID_STATE", Culture);
+        public static string SELF_SERVICE_ERROR_NOT_ALLOWED => ResourceManager.GetString("SELF_SERVICE_ERROR_NOT_ALLOWED", Culture);
         public static string SELF_SERVICE_SWITCH_RUNNING_MODE_ERROR => ResourceManager.GetString("SELF_SERVICE_SWITCH_RUNNING_MODE_ERROR", Culture);
         public static string SESSION_SCRIPTS_EXECUTING => ResourceManager.GetString("SESSION_SCRIPTS_EXECUTING", Culture);
+        public static string SESSION_PROVISION_FAILED => ResourceManager.GetString("SESSION_PROVISION_FAILED", Culture);
+        public static string PREPARE_WORKSPACE_TITLE => ResourceManager.GetString("PREPARE_WORKSPACE_TITLE", Culture);
+        public static string PREPARE_WORKSPACE_FAILED => ResourceManager.GetString("PREPARE_WORKSPACE_FAILED", Culture);
+        public static string PREPARE_WORKSPACE_NOT_FOUND => ResourceManager.GetString("PREPARE_WORKSPACE_NOT_FOUND", Culture);
+        public static string SESSION_ENDED_TITLE => ResourceManager.GetString("SESSION_ENDED_TITLE", Culture);
+        public static string SESSION_ENDED_DISCONNECTED => ResourceManager.GetString("SESSION_ENDED_DISCONNECTED", Culture);
+        public static string SESSION_ENDED_IDLE => ResourceManager.GetString("SESSION_ENDED_IDLE", Culture);
+        public static string SESSION_ENDED_CANCELLED => ResourceManager.GetString("SESSION_ENDED_CANCELLED", Culture);
+        public static string SESSION_ENDED_TOO_MANY_SESSIONS => ResourceManager.GetString("SESSION_ENDED_TOO_MANY_SESSIONS", Culture);
+        public static string SESSION_ENDED_DISPLAY_LAYOUT => ResourceManager.GetString("SESSION_ENDED_DISPLAY_LAYOUT", Culture);
+        public static string SESSION_ENDED_ERROR => ResourceManager.GetString("SESSION_ENDED_ERROR", Culture);
+        public static string SESSION_PROVISION_TITLE => ResourceManager.GetString("SESSION_PROVISION_TITLE", Culture);
         public static string SMARTCARD_PIN_PAGE_ENTER_PIN_MSG => ResourceManager.GetString("SMARTCARD_PIN_PAGE_ENTER_PIN_MSG", Culture);
         public static string SMARTCARD_PIN_PAGE_HELP_TITLE => ResourceManager.GetString("SMARTCARD_PIN_PAGE_HELP_TITLE", Culture);
         public static string SMARTCARD_PIN_PAGE_LOG_IN_MSG => ResourceManager.GetString("SMARTCARD_PIN_PAGE_LOG_IN_MSG", Culture);
@@ -216,5 +241,14 @@ namespace WorkSpacesClient.Common.Services.Localization
         public static string WS_INFO_USERNAME => ResourceManager.GetString("WS_INFO_USERNAME", Culture);
         public static string WS_INFO_WORKSPACE_NAME => ResourceManager.GetString("WS_INFO_WORKSPACE_NAME", Culture);
         public static string YES_BUTTON => ResourceManager.GetString("YES_BUTTON", Culture);
+        public static string REGISTRATION_ERROR_INVALID_CODE => ResourceManager.GetString("REGISTRATION_ERROR_INVALID_CODE", Culture);
+        public static string REGISTRATION_ERROR_NETWORK => ResourceManager.GetString("REGISTRATION_ERROR_NETWORK", Culture);
+        public static string BEGIN_PRE_SESSION_TITLE => ResourceManager.GetString("BEGIN_PRE_SESSION_TITLE", Culture);
+        public static string VERSION_LABEL => ResourceManager.GetString("VERSION_LABEL", Culture);
+        public static string ALL_RIGHTS_RESERVED => ResourceManager.GetString("ALL_RIGHTS_RESERVED", Culture);
+        public static string DOWNLOAD_LATEST_CLIENT => ResourceManager.GetString("DOWNLOAD_LATEST_CLIENT", Culture);
+        public static string TERMS_AND_CONDITIONS => ResourceManager.GetString("TERMS_AND_CONDITIONS", Culture);
+        public static string PROXY_SETTINGS_INVALID => ResourceManager.GetString("PROXY_SETTINGS_INVALID", Culture);
+        public static string FEEDBACK_EMAIL_SUBJECT => ResourceManager.GetString("FEEDBACK_EMAIL_SUBJECT", Culture);
     }
 }

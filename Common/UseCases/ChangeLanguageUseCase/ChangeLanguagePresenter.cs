@@ -1,4 +1,7 @@
+using System.Globalization;
 using WorkSpacesClient.Common.Infrastructure;
+using WorkSpacesClient.Common.Services.Localization;
+using WorkSpacesClient.Common.UseCases.SettingUseCase;
 
 namespace WorkSpacesClient.Common.UseCases.ChangeLanguageUseCase
 {
@@ -31,8 +34,36 @@ namespace WorkSpacesClient.Common.UseCases.ChangeLanguageUseCase
 
     public class ChangeLanguagePresenter : PresenterBase<IChangeLanguagePresenterOutput>, IChangeLanguagePresenterInput
     {
-        public override Task BeginUseCase() => throw new NotImplementedException();
+        // The languages the client's strings come in; the first is the neutral one.
+        private static readonly string[] SupportedLocales = { "en", "de" };
 
-        public void SetNewLocale(string locale) => throw new NotImplementedException();
+        private readonly ISettingsInteractor _settingsInteractor;
+        private readonly ILocalizationManager _localizationManager;
+
+        public ChangeLanguagePresenter(ISettingsInteractor settingsInteractor, ILocalizationManager localizationManager)
+        {
+            _settingsInteractor = settingsInteractor;
+            _localizationManager = localizationManager;
+        }
+
+        public override Task BeginUseCase()
+        {
+            var current = (LocalizedStrings.Culture ?? CultureInfo.CurrentUICulture).TwoLetterISOLanguageName;
+            Output.Populate(SupportedLocales.Contains(current) ? current : SupportedLocales[0], SupportedLocales.Select(locale =>
+            {
+                var culture = CultureInfo.GetCultureInfo(locale);
+                return new Language(locale, culture.TextInfo.ToTitleCase(culture.NativeName));
+            }));
+            return Task.CompletedTask;
+        }
+
+        public void SetNewLocale(string locale)
+        {
+            var settings = _settingsInteractor.GetUserSettings();
+            settings.Locale = locale;
+            _settingsInteractor.SaveUserSettings(settings);
+            _localizationManager.Locale = locale;
+            Output.CloseWindow();
+        }
     }
 }

@@ -8,6 +8,8 @@ namespace WorkSpacesClient.Common.UseCases.DesktopDeviceRedirectionUseCase
 
         void ShowErrorWithoutRetry(string localizedMessage);
 
+        void SetDeviceList(List<DeviceRedirectionDTO> deviceList);
+
         void ShowDeviceDriverInstallUi(bool shouldShow);
 
         void ShowDeviceDriverUpdateUi(bool shouldShow);

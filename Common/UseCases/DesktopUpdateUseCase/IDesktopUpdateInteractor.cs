@@ -2,5 +2,8 @@ namespace WorkSpacesClient.Common.UseCases.DesktopUpdateUseCase
 {
     public interface IDesktopUpdateInteractor
     {
+        void CheckForUpdates();
+
+        bool IsClientUpdated();
     }
 }

@@ -34,37 +34,34 @@ namespace WorkSpacesClient.Common.UseCases.HealthCheckUseCase
 
         public long RoundTripTime { get; private set; }
 
+        public Region Region => _settingsInteractor.GetCurrentRegion() ?? Regions.DefaultRegion;
+
         public void Start()
         {
             Statuses = Enumerable.Repeat(HealthCheckResultType.InProgress, 7).ToList();
             _ = Task.Run(CheckAsync);
         }
 
-        private async Task CheckAsync()
+        public async Task<IReadOnlyList<HealthCheckResultType>> CheckAsync()
         {
             var network = NetworkInterface.GetIsNetworkAvailable() ? HealthCheckResultType.Success : HealthCheckResultType.Failure;
-            var service = HealthCheckResultType.Failure;
             var roundTrip = HealthCheckResultType.Unavailable;
-            var region = _settingsInteractor.GetCurrentRegion() ?? Regions.DefaultRegion;
-            var uri = new Uri(region.Endpoint, "health");
-            try
+            RoundTripTime = 0;
+            var region = Region;
+            var health = new Uri(region.Endpoint, "health?region=" + Uri.EscapeDataString(region.Name));
+            using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
+            var internet = await ProbeAsync(client, new Uri(region.Endpoint, "connectivity")).ConfigureAwait(false) >= 0
+                ? HealthCheckResultType.Success : HealthCheckResultType.Failure;
+            var service = await ProbeAsync(client, health).ConfigureAwait(false) >= 0
+                ? HealthCheckResultType.Success : HealthCheckResultType.Failure;
+            if (service == HealthCheckResultType.Success)
             {
-                using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
-                using var cancellation = new CancellationTokenSource(Timeout);
-                var stopwatch = Stopwatch.StartNew();
-                using var response = await client.SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), cancellation.Token).ConfigureAwait(false);
-                RoundTripTime = stopwatch.ElapsedMilliseconds;
-                if (response.IsSuccessStatusCode)
-                {
-                    service = HealthCheckResultType.Success;
-                    roundTrip = RoundTripTime < HealthyRoundTripMs ? HealthCheckResultType.Success
-                        : RoundTripTime < UsableRoundTripMs ? HealthCheckResultType.Warning
-                        : HealthCheckResultType.Failure;
-                }
-            }
-            catch (Exception e)
-            {
-                Log.Warning("Health check of {0} failed: {1}", uri, e.Message);
+                // Timed on the connection the service check opened, as streaming would see it.
+                RoundTripTime = await ProbeAsync(client, health).ConfigureAwait(false);
+                roundTrip = RoundTripTime < 0 ? HealthCheckResultType.Failure
+                    : RoundTripTime < HealthyRoundTripMs ? HealthCheckResultType.Success
+                    : RoundTripTime < UsableRoundTripMs ? HealthCheckResultType.Warning
+                    : HealthCheckResultType.Failure;
             }
 
             var general = service != HealthCheckResultType.Success ? HealthCheckResultType.ServiceUnavailable
@@ -72,10 +69,28 @@ namespace WorkSpacesClient.Common.UseCases.HealthCheckUseCase
                 : HealthCheckResultType.PoorlyAffected;
             Statuses = new List<HealthCheckResultType>
             {
-                network, HealthCheckResultType.Unavailable, service, HealthCheckResultType.Unavailable,
+                network, internet, service, HealthCheckResultType.Unavailable,
                 HealthCheckResultType.Unavailable, roundTrip, general
             };
-            Log.Info("Health check of {0}: {1} (round trip {2} ms)", uri, general, RoundTripTime);
+            Log.Info("Health check of {0}: {1} (round trip {2} ms)", health, general, RoundTripTime);
+            return Statuses;
+        }
+
+        // The milliseconds a successful answer took, or -1.
+        private static async Task<long> ProbeAsync(IHttpClientAdapter client, Uri uri)
+        {
+            try
+            {
+                using var cancellation = new CancellationTokenSource(Timeout);
+                var stopwatch = Stopwatch.StartNew();
+                using var response = await client.SendAsync(new HttpRequestMessage(HttpMethod.Get, uri), cancellation.Token).ConfigureAwait(false);
+                return response.IsSuccessStatusCode ? stopwatch.ElapsedMilliseconds : -1;
+            }
+            catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException)
+            {
+                Log.Warning("Health check of {0} failed: {1}", uri, e.Message);
+                return -1;
+            }
         }
     }
 }

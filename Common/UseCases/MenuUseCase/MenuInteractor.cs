@@ -22,7 +22,7 @@ namespace WorkSpacesClient.Common.UseCases.MenuUseCase
 
         public MenuInteractor(Lazy<IMenuRouter> router, Lazy<IToggleFullScreenMenuAction> fullScreenAction,
             Lazy<IDisconnectWorkspaceMenuAction> disconnectAction, Lazy<ISendCtrlAltDeleteMenuAction> ctrlAltDeleteAction,
-            IStateManager stateManager)
+            IStateManager stateManager, ILocalizationManager localizationManager)
         {
             _router = router;
             _fullScreenAction = fullScreenAction;
@@ -31,6 +31,7 @@ namespace WorkSpacesClient.Common.UseCases.MenuUseCase
             _stateManager = stateManager;
             _menus = BuildMenus();
             _stateManager.StateChanged += (sender, args) => MenuChanged?.Invoke(this, EventArgs.Empty);
+            localizationManager.LanguageChanged += (sender, args) => MenuChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public event EventHandler MenuChanged;

@@ -1,4 +1,8 @@
+using Newtonsoft.Json;
 using WorkSpacesClient.Common.Infrastructure;
+using WorkSpacesClient.Common.Infrastructure.Diagnostics;
+using WorkSpacesClient.Common.Services.Localization;
+using WorkSpacesClient.Common.UseCases.CoBrandingUseCase;
 using WorkSpacesClient.Common.UseCases.CommonGateways.ApiGateway.CustomizationService;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
 using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
@@ -13,7 +17,7 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
         Task SubmitRegistration(string registrationCode);
     }
 
-    public interface IRegistrationPresenterOutput : IPresenterOutputBase
+    public interface IRegistrationPresenterOutput : IPresenterOutputBase, Services.Localization.ILanguageChangedListener
     {
         void SetRegistrationList(IEnumerable<RegistrationPersistenceDto> cachedRegistrationCodes);
 
@@ -22,8 +26,6 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
         Task RegisterWithRegCodeAsync(string regCode);
 
         void RefreshRegistrationList();
-
-        void LanguageChanged(object sender, EventArgs args);
 
         void ShowErrorWithRetry(string message);
 
@@ -38,10 +40,19 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
     public class RegistrationPresenter : PresenterBase<IRegistrationPresenterOutput>, IRegistrationPresenterInput
     {
         private readonly ISettingsInteractor _settingsInteractor;
+        private readonly IRegistrationRouter _router;
+        private readonly RegistrationGateway _registrationGateway;
+        private readonly ICobrandingInteractor _cobrandingInteractor;
+        private readonly ClientCustomizationCache _customizationCache;
 
-        public RegistrationPresenter(ISettingsInteractor settingsInteractor)
+        public RegistrationPresenter(ISettingsInteractor settingsInteractor, IRegistrationRouter router, RegistrationGateway registrationGateway,
+            ICobrandingInteractor cobrandingInteractor, ClientCustomizationCache customizationCache)
         {
             _settingsInteractor = settingsInteractor;
+            _router = router;
+            _registrationGateway = registrationGateway;
+            _cobrandingInteractor = cobrandingInteractor;
+            _customizationCache = customizationCache;
         }
 
         public StartUpConfigDto StartUpConfigDto { get; set; }
@@ -63,9 +74,61 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
             return Task.CompletedTask;
         }
 
-        public Task SubmitRegistration(string registrationCode)
+        // A code is looked up at the registration service, then saved as the current registration (keeping its
+        // alias and keep-me-logged-in choice if it was saved before) with its branding; pre-session follows.
+        public async Task SubmitRegistration(string registrationCode)
         {
-            throw new NotImplementedException();
+            var code = registrationCode?.Trim();
+            if (string.IsNullOrEmpty(code))
+            {
+                Output.ShowErrorWithoutRetry(LocalizedStrings.REGISTRATION_ERROR_INVALID_CODE);
+                return;
+            }
+
+            RegistrationInfoDto info;
+            try
+            {
+                info = await _registrationGateway.GetRegistrationAsync(code).ConfigureAwait(true);
+            }
+            catch (InvalidRegistrationCodeException e)
+            {
+                Log.Info(e.Message);
+                Output.ShowErrorWithoutRetry(LocalizedStrings.REGISTRATION_ERROR_INVALID_CODE);
+                return;
+            }
+            catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is JsonException)
+            {
+                Log.Warning("Registration service not reached", e);
+                Output.ShowErrorWithRetry(LocalizedStrings.REGISTRATION_ERROR_NETWORK);
+                return;
+            }
+
+            var saved = _settingsInteractor.GetRegistrations().FirstOrDefault(r => r.RegistrationCode == info.RegistrationCode);
+            var registration = new RegistrationPersistenceDto
+            {
+                RegistrationCode = info.RegistrationCode,
+                CustomDescription = saved?.CustomDescription,
+                FriendlyRegionName = info.FriendlyRegionName,
+                Region = info.Region,
+                OrgName = info.OrganisationName,
+                RememberMeSetting = info.RememberMeAllowed && (saved?.RememberMeSetting ?? false),
+            };
+            _settingsInteractor.SaveRegistration(registration);
+            Log.Info("Registered {0} ({1}, directory {2})", info.RegistrationCode, info.OrganisationName, info.DirectoryId);
+
+            try
+            {
+                var assets = await _cobrandingInteractor.RefreshAssetsAsync(registration).ConfigureAwait(true);
+                Output.SetWsAssets(assets, _customizationCache.CachedBranding);
+            }
+            catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is JsonException || e is IOException)
+            {
+                Log.Warning("Branding of the registration not loaded", e);
+            }
+            if (!IsDisposed)
+            {
+                _router.NavigateToBeginPresessionUseCase(true, StartUpConfigDto);
+            }
         }
     }
 }

@@ -25,6 +25,12 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
 
         IReadOnlyList<RegistrationPersistenceDto> GetRegistrations();
 
+        void SaveRegistration(RegistrationPersistenceDto registration);
+
+        void RemoveRegistration(string registrationCode);
+
+        void SaveSaveRegistrations(bool saveRegistrations);
+
         Region GetCurrentRegion();
 
         ProxySettings GetProxySettings();

@@ -8,7 +8,10 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
     public class SettingsInteractor : ISettingsInteractor
     {
         private readonly SettingsPersistenceGateway _persistence;
+        private const int DefaultWindowWidth = 1280;
+        private const int DefaultWindowHeight = 800;
         private UserSettings _settings;
+        private RegistrationPersistenceDto _unsavedRegistration;
 
         public SettingsInteractor(SettingsPersistenceGateway persistence)
         {
@@ -40,16 +43,54 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
             SettingsSaved?.Invoke(this, EventArgs.Empty);
         }
 
-        public IReadOnlyList<RegistrationPersistenceDto> GetRegistrations() => Settings.Registrations;
+        // The first registration is the current one. With saving turned off it is kept in memory only.
+        public IReadOnlyList<RegistrationPersistenceDto> GetRegistrations()
+        {
+            return Settings.SaveRegistrations ? Settings.Registrations
+                : _unsavedRegistration == null ? Array.Empty<RegistrationPersistenceDto>() : new[] { _unsavedRegistration };
+        }
 
-        public Region GetCurrentRegion() => Settings.Registrations.FirstOrDefault()?.Region;
+        public void SaveRegistration(RegistrationPersistenceDto registration)
+        {
+            if (!Settings.SaveRegistrations)
+            {
+                _unsavedRegistration = registration;
+                return;
+            }
+            Settings.Registrations.RemoveAll(r => r.RegistrationCode == registration.RegistrationCode);
+            Settings.Registrations.Insert(0, registration);
+            SaveUserSettings(Settings);
+        }
+
+        public void RemoveRegistration(string registrationCode)
+        {
+            Settings.Registrations.RemoveAll(r => r.RegistrationCode == registrationCode);
+            SaveUserSettings(Settings);
+        }
+
+        public void SaveSaveRegistrations(bool saveRegistrations)
+        {
+            if (!saveRegistrations)
+            {
+                _unsavedRegistration = Settings.Registrations.FirstOrDefault();
+                Settings.Registrations.Clear();
+            }
+            else if (_unsavedRegistration != null)
+            {
+                Settings.Registrations.Insert(0, _unsavedRegistration);
+                _unsavedRegistration = null;
+            }
+            Settings.SaveRegistrations = saveRegistrations;
+            SaveUserSettings(Settings);
+        }
+
+        public Region GetCurrentRegion() => GetRegistrations().FirstOrDefault()?.Region;
 
         public ProxySettings GetProxySettings() => Settings.ProxySettings;
 
-        public WindowPosition GetWindowPosition()
-        {
-            throw new NotImplementedException();
-        }
+        // A first session window takes the default size in the primary screen's corner.
+        public WindowPosition GetWindowPosition() =>
+            Settings.WindowPosition ?? new WindowPosition(new System.Drawing.Rectangle(0, 0, DefaultWindowWidth, DefaultWindowHeight), false);
 
         public void SaveIsWindowFullScreen(bool isWindowFullScreen)
         {

@@ -1,5 +1,7 @@
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
 using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
+using WorkSpacesClient.Common.UseCases.StreamingSettingsUseCase;
+using WorkSpacesClient.Common.WindowManager;
 
 namespace WorkSpacesClient.Common.UseCases.SettingUseCase
 {
@@ -17,6 +19,8 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
 
         public bool IsWindowFullScreenSingleMonitor { get; set; }
 
+        public WindowPosition WindowPosition { get; set; }
+
         public bool IsKeySettingsDefault { get; set; } = true;
 
         public bool? CmdToCtrlEnabled { get; set; }
@@ -24,5 +28,11 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
         public bool? RightClickShortcutEnabled { get; set; }
 
         public bool OptionToAltEnabled { get; set; }
+
+        public bool IsAutoLogUploadEnabled { get; set; }
+
+        public StreamingSettings StreamingSettings { get; set; } = new StreamingSettings();
+
+        public string LastClientVersion { get; set; }
     }
 }

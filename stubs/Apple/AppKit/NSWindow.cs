@@ -131,6 +131,10 @@ namespace AppKit
         public void SetFrame(CGRect frameRect, bool display, bool animate)
         {
             Frame = frameRect;
+            if (ContentView != null)
+            {
+                ContentView.Frame = new CGRect(0, 0, frameRect.Width, frameRect.Height);
+            }
             Selectors.Send(Delegate, "windowDidResize:", Notification("NSWindowDidResizeNotification"));
         }
 

@@ -21,6 +21,14 @@ namespace AppKit
             ["DRTableViewCell"] = "DeviceRedirectionTableCellView",
         };
 
+        // The button connections of the app's nibs that the names don't tell: outlet -> action.
+        static readonly Dictionary<string, string> ButtonActions = new Dictionary<string, string>
+        {
+            ["IncreaseButton"] = "SaveButtonClicked:",
+            ["SaveRegistrationCheckBox"] = "OnRememberRegistrationClicked:",
+            ["KeepMeLoggedInCheckBox"] = "OnCheckBoxClicked:",
+        };
+
         static readonly Dictionary<string, List<Type>> _registered = new Dictionary<string, List<Type>>();
         static readonly HashSet<Assembly> _scanned = new HashSet<Assembly>();
         static readonly ConditionalWeakTable<NSObject, List<(string Name, NSObject Item)>> _outlets = new ConditionalWeakTable<NSObject, List<(string, NSObject)>>();
@@ -133,9 +141,9 @@ namespace AppKit
             var actions = new List<string>();
             for (var type = owner.GetType(); type != typeof(NSObject) && type != null; type = type.BaseType)
             {
-                actions.AddRange(type.GetMethods(Members).Select(m => m.GetCustomAttribute<ActionAttribute>(false)?.Selector).Where(s => s != null));
+                actions.AddRange(type.GetMethods(Members).Where(IsAction).Select(m => m.GetCustomAttribute<ExportAttribute>(false).Selector));
             }
-            var buttons = outlets.Where(o => o.Item is NSButton).Select(o => (Key: Simplify(o.Name), Button: (NSButton)o.Item)).ToList();
+            var buttons = outlets.Where(o => o.Item is NSButton).Select(o => (Key: Simplify(ButtonActions.GetValueOrDefault(o.Name, o.Name)), Button: (NSButton)o.Item)).ToList();
             foreach (var exact in new[] { true, false })
             {
                 foreach (var selector in actions.ToList())
@@ -152,6 +160,10 @@ namespace AppKit
             }
             _actions.AddOrUpdate(owner, actions);
         }
+
+        // An [Action], or an exported method that takes the sending button and returns nothing (a nib may connect either).
+        static bool IsAction(MethodInfo method) => method.GetCustomAttribute<ExportAttribute>(false) is { } export
+            && (export is ActionAttribute || method.ReturnType == typeof(void) && method.GetParameters() is [var sender] && sender.ParameterType.IsAssignableFrom(typeof(NSButton)));
 
         // "OnSaveClicked:" and "SaveButton" both become "save"; a button whose name matches an action (else contains it) sends it.
         static string Simplify(string name)

@@ -212,11 +212,13 @@ namespace AppKit
             }
         }
 
-        // The visible item of that name in the visible windows, the key window first.
+        // The visible item of that name in the visible windows (a table's rows included), the key window first.
         static NSObject Find(string name)
         {
             var items = NSApplication.SharedApplication.Windows.AsEnumerable().Reverse()
-                .SelectMany(w => w.ConsoleItems).Where(i => i.Item is not NSView { Hidden: true }).ToList();
+                .SelectMany(w => w.ConsoleItems)
+                .SelectMany(i => i.Item is NSTableView table ? table.Rows.Where(c => c != null).SelectMany(Nib.OutletsOf).Prepend(i) : new[] { i })
+                .Where(i => i.Item is not NSView { Hidden: true }).ToList();
             return (items.FirstOrDefault(i => i.Name == name).Item
                 ?? items.FirstOrDefault(i => string.Equals(i.Name, name, StringComparison.OrdinalIgnoreCase)).Item);
         }

@@ -64,7 +64,7 @@ namespace Foundation
     public static class NSSearchPath
     {
         public static string[] GetDirectories(NSSearchPathDirectory directory, NSSearchPathDomain domainMask, bool expandTilde = true) =>
-            new[] { Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) };
+            new[] { Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create) };
     }
 
     public class NSTimeZone : NSObject

@@ -21,7 +21,8 @@ namespace Foundation
 
         public static implicit operator NSUrl(Uri uri) => uri == null ? null : new NSUrl(uri.IsAbsoluteUri ? uri.AbsoluteUri : uri.OriginalString);
 
-        public string Path => Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? Uri.UnescapeDataString(uri.AbsolutePath) : _url;
+        // As NSURL: a URL that is not hierarchical (about:blank, mailto:…) has no path.
+        public string Path => !Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? _url : _url.Contains("//") ? Uri.UnescapeDataString(uri.AbsolutePath) : null;
 
         internal string Host => Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? uri.Host : null;
 

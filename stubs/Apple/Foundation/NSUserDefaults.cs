@@ -78,6 +78,6 @@ namespace Foundation
         }
 
         static string DomainPath(string domainName) =>
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Preferences", domainName + ".json");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Preferences", domainName + ".json");
     }
 }

@@ -63,7 +63,7 @@ namespace WebKit
 
         public WKNavigation LoadRequest(NSUrlRequest request) => Load(request.Url);
 
-        public WKNavigation LoadHtmlString(string htmlString, NSUrl baseUrl) => Load(baseUrl);
+        public WKNavigation LoadHtmlString(string htmlString, NSUrl baseUrl) => Load(baseUrl ?? new NSUrl("about:blank"));
 
         public void StopLoading() => _stopped = true;
 

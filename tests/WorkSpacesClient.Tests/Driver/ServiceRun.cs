@@ -11,9 +11,9 @@ namespace WorkSpacesClient.Tests.Driver
     {
         private readonly WebApplication _app;
 
-        public ServiceRun()
+        public ServiceRun(string dataFile = null)
         {
-            _app = ServiceHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            _app = ServiceHost.Build(new[] { "--urls", "http://127.0.0.1:0" }, dataFile);
             _app.StartAsync().Wait();
             Url = _app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
         }

@@ -309,7 +309,7 @@ namespace WorkSpacesClient.macOS
         {
             _keyboardHandler = null;
             _mouseEventHandler = null;
-            _keyboardSyncHandler.Dispose();
+            _keyboardSyncHandler?.Dispose();
             _keyboardSyncHandler = null;
             base.CleanupSessionAdapters();
         }

@@ -2,5 +2,6 @@ namespace WorkSpacesClient.Common.UseCases.Authenticate.DeviceAuthentication
 {
     public interface IDeviceAuthenticationInteractor
     {
+        Task AuthenticateAsync();
     }
 }

@@ -5,7 +5,7 @@ using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
 
 namespace WorkSpacesClient.Common.UseCases.Authenticate.SSOAuthentication
 {
-    public interface ISSOAuthenticationPresenterOutput : IPresenterOutputBase
+    public interface ISSOAuthenticationPresenterOutput : IPresenterOutputBase, Services.Localization.ILanguageChangedListener
     {
         IEnumerable<Cookie> Cookies { get; }
         void SetSignInUrl(SSOUrl ssoInitiateUrl);
@@ -13,7 +13,6 @@ namespace WorkSpacesClient.Common.UseCases.Authenticate.SSOAuthentication
         void AuthFailed(string errorMessage);
         void SetCobrandingAssets(PlatformWsAssetsDto platformWsAssets, ClientBrandingDto cobrandingDto, string legalTextViewer);
         void ShowTimeOutError();
-        void LanguageChanged(object sender, EventArgs args);
         void DeleteCookies();
         void SetProxy(ProxySettings proxySettings);
         void CleanAuthResources();

@@ -7,7 +7,7 @@ using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
 
 namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
 {
-    public interface IWarpDriveAuthenticationPresenterOutput : IPresenterOutputBase
+    public interface IWarpDriveAuthenticationPresenterOutput : IPresenterOutputBase, Services.Localization.ILanguageChangedListener
     {
         string JSNativeCallFunction { get; }
         IEnumerable<Cookie> Cookies { get; }
@@ -22,7 +22,6 @@ namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
         void UncloakPage();
         void SetCobrandingAssets(PlatformWsAssetsDto assetDto, ClientBrandingDto dto, string legalTextViewer);
         void SetClientUpdateBannerVisibility(bool show);
-        void LanguageChanged(object sender, EventArgs args);
         void DeleteCookies();
         X509Certificate2 RetrieveSmartCardCert();
         void ShowConnectionAliasRegion(string regionName);

@@ -1,4 +1,7 @@
+using Newtonsoft.Json;
 using WorkSpacesClient.Common.Infrastructure;
+using WorkSpacesClient.Common.Infrastructure.Diagnostics;
+using WorkSpacesClient.Common.UseCases.SettingUseCase;
 using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
 
 namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase.RegistrationManagementUseCase
@@ -33,22 +36,89 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase.RegistrationManag
 
     public class RegistrationManagementPresenter : PresenterBase<IRegistrationManagementPresenterOutput>, IRegistrationManagementPersenterInput
     {
-        public bool DisplayInUse => throw new NotImplementedException();
+        private readonly ISettingsInteractor _settingsInteractor;
+        private readonly RegistrationGateway _registrationGateway;
+        private readonly ISessionManager _sessionManager;
 
-        public override Task BeginUseCase() => throw new NotImplementedException();
+        public RegistrationManagementPresenter(ISettingsInteractor settingsInteractor, RegistrationGateway registrationGateway, ISessionManager sessionManager)
+        {
+            _settingsInteractor = settingsInteractor;
+            _registrationGateway = registrationGateway;
+            _sessionManager = sessionManager;
+        }
 
-        public Task<IEnumerable<RegistrationPersistenceDto>> GetRegistrationsList() => throw new NotImplementedException();
+        // The current registration is "in use" while a session is open, else it is the default one.
+        public bool DisplayInUse => _sessionManager.CurrentSession != null;
 
-        public Task<bool> GetRemoteRememberMeAdminSetting(string registrationCode) => throw new NotImplementedException();
+        public override async Task BeginUseCase()
+        {
+            Output.PopulateSaveRegistration(_settingsInteractor.GetUserSettings().SaveRegistrations);
+            Output.PopulateRegistrationList(await GetRegistrationsList().ConfigureAwait(true));
+        }
 
-        public void RemoveRegistration(string registrationCode) => throw new NotImplementedException();
+        public Task<IEnumerable<RegistrationPersistenceDto>> GetRegistrationsList()
+        {
+            IEnumerable<RegistrationPersistenceDto> list = _settingsInteractor.GetUserSettings().SaveRegistrations
+                ? _settingsInteractor.GetRegistrations().ToList()
+                : Enumerable.Empty<RegistrationPersistenceDto>();
+            return Task.FromResult(list);
+        }
 
-        public void SaveRegistrationChange(RegistrationPersistenceDto registration) => throw new NotImplementedException();
+        // Keep-me-logged-in is offered only where the organisation allows it.
+        public async Task<bool> GetRemoteRememberMeAdminSetting(string registrationCode)
+        {
+            try
+            {
+                var info = await _registrationGateway.GetRegistrationAsync(registrationCode).ConfigureAwait(true);
+                return info.RememberMeAllowed;
+            }
+            catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is JsonException || e is InvalidRegistrationCodeException)
+            {
+                Log.Warning("Remember-me setting of the organisation not known", e);
+                return false;
+            }
+        }
 
-        public void SaveSaveRegistration(bool saveRegistration) => throw new NotImplementedException();
+        public void RemoveRegistration(string registrationCode)
+        {
+            _settingsInteractor.RemoveRegistration(registrationCode);
+        }
 
-        public bool ShowRememberMeAlert(bool originalRememberMe, bool newRememberMe) => throw new NotImplementedException();
+        public void SaveRegistrationChange(RegistrationPersistenceDto registration)
+        {
+            var saved = _settingsInteractor.GetRegistrations().FirstOrDefault(r => r.RegistrationCode == registration.RegistrationCode);
+            if (saved == null)
+            {
+                return;
+            }
+            saved.CustomDescription = string.IsNullOrWhiteSpace(registration.CustomDescription) ? null : registration.CustomDescription.Trim();
+            saved.RememberMeSetting = registration.RememberMeSetting;
+            _settingsInteractor.SaveUserSettings(_settingsInteractor.GetUserSettings());
+        }
 
-        public void UpdateRememberMeForCurrentSession(bool rememberMe) => throw new NotImplementedException();
+        public void SaveSaveRegistration(bool saveRegistration)
+        {
+            _settingsInteractor.SaveSaveRegistrations(saveRegistration);
+            if (saveRegistration)
+            {
+                Output.PopulateRegistrationList(_settingsInteractor.GetRegistrations().ToList());
+            }
+            else
+            {
+                Output.ClearRegistrationData();
+            }
+        }
+
+        // A changed keep-me-logged-in choice applies from the next sign-in: the user is told so.
+        public bool ShowRememberMeAlert(bool originalRememberMe, bool newRememberMe) => originalRememberMe != newRememberMe;
+
+        public void UpdateRememberMeForCurrentSession(bool rememberMe)
+        {
+            var current = _settingsInteractor.GetRegistrations().FirstOrDefault();
+            if (current != null)
+            {
+                current.RememberMeSetting = rememberMe;
+            }
+        }
     }
 }

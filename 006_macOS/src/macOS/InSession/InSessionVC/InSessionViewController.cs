@@ -28,6 +28,7 @@ namespace WorkSpacesClient.macOS.InSession.InSessionVC
         {
             base.ViewDidLoad();
             OverlayView.Hidden = true;
+            InSessionTransitionView.ShouldShow = false;
             View.StreamingView.AddSubview(OverlayView);
             View.StreamingView.OverlayView = OverlayView;
         }

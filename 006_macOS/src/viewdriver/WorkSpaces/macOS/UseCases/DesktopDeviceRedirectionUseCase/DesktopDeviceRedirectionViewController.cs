@@ -102,6 +102,12 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
             _actionContext = actionContext;
         }
 
+        public void SetDeviceList(List<DeviceRedirectionDTO> deviceList)
+        {
+            _deviceList = deviceList;
+            DeviceRedirectionTableView.ReloadData();
+        }
+
         public void ShowErrorWithRetry(string localizedMessage)
         {
         }
@@ -204,6 +210,7 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
 
 		public void DeviceRedirectionChanged(int index, bool enabled)
 		{
+			if (_deviceList[index].DeviceRedirectToRemote == enabled) return;
 			if (enabled)
 			{
 				DisableRedirectionDevicesAtIndexes(GetRedirectedDeviceIndexesOfType(_deviceList[index].DeviceType));

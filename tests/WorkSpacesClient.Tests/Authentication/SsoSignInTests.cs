@@ -1,0 +1,53 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using WorkSpacesClient.Tests.Driver;
+
+namespace WorkSpacesClient.Tests.Authentication
+{
+    public class SsoSignInTests
+    {
+        [Fact]
+        public void SignsInOnTheIdentityProvidersPageAndPreparesTheWorkspace()
+        {
+            using var service = new ServiceRun();
+            using var client = new ClientSession(service.Url);
+            Journeys.Register(client, "WSLOCAL+ABC123");
+
+            var screen = Journeys.SignIn(client);
+
+            Assert.Contains("Username NSTextField \"alice\"", screen);
+        }
+
+        [Fact]
+        public void TheIdentityProviderRefusesAWrongPassword()
+        {
+            using var service = new ServiceRun();
+            using var client = new ClientSession(service.Url);
+            Journeys.Register(client, "WSLOCAL+ABC123");
+
+            var (status, answer) = Journeys.SignInInBrowser(client, "alice", "wrong");
+
+            Assert.Equal(HttpStatusCode.Unauthorized, status);
+            Assert.Null(answer);
+        }
+
+        [Fact]
+        public void ARefusedAnswerShowsTheErrorPageWhoseLinkLeadsBackToSignIn()
+        {
+            using var service = new ServiceRun();
+            using var client = new ClientSession(service.Url);
+            Journeys.Register(client, "WSLOCAL+ABC123");
+            client.WaitFor(Journeys.SsoPageReady);
+            client.Send("click LaunchSsoAuthUrl");
+            var state = Regex.Match(client.WaitFor("[open] "), @"state=(\w+)").Groups[1].Value;
+
+            client.Send($"open workspaces://alice@WSLOCAL%2BABC123?code=0123456789abcdef&state={state}");
+            var errorPage = client.WaitFor("We couldn't sign you in.");
+            client.Send("click BackToLoginLink");
+
+            Assert.Contains("Title NSTextField \"Unable to sign in\"", errorPage);
+            Assert.Contains("ActionLink NSButton \"Change registration code\"", errorPage);
+            client.WaitFor(Journeys.SsoPageReady);
+        }
+    }
+}
