@@ -23,7 +23,7 @@ namespace WorkSpacesClient.Tests.Pcoip
 
             var screen = StartPcoipSession(client);
             Assert.Contains("Title NSTextField \"Connecting to your WorkSpace…\"", screen);
-            Assert.Matches(@"pcoip: session \S+ connected to 10\.0\.1\.42:4172 \(SNI ws-bob1\.pcoip\.example\.test\)", screen);
+            Assert.Matches(@"pcoip: session \S+ connected to 127\.0\.1\.42:4172 \(SNI ws-bob1\.pcoip\.example\.test\)", screen);
             Assert.Contains("pcoip: display layout 1280x800+0+0", screen);
             Assert.Contains("--- closed: PreSessionWindow ---", screen);
 
