@@ -10,6 +10,7 @@ namespace WorkSpacesClient.Tests.Driver
         private readonly StringBuilder _screen = new StringBuilder();
         private readonly StringBuilder _log = new StringBuilder();
         private int _seen;
+        private int _logSeen;
 
         public ClientSession(string serviceUrl = "http://127.0.0.1:9", string home = null)
         {
@@ -46,18 +47,28 @@ namespace WorkSpacesClient.Tests.Driver
             {
                 _seen = _screen.Length;
             }
+            lock (_log)
+            {
+                _logSeen = _log.Length;
+            }
             _process.StandardInput.WriteLine(command);
         }
 
         // Waits until the output printed since the last command holds the text.
-        public string WaitFor(string text, int timeoutMs = 30000)
+        public string WaitFor(string text, int timeoutMs = 30000) => WaitFor(_screen, () => _seen, text, timeoutMs);
+
+        // Waits until the log written since the last command holds the text: for steps that the screen may pass
+        // by faster than it is printed.
+        public string WaitForLog(string text, int timeoutMs = 30000) => WaitFor(_log, () => _logSeen, text, timeoutMs);
+
+        private string WaitFor(StringBuilder output, Func<int> seen, string text, int timeoutMs)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             while (DateTime.UtcNow < until)
             {
-                lock (_screen)
+                lock (output)
                 {
-                    var fresh = _screen.ToString(_seen, _screen.Length - _seen);
+                    var fresh = output.ToString(seen(), output.Length - seen());
                     if (fresh.Contains(text))
                     {
                         return fresh;

@@ -6,16 +6,16 @@ namespace WorkSpacesClient.Tests.Driver
     // User journeys shared by the tests: each one plays the console the way a user would.
     public static class Journeys
     {
-        public const string BeginPreSessionTitle = "Getting your sign-in options…";
+        public const string BeginPreSessionReached = "Navigating to Use Case WorkSpacesClient.Common.UseCases.BeginPreSessionUseCase.BeginPreSessionPresenter";
 
         // Types the code on the registration page and submits it; returns once the pre-session page took over.
-        public static string Register(ClientSession client, string code)
+        public static void Register(ClientSession client, string code)
         {
             client.Send("show");
             client.WaitFor("RegisterButton NSButton");
             client.Send($"set RegistrationInput {code}");
             client.Send("click RegisterButton");
-            return client.WaitFor(BeginPreSessionTitle);
+            client.WaitForLog(BeginPreSessionReached);
         }
 
         public const string SsoPageReady = "SsoLaunchButton NSButton \"Continue to sign in\" enabled";

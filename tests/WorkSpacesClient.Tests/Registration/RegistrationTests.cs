@@ -14,7 +14,7 @@ namespace WorkSpacesClient.Tests.Registration
 
             Journeys.Register(client, "WSLOCAL+ABC123");
 
-            WaitForLog(client, "Authentication methods of directory d-local1: SSO");
+            client.WaitForLog("Authentication methods of directory d-local1: SSO");
             var settings = File.ReadAllText(SettingsFile(client.Home));
             Assert.Contains("\"RegistrationCode\": \"WSLOCAL+ABC123\"", settings);
             Assert.Contains("\"OrgName\": \"Example Corp\"", settings);
@@ -30,8 +30,8 @@ namespace WorkSpacesClient.Tests.Registration
 
             client.Send("open workspaces://alice@WSLOCAL+ABC123");
 
-            client.WaitFor(Journeys.BeginPreSessionTitle);
-            WaitForLog(client, "Registered WSLOCAL+ABC123");
+            client.WaitForLog(Journeys.BeginPreSessionReached);
+            client.WaitForLog("Registered WSLOCAL+ABC123");
         }
 
         [Fact]
@@ -69,15 +69,15 @@ namespace WorkSpacesClient.Tests.Registration
         {
             using var service = new ServiceRun();
             using var client = new ClientSession(service.Url, HomeWith(Saved("WSLOCAL+ABC123", "Office")));
-            client.WaitFor(Journeys.BeginPreSessionTitle);
+            client.WaitForLog(Journeys.BeginPreSessionReached);
 
             client.Send("menu Change registration code");
             var screen = client.WaitFor("RegistrationInput CustomComboBoxView \"Office\"");
             Assert.Contains("RegisterButton NSButton \"Continue\" enabled", screen);
 
             client.Send("click RegisterButton");
-            client.WaitFor(Journeys.BeginPreSessionTitle);
-            WaitForLog(client, "Registered WSLOCAL+ABC123");
+            client.WaitForLog(Journeys.BeginPreSessionReached);
+            client.WaitForLog("Registered WSLOCAL+ABC123");
         }
 
         [Fact]
@@ -94,7 +94,7 @@ namespace WorkSpacesClient.Tests.Registration
         {
             using var service = new ServiceRun();
             using var client = new ClientSession(service.Url, HomeWith(Saved("WSLOCAL+ABC123", null), Saved("WSLOCAL+WEB456", null)));
-            client.WaitFor(Journeys.BeginPreSessionTitle);
+            client.WaitForLog(Journeys.BeginPreSessionReached);
 
             client.Send("menu Manage Login Information");
             var dialog = client.WaitFor("KeepMeLoggedInCheckBox NSButton");
@@ -137,16 +137,6 @@ namespace WorkSpacesClient.Tests.Registration
             Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile(home)));
             File.WriteAllText(SettingsFile(home), $"{{\"Registrations\":[{string.Join(",", registrations)}]}}");
             return home;
-        }
-
-        private static void WaitForLog(ClientSession client, string text)
-        {
-            var until = DateTime.UtcNow.AddSeconds(30);
-            while (!client.Log.Contains(text))
-            {
-                Assert.True(DateTime.UtcNow < until, $"'{text}' was not logged.\n--- log ---\n{client.Log}");
-                Thread.Sleep(50);
-            }
         }
     }
 }
