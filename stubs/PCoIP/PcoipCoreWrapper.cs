@@ -2,6 +2,7 @@
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using WorkSpacesClient.Common.Protocol;
 
 namespace WorkSpacesClient.Binding.macOS.PCoIP
@@ -15,6 +16,10 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
         private static IntPtr _connectionStateArg;
         private static CsCallback_pcoip_client_display_topology_callback2 _topologyCallback;
         private static IntPtr _topologyArg;
+        private static CsCallback_pcoip_client_keyboard_state_callback _keyboardStateCallback;
+        private static IntPtr _keyboardStateArg;
+        private static CsCallback_pcoip_client_cursor_callback _cursorCallback;
+        private static IntPtr _cursorArg;
         private static string _logFile;
         private static bool _inSession;
         private static long? _ssigTime;
@@ -48,10 +53,17 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
             _topologyArg = user_arg;
         }
 
-        // The simulated agent sends neither keyboard lock states nor cursor shapes.
-        public static void pcoip_client_keyboard_state_callback_register(CsCallback_pcoip_client_keyboard_state_callback callback, IntPtr user_arg) => Trace("keyboard state callback registered");
+        public static void pcoip_client_keyboard_state_callback_register(CsCallback_pcoip_client_keyboard_state_callback callback, IntPtr user_arg)
+        {
+            _keyboardStateCallback = callback;
+            _keyboardStateArg = user_arg;
+        }
 
-        public static void pcoip_client_cursor_callback_register(CsCallback_pcoip_client_cursor_callback callback, IntPtr user_arg) => Trace("cursor callback registered");
+        public static void pcoip_client_cursor_callback_register(CsCallback_pcoip_client_cursor_callback callback, IntPtr user_arg)
+        {
+            _cursorCallback = callback;
+            _cursorArg = user_arg;
+        }
 
         public static void pcoip_client_connect(sPCOIP_CLIENT_TARGET target, sPCOIP_CLIENT_ALT_TARGETS alt_targets, sPCOIP_CLIENT_GATEWAY_TICKET ticket, int connect_flags)
         {
@@ -85,6 +97,8 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
             Trace("exit");
             _connectionStateCallback = null;
             _topologyCallback = null;
+            _keyboardStateCallback = null;
+            _cursorCallback = null;
         }
 
         // The simulated agent accepts the requested layout as it is.
@@ -174,6 +188,77 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
             });
         }
 
+        // The agent's lock keys: each word of on (caps, num, scroll, kana) is a lock that is on, the others are off.
+        private static void SendLockKeys(string[] on)
+        {
+            var callback = _keyboardStateCallback;
+            var userArg = _keyboardStateArg;
+            Print($"agent lock keys on: {(on.Length == 0 ? "none" : string.Join(" ", on))}");
+            var state = new sPCOIP_CLIENT_KEYBOARD_STATE
+            {
+                locks_is_valid = 1,
+                caps_lock = on.Contains("caps") ? 1 : 0,
+                num_lock = on.Contains("num") ? 1 : 0,
+                scroll_lock = on.Contains("scroll") ? 1 : 0,
+                kana_lock = on.Contains("kana") ? 1 : 0
+            };
+            Post(() => WithStruct(state, memory => callback?.Invoke(memory, userArg)));
+        }
+
+        // A colour cursor of that size: an arrow of opaque black pixels (the lower-left half of the square), the rest transparent.
+        private static void SendCursorShape(uint width, uint height, uint hotX, uint hotY)
+        {
+            var callback = _cursorCallback;
+            var userArg = _cursorArg;
+            Print($"cursor shape {width}x{height}, hot spot {hotX},{hotY}");
+            var pixels = new byte[width * height * 4];
+            for (var y = 0; y < height; y++)
+            {
+                for (var x = 0; x <= Math.Min(y, width - 1); x++)
+                {
+                    pixels[(y * width + x) * 4 + 3] = 0xFF;
+                }
+            }
+            Post(() =>
+            {
+                var handle = GCHandle.Alloc(pixels, GCHandleType.Pinned);
+                try
+                {
+                    var shape = new sPCOIP_CLIENT_CURSOR_SHAPE
+                    {
+                        type = PCoIPClientCursorType.PCOIP_CLIENT_CURSOR_TYPE_COLOR,
+                        width = width,
+                        height = height,
+                        hot_x = hotX,
+                        hot_y = hotY,
+                        and_depth = 32,
+                        data_size = (uint)pixels.Length,
+                        data = handle.AddrOfPinnedObject()
+                    };
+                    WithStruct(shape, memory => callback?.Invoke(PCoIPClientCursorUpdate.PCOIP_CLIENT_CURSOR_SHAPE_UPDATE, memory, userArg));
+                }
+                finally
+                {
+                    handle.Free();
+                }
+            });
+        }
+
+        // Hands the callback a native copy of the struct, valid while it runs.
+        private static void WithStruct<T>(T value, Action<IntPtr> callback) where T : struct
+        {
+            var memory = Marshal.AllocHGlobal(Marshal.SizeOf<T>());
+            try
+            {
+                Marshal.StructureToPtr(value, memory, false);
+                callback(memory);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(memory);
+            }
+        }
+
         // Callbacks come from an SDK thread, one after the other, in the order the events happen.
         private static void Post(Action callback)
         {
@@ -206,9 +291,11 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
             var seconds = 0;
             var reconnect = args.Length == 3 && args[1] == "reconnect" && int.TryParse(args[2], out seconds) && seconds >= 0;
             var cause = args.Length == 3 && args[1] == "disconnect" ? causes.FirstOrDefault(c => c.EndsWith(args[2], StringComparison.OrdinalIgnoreCase)) : null;
-            if (cause == null && !reconnect)
+            var cursor = args.Length == 4 && args[1] == "cursor" ? Regex.Match($"{args[2]} {args[3]}", @"^([1-9]\d{0,2})x([1-9]\d{0,2}) (\d{1,3}),(\d{1,3})$") : Match.Empty;
+            var lockKeys = args.Length >= 2 && args[1] == "lockkeys" && args.Skip(2).All(new[] { "caps", "num", "scroll", "kana" }.Contains) ? args.Skip(2).ToArray() : null;
+            if (cause == null && !reconnect && !cursor.Success && lockKeys == null)
             {
-                Console.WriteLine($"usage: pcoip disconnect CAUSE (the agent ends the session) | pcoip reconnect SECONDS (the network drops for so long), CAUSE one of: {string.Join(", ", causes)}");
+                Console.WriteLine($"usage: pcoip disconnect CAUSE (the agent ends the session) | pcoip reconnect SECONDS (the network drops for so long) | pcoip cursor WxH HOTX,HOTY (the agent's cursor shape) | pcoip lockkeys [caps] [num] [scroll] [kana] (the agent's lock keys that are on), CAUSE one of: {string.Join(", ", causes)}");
             }
             else if (!_inSession)
             {
@@ -226,6 +313,15 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
                         ReportState(PCoIPClientConnectState.PCOIP_CLIENT_CONNECT_STATE_CONNECTED);
                     }
                 });
+            }
+            else if (cursor.Success)
+            {
+                var n = cursor.Groups.Values.Skip(1).Select(g => uint.Parse(g.Value)).ToArray();
+                SendCursorShape(n[0], n[1], n[2], n[3]);
+            }
+            else if (lockKeys != null)
+            {
+                SendLockKeys(lockKeys);
             }
             else
             {

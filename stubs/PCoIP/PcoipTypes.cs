@@ -40,6 +40,12 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
         PCOIP_CLIENT_CURSOR_LOCATION_UPDATE
     }
 
+    public enum PCoIPClientCursorType
+    {
+        PCOIP_CLIENT_CURSOR_TYPE_MONOCHROME,
+        PCOIP_CLIENT_CURSOR_TYPE_COLOR
+    }
+
     public enum PCoIPClientDesktopMode
     {
         PCOIP_CLIENT_DESKTOP_MODE_NORMAL,
@@ -119,6 +125,37 @@ namespace WorkSpacesClient.Binding.macOS.PCoIP
     public struct sPCOIP_CLIENT_KEYBOARD_STATE
     {
         public int locks_is_valid;
+        public int caps_lock;
+        public int num_lock;
+        public int scroll_lock;
+        public int kana_lock;
+    }
+
+    // data is width x height pixels of 32 bits (BGRA), or for a monochrome cursor with and_depth 1 the AND mask then the XOR mask.
+    [StructLayout(LayoutKind.Sequential)]
+    public struct sPCOIP_CLIENT_CURSOR_SHAPE
+    {
+        public PCoIPClientCursorType type;
+        public uint width;
+        public uint height;
+        public uint hot_x;
+        public uint hot_y;
+        public int and_depth;
+        public uint data_size;
+        public IntPtr data;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct sPCOIP_CLIENT_CURSOR_VISIBILITY
+    {
+        public int visible;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct sPCOIP_CLIENT_CURSOR_LOCATION
+    {
+        public int x;
+        public int y;
     }
 
     public class SWIGTYPE_p_unsigned_int

@@ -87,6 +87,25 @@ namespace WorkSpacesClient.Tests.Pcoip
             Assert.DoesNotContain("InSessionTransitionView", screen);
         }
 
+        // The agent's cursor shape is mapped and set on the session view (a failure there is logged as an error on the
+        // main thread); its Caps Lock, on while the Mac's is off, is pressed once to bring the agent in line.
+        [Fact]
+        public void TheAgentsCursorShapeIsSetAndItsCapsLockIsSynced()
+        {
+            using var service = new ServiceRun();
+            using var client = new ClientSession(service.Url);
+            StartPcoipSession(client);
+
+            client.Send("pcoip cursor 32x32 3,1");
+            client.WaitForLog("Cursor shape ColorCursor 32x32, hot spot 3,1, AND depth 32, 4096 bytes");
+            client.Send("pcoip lockkeys caps");
+            client.WaitFor("pcoip: agent lock keys on: caps");
+            var log = Directory.GetFiles(Path.Combine(client.Home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "logs", "pcoip")).Single();
+            Assert.True(SpinWait.SpinUntil(() => File.ReadAllText(log).Contains("key 0x3A PCOIP_CLIENT_KEY_EVENT_TYPE_UP"), 5000));
+            Assert.Contains("key 0x3A PCOIP_CLIENT_KEY_EVENT_TYPE_DOWN", File.ReadAllText(log));
+            Assert.DoesNotContain("[ERROR]", client.Log[client.Log.IndexOf("Cursor shape ColorCursor")..]);
+        }
+
         [Fact]
         public void ProvisioningRefusedByTheBrokerShowsTheErrorWithWaysBack()
         {

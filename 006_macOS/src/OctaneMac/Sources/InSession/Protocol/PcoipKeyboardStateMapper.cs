@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using WorkSpacesClient.Binding.macOS.PCoIP;
 using WorkSpacesClient.Common.Protocol.ProtocolAdapter;
 
@@ -5,8 +6,14 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
 {
     public static class PcoipKeyboardStateMapper
     {
-        public static sPCOIP_CLIENT_KEYBOARD_STATE MapFrom(IntPtr keyboardState) => throw new NotImplementedException();
+        public static sPCOIP_CLIENT_KEYBOARD_STATE MapFrom(IntPtr keyboardState) => Marshal.PtrToStructure<sPCOIP_CLIENT_KEYBOARD_STATE>(keyboardState);
 
-        public static LockKeyStates MapFrom(sPCOIP_CLIENT_KEYBOARD_STATE keyboardState) => throw new NotImplementedException();
+        public static LockKeyStates MapFrom(sPCOIP_CLIENT_KEYBOARD_STATE keyboardState) => new LockKeyStates
+        {
+            CapsLock = keyboardState.caps_lock != 0,
+            NumLock = keyboardState.num_lock != 0,
+            ScrollLock = keyboardState.scroll_lock != 0,
+            Kana = keyboardState.kana_lock != 0
+        };
     }
 }
