@@ -1,6 +1,4 @@
-using System.Text;
 using Newtonsoft.Json;
-using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
 
@@ -70,22 +68,18 @@ namespace WorkSpacesClient.Common.UseCases.PrepareWorkspaceUseCase
 
         public async Task<WorkspaceStartResponse> StartWorkspaceAsync(string sessionToken, CancellationToken cancellationToken)
         {
-            var region = _settingsInteractor.GetCurrentRegion() ?? Regions.DefaultRegion;
-            using var request = new HttpRequestMessage(HttpMethod.Post, new Uri(region.Endpoint, "workspaces/start"))
-            {
-                Content = new StringContent(JsonConvert.SerializeObject(new { SessionToken = sessionToken }), Encoding.UTF8, "application/json")
-            };
+            var region = _settingsInteractor.GetCurrentRegion();
+            var body = JsonConvert.SerializeObject(new { SessionToken = sessionToken });
             try
             {
-                using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
-                using var response = await client.SendAsync(request, cancellationToken).ConfigureAwait(false);
-                var text = await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
+                var reply = await _httpClientAdapterFactory.PostJsonAsync(_settingsInteractor.GetProxySettings(), region,
+                    "workspaces/start", body, cancellationToken).ConfigureAwait(false);
+                if (!reply.IsSuccessStatusCode)
                 {
-                    var error = text.StartsWith("{") ? JsonConvert.DeserializeAnonymousType(text, new { error = "" })?.error : null;
-                    throw new PrepareWorkspaceException(error ?? response.StatusCode.ToString(), $"{(int)response.StatusCode} {error}");
+                    var error = reply.ReadErrorCode();
+                    throw new PrepareWorkspaceException(error ?? reply.StatusCode.ToString(), $"{(int)reply.StatusCode} {error}");
                 }
-                return JsonConvert.DeserializeObject<WorkspaceStartResponse>(text);
+                return JsonConvert.DeserializeObject<WorkspaceStartResponse>(reply.Text);
             }
             catch (HttpRequestException e)
             {

@@ -1,4 +1,3 @@
-using System.Text;
 using Newtonsoft.Json;
 using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
@@ -32,21 +31,15 @@ namespace WorkSpacesClient.Common.UseCases.SessionProvisionUseCase
 
         public async Task<PreparedResource> ProvisionPcoipSessionAsync(PcoipAllocatedResource resource, CancellationToken cancellationToken)
         {
-            var region = _settingsInteractor.GetCurrentRegion() ?? Regions.DefaultRegion;
+            var region = _settingsInteractor.GetCurrentRegion();
             var body = JsonConvert.SerializeObject(new { resource.WorkspaceId, resource.SessionToken });
-            using var request = new HttpRequestMessage(HttpMethod.Post, new Uri(region.Endpoint, "pcoip/sessions"))
+            var reply = await _httpClientAdapterFactory.PostJsonAsync(_settingsInteractor.GetProxySettings(), region,
+                "pcoip/sessions", body, cancellationToken).ConfigureAwait(false);
+            if (!reply.IsSuccessStatusCode)
             {
-                Content = new StringContent(body, Encoding.UTF8, "application/json")
-            };
-            using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
-            using var response = await client.SendAsync(request, cancellationToken).ConfigureAwait(false);
-            var text = await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false);
-            if (!response.IsSuccessStatusCode)
-            {
-                var error = text.StartsWith("{") ? JsonConvert.DeserializeAnonymousType(text, new { error = "" })?.error : null;
-                throw new SessionProvisionException($"{(int)response.StatusCode} {error ?? response.ReasonPhrase}");
+                throw new SessionProvisionException($"{(int)reply.StatusCode} {reply.ReadErrorCode() ?? reply.ReasonPhrase}");
             }
-            return JsonConvert.DeserializeObject<PreparedResource>(text);
+            return JsonConvert.DeserializeObject<PreparedResource>(reply.Text);
         }
     }
 }

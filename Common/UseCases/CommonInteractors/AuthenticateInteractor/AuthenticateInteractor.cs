@@ -1,5 +1,4 @@
 using System.Net;
-using System.Text;
 using Newtonsoft.Json.Linq;
 using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Infrastructure;
@@ -94,20 +93,14 @@ namespace WorkSpacesClient.Common.UseCases.CommonInteractors.AuthenticateInterac
 
         public async Task<JObject> PostAsync(string path, JObject body)
         {
-            using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
-            using var request = new HttpRequestMessage(HttpMethod.Post, ServiceUri(path))
+            var reply = await _httpClientAdapterFactory.PostJsonAsync(_settingsInteractor.GetProxySettings(), _settingsInteractor.GetCurrentRegion(),
+                path, body.ToString(), RequestTimeout).ConfigureAwait(true);
+            if (!reply.IsSuccessStatusCode)
             {
-                Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json")
-            };
-            using var timeout = new CancellationTokenSource(RequestTimeout);
-            using var response = await client.SendAsync(request, timeout.Token).ConfigureAwait(true);
-            var text = await response.Content.ReadAsStringAsync().ConfigureAwait(true);
-            if (!response.IsSuccessStatusCode)
-            {
-                Log.Warning("Authentication request {0} refused: {1} {2}", path, (int)response.StatusCode, text);
-                throw new AuthenticateException(response.StatusCode, text);
+                Log.Warning("Authentication request {0} refused: {1} {2}", path, (int)reply.StatusCode, reply.Text);
+                throw new AuthenticateException(reply.StatusCode, reply.Text);
             }
-            return JObject.Parse(text);
+            return JObject.Parse(reply.Text);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System.Net;
-using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Infrastructure;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
@@ -128,24 +126,19 @@ namespace WorkSpacesClient.Common.UseCases.CommonGateways.WsBroker.PerformResour
             body.SessionToken = _sessionManager.AuthToken;
             body.WorkspaceId = _sessionManager.CurrentSession?.StreamableResource?.ResourceId
                 ?? throw new ResourceActionException(ResourceActionException.NoSession, "There is no workspace session");
-            var uri = new Uri((_settingsInteractor.GetCurrentRegion() ?? Regions.DefaultRegion).Endpoint, path);
-            using var request = new HttpRequestMessage(HttpMethod.Post, uri)
-            {
-                Content = new StringContent(JsonConvert.SerializeObject(body, Settings), Encoding.UTF8, "application/json")
-            };
+            var region = _settingsInteractor.GetCurrentRegion();
+            var json = JsonConvert.SerializeObject(body, Settings);
             try
             {
-                using var client = _httpClientAdapterFactory.Create(_settingsInteractor.GetProxySettings());
-                using var cancellation = new CancellationTokenSource(Timeout);
-                using var response = await client.SendAsync(request, cancellation.Token).ConfigureAwait(false);
-                var text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
+                var reply = await _httpClientAdapterFactory.PostJsonAsync(_settingsInteractor.GetProxySettings(), region, path, json, Timeout)
+                    .ConfigureAwait(false);
+                if (!reply.IsSuccessStatusCode)
                 {
-                    var error = (text.StartsWith("{") ? JsonConvert.DeserializeObject<ErrorResponse>(text) : null) ?? new ErrorResponse();
-                    Log.Warning("Self-service request {0} refused: {1} {2} {3}", path, (int)response.StatusCode, error.Error, error.Message);
-                    throw new ResourceActionException(error.Error ?? response.StatusCode.ToString(), error.Message);
+                    var error = (reply.Text.StartsWith("{") ? JsonConvert.DeserializeObject<ErrorResponse>(reply.Text) : null) ?? new ErrorResponse();
+                    Log.Warning("Self-service request {0} refused: {1} {2} {3}", path, (int)reply.StatusCode, error.Error, error.Message);
+                    throw new ResourceActionException(error.Error ?? reply.StatusCode.ToString(), error.Message);
                 }
-                return JsonConvert.DeserializeObject<ResourceDetails>(text);
+                return JsonConvert.DeserializeObject<ResourceDetails>(reply.Text);
             }
             catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is JsonException)
             {
