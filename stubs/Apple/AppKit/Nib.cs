@@ -12,22 +12,21 @@ namespace AppKit
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         const string NamePrefix = "class:";
 
-        // The table-cell prototypes that the app's nibs declare (the nibs themselves are not in the tree): identifier -> custom class.
-        static readonly Dictionary<string, string> CellPrototypes = new Dictionary<string, string>
-        {
-            ["RegistrationManagementCell"] = "RegistrationManagementTableCellView",
-            ["ComputeTypeTableCell"] = "ComputeTypeViewItem",
-            ["RunningModeTableCell"] = "RunningModeCellView",
-            ["DRTableViewCell"] = "DeviceRedirectionTableCellView",
-        };
+        // What the app's nibs declare beyond their classes and outlets (Nibs.json beside the program): the table-cell
+        // prototypes (identifier -> custom class) and the button connections that the names don't tell (outlet -> action).
+        static readonly NibConnections Declared = NibConnections.Load(Path.Combine(AppContext.BaseDirectory, "Nibs.json"));
+        static Dictionary<string, string> CellPrototypes => Declared.CellPrototypes;
+        static Dictionary<string, string> ButtonActions => Declared.ButtonActions;
 
-        // The button connections of the app's nibs that the names don't tell: outlet -> action.
-        static readonly Dictionary<string, string> ButtonActions = new Dictionary<string, string>
+        sealed class NibConnections
         {
-            ["IncreaseButton"] = "SaveButtonClicked:",
-            ["SaveRegistrationCheckBox"] = "OnRememberRegistrationClicked:",
-            ["KeepMeLoggedInCheckBox"] = "OnCheckBoxClicked:",
-        };
+            public Dictionary<string, string> CellPrototypes { get; set; } = new Dictionary<string, string>();
+            public Dictionary<string, string> ButtonActions { get; set; } = new Dictionary<string, string>();
+
+            public static NibConnections Load(string path) => File.Exists(path)
+                ? System.Text.Json.JsonSerializer.Deserialize<NibConnections>(File.ReadAllText(path), new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = true })
+                : new NibConnections();
+        }
 
         static readonly Dictionary<string, List<Type>> _registered = new Dictionary<string, List<Type>>();
         static readonly HashSet<Assembly> _scanned = new HashSet<Assembly>();
