@@ -38,7 +38,7 @@ namespace WorkSpacesClient.Tests.Authentication
             using var client = new ClientSession(service.Url);
             Journeys.Register(client, "WSLOCAL+ABC123");
             client.WaitFor(Journeys.SsoPageReady);
-            client.Send("click LaunchSsoAuthUrl");
+            client.Send("click SsoLaunchButton");
             var state = Regex.Match(client.WaitFor("[open] "), @"state=(\w+)").Groups[1].Value;
 
             client.Send($"open workspaces://alice@WSLOCAL%2BABC123?code=0123456789abcdef&state={state}");

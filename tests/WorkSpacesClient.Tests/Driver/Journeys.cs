@@ -36,7 +36,7 @@ namespace WorkSpacesClient.Tests.Driver
         public static (HttpStatusCode Status, string Location) SignInInBrowser(ClientSession client, string user, string password)
         {
             client.WaitFor(SsoPageReady);
-            client.Send("click LaunchSsoAuthUrl");
+            client.Send("click SsoLaunchButton");
             var url = new Uri(Regex.Match(client.WaitFor("[open] "), @"\[open\] (\S+)").Groups[1].Value);
             using var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
             var page = browser.GetStringAsync(url).Result;

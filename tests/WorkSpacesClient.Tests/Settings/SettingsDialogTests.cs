@@ -47,7 +47,7 @@ namespace WorkSpacesClient.Tests.Settings
             using var client = Start(service.Url);
             client.Send("menu Proxy Settings");
             client.WaitFor("--- window: Proxy Settings ---");
-            foreach (var command in new[] { "set IsSystemProxyEnabled 0", "set IsCustomProxyEnabled 1", "click UseProxyClicked", "set Address 127.0.0.1", "set Port 99999" })
+            foreach (var command in new[] { "set IsSystemProxyEnabled 0", "set IsCustomProxyEnabled 1", "set Address 127.0.0.1", "set Port 99999" })
             {
                 client.Send(command);
             }

@@ -33,7 +33,7 @@ namespace WorkSpacesClient.Tests.Updates
 
             Journeys.Register(client, "WSLOCAL+ABC123");
 
-            var screen = client.WaitFor("actions: LaunchSsoAuthUrl");
+            var screen = client.WaitFor("SsoLaunchButton NSButton");
             Assert.DoesNotContain("TitleLabel", screen);
             Assert.Contains("\"LastClientVersion\": \"5.30.0\"", File.ReadAllText(Path.Combine(client.Home, ".config", "WorkSpaces", "settings.json")));
             Assert.Equal(0, client.Quit());
