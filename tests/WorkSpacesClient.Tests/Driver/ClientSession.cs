@@ -64,23 +64,37 @@ namespace WorkSpacesClient.Tests.Driver
         private string WaitFor(StringBuilder output, Func<int> seen, string text, int timeoutMs)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMs);
-            while (DateTime.UtcNow < until)
+            while (!Fresh(output, seen).Contains(text))
             {
-                lock (output)
+                if (_process.HasExited || DateTime.UtcNow > until)
                 {
-                    var fresh = output.ToString(seen(), output.Length - seen());
-                    if (fresh.Contains(text))
-                    {
-                        return fresh;
-                    }
-                }
-                if (_process.HasExited)
-                {
-                    break;
+                    throw new TimeoutException($"'{text}' did not show.\n--- screen ---\n{Screen}\n--- log ---\n{Log}");
                 }
                 Thread.Sleep(50);
             }
-            throw new TimeoutException($"'{text}' did not show.\n--- screen ---\n{Screen}\n--- log ---\n{Log}");
+            // The rest of what was printed with the text arrives line by line: read on until the output rests (1 s at most).
+            var settled = DateTime.UtcNow.AddSeconds(1);
+            var fresh = Fresh(output, seen);
+            do
+            {
+                Thread.Sleep(100);
+                var later = Fresh(output, seen);
+                if (later.Length == fresh.Length)
+                {
+                    break;
+                }
+                fresh = later;
+            }
+            while (DateTime.UtcNow < settled);
+            return fresh;
+        }
+
+        private static string Fresh(StringBuilder output, Func<int> seen)
+        {
+            lock (output)
+            {
+                return output.ToString(seen(), output.Length - seen());
+            }
         }
 
         public int Quit()
