@@ -50,8 +50,6 @@ namespace WorkSpacesService
             return answer(workspaces, user.Username);
         }
 
-        private static UserRecord FindSessionUser(this ServiceData data, string sessionToken) => data.SessionUser(sessionToken);
-
         private static WorkspaceInfo Describe(WorkspaceRecord w) =>
             new WorkspaceInfo(w.WorkspaceId, w.State, w.Protocol);
     }
