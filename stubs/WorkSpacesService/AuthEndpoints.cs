@@ -160,7 +160,7 @@ namespace WorkSpacesService
         }
 
         private const string BridgeScript =
-            "<script>window.webkit.messageHandlers.nativeBridge.postMessage(JSON.stringify({ event: 'pageLoaded' }));</script>";
+            "<script>window.webkit.messageHandlers.nativeBridge.postMessage('{\"event\":\"pageLoaded\"}');</script>";
 
         private static SignInAttempt FindAttempt(ServiceData data, string state)
         {

@@ -20,9 +20,11 @@ namespace WorkSpacesService
             app.MapRegistrationEndpoints(data);
             app.MapUpdateEndpoints(data);
             app.MapHealthEndpoints(data);
+            app.ListenOnStreamingPort();
             app.MapAuthEndpoints(data);
             app.MapSelfServiceEndpoints(data);
             app.MapWorkspacesEndpoints(data);
+            app.MapLogEndpoints();
             return app;
         }
     }

@@ -10,8 +10,7 @@ namespace WorkSpacesClient.Common.Infrastructure.Diagnostics
         private static readonly object Sync = new object();
 
         private static LogLevel _level = LogLevel.INFO;
-        private static string _logFolder = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "WorkSpaces", "logs");
+        private static string _logFolder;
         private static string _logFilePath;
         private static StreamWriter _writer;
         private static bool _fileFailed;
@@ -30,6 +29,8 @@ namespace WorkSpacesClient.Common.Infrastructure.Diagnostics
                 }
             }
         }
+
+        public static string LogFilePath => _logFilePath;
 
         public static void CleanUpLogs(int maxNumberOfLogFiles, int maxSizeInBytes)
         {
@@ -133,7 +134,7 @@ namespace WorkSpacesClient.Common.Infrastructure.Diagnostics
 
         private static StreamWriter OpenFile()
         {
-            if (_writer != null || _fileFailed)
+            if (_writer != null || _fileFailed || _logFolder == null)
             {
                 return _writer;
             }

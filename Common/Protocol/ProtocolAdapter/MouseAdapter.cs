@@ -5,7 +5,10 @@ namespace WorkSpacesClient.Common.Protocol.ProtocolAdapter
         public enum MouseButtonChanged
         {
             MouseMove,
-            MOUSE_WHEEL
+            MOUSE_WHEEL,
+            LEFT_BUTTON,
+            RIGHT_BUTTON,
+            MIDDLE_BUTTON
         }
 
         public class MouseButtonPressedState

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using WorkSpacesClient.Common.Entity;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.UseCases.CommonGateways.HttpClientWorker;
@@ -13,12 +14,13 @@ namespace WorkSpacesClient.Common.UseCases.HealthCheckUseCase
     }
 
     // Statuses in the order the health check page shows them: network, internet, WorkSpaces service,
-    // TCP, UDP (gateways known only in session), round trip time, general.
+    // TCP, UDP (the streaming port of the region's host), round trip time, general.
     public class HealthCheckInteractor : IHealthCheckInteractor
     {
         private const int HealthyRoundTripMs = 100;
         private const int UsableRoundTripMs = 250;
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        private static readonly int StreamingPort = int.TryParse(Environment.GetEnvironmentVariable("WORKSPACES_STREAMING_PORT"), out int port) ? port : 4172;
 
         private readonly IHttpClientAdapterFactory _httpClientAdapterFactory;
         private readonly ISettingsInteractor _settingsInteractor;
@@ -64,13 +66,17 @@ namespace WorkSpacesClient.Common.UseCases.HealthCheckUseCase
                     : HealthCheckResultType.Failure;
             }
 
+            bool tcp = await ProbeStreamingPortAsync(region.Endpoint.DnsSafeHost, ProtocolType.Tcp).ConfigureAwait(false);
+            bool udp = await ProbeStreamingPortAsync(region.Endpoint.DnsSafeHost, ProtocolType.Udp).ConfigureAwait(false);
             var general = service != HealthCheckResultType.Success ? HealthCheckResultType.ServiceUnavailable
                 : roundTrip == HealthCheckResultType.Success ? HealthCheckResultType.Healthy
                 : HealthCheckResultType.PoorlyAffected;
             Statuses = new List<HealthCheckResultType>
             {
-                network, internet, service, HealthCheckResultType.Unavailable,
-                HealthCheckResultType.Unavailable, roundTrip, general
+                network, internet, service,
+                tcp ? HealthCheckResultType.Success : udp ? HealthCheckResultType.FailureWithTcp : HealthCheckResultType.Failure,
+                udp ? HealthCheckResultType.Success : tcp ? HealthCheckResultType.FailureWithUdp : HealthCheckResultType.Failure,
+                roundTrip, general
             };
             Log.Info("Health check of {0}: {1} (round trip {2} ms)", health, general, RoundTripTime);
             return Statuses;
@@ -90,6 +96,28 @@ namespace WorkSpacesClient.Common.UseCases.HealthCheckUseCase
             {
                 Log.Warning("Health check of {0} failed: {1}", uri, e.Message);
                 return -1;
+            }
+        }
+
+        // TCP: a connection opens; UDP: a probe comes back.
+        private static async Task<bool> ProbeStreamingPortAsync(string host, ProtocolType protocol)
+        {
+            try
+            {
+                using var cancellation = new CancellationTokenSource(Timeout);
+                using var socket = new Socket(protocol == ProtocolType.Tcp ? SocketType.Stream : SocketType.Dgram, protocol);
+                await socket.ConnectAsync(host, StreamingPort, cancellation.Token).ConfigureAwait(false);
+                if (protocol == ProtocolType.Udp)
+                {
+                    await socket.SendAsync(new byte[] { 1 }, SocketFlags.None, cancellation.Token).ConfigureAwait(false);
+                    await socket.ReceiveAsync(new byte[1], SocketFlags.None, cancellation.Token).ConfigureAwait(false);
+                }
+                return true;
+            }
+            catch (Exception e) when (e is SocketException || e is OperationCanceledException)
+            {
+                Log.Warning("Health check of {0} port {1} on {2} failed: {3}", protocol, StreamingPort, host, e.Message);
+                return false;
             }
         }
     }

@@ -1,5 +1,4 @@
 using System.Globalization;
-using WorkSpacesClient.Common.Infrastructure;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 using WorkSpacesClient.Common.UseCases.SettingUseCase;
 using WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase;
@@ -8,25 +7,24 @@ namespace WorkSpacesClient.Common.UseCases.LegacySettingsMigration
 {
     public class DesktopSettingsMigrator
     {
-        private readonly IDevice _device;
         private readonly SettingsPersistenceGateway _persistence;
         private readonly ISettingsInteractor _settingsInteractor;
 
-        public DesktopSettingsMigrator(IDevice device, SettingsPersistenceGateway persistence, ISettingsInteractor settingsInteractor)
+        public DesktopSettingsMigrator(SettingsPersistenceGateway persistence, ISettingsInteractor settingsInteractor)
         {
-            _device = device;
             _persistence = persistence;
             _settingsInteractor = settingsInteractor;
         }
 
-        // Earlier clients kept the same settings file in the device's application data folder.
+        // Earlier builds kept the same settings in WorkSpaces/settings.json under the user's application data folder.
         public void MigrateLegacySettings()
         {
             if (_persistence.Exists)
             {
                 return;
             }
-            var legacyPath = Path.Combine(_device.AppDataFolder, SettingsPersistenceGateway.FileName);
+            var legacyPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData,
+                Environment.SpecialFolderOption.DoNotVerify), "WorkSpaces", "settings.json");
             if (!File.Exists(legacyPath))
             {
                 return;

@@ -81,9 +81,9 @@ namespace WorkSpacesClient.Common.UseCases.PrepareWorkspaceUseCase
                 }
                 return JsonConvert.DeserializeObject<WorkspaceStartResponse>(reply.Text);
             }
-            catch (HttpRequestException e)
+            catch (Exception e) when (e is HttpRequestException || (e is TaskCanceledException && !cancellationToken.IsCancellationRequested))
             {
-                throw new PrepareWorkspaceException(nameof(HttpRequestException), e.Message);
+                throw new PrepareWorkspaceException(e.GetType().Name, e.Message);
             }
         }
     }

@@ -44,6 +44,7 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
         private readonly RegistrationGateway _registrationGateway;
         private readonly ICobrandingInteractor _cobrandingInteractor;
         private readonly ClientCustomizationCache _customizationCache;
+        private string _shownRegistrations;
 
         public RegistrationPresenter(ISettingsInteractor settingsInteractor, IRegistrationRouter router, RegistrationGateway registrationGateway,
             ICobrandingInteractor cobrandingInteractor, ClientCustomizationCache customizationCache)
@@ -53,6 +54,10 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
             _registrationGateway = registrationGateway;
             _cobrandingInteractor = cobrandingInteractor;
             _customizationCache = customizationCache;
+            if (settingsInteractor is SettingsInteractor interactor)
+            {
+                interactor.SettingsSaved += OnSettingsSaved;
+            }
         }
 
         public StartUpConfigDto StartUpConfigDto { get; set; }
@@ -70,8 +75,27 @@ namespace WorkSpacesClient.Common.UseCases.RegistrationUseCase
 
         public Task PopulateRegistrationCodeList()
         {
+            _shownRegistrations = JsonConvert.SerializeObject(_settingsInteractor.GetRegistrations());
             Output.SetRegistrationList(_settingsInteractor.GetRegistrations());
             return Task.CompletedTask;
+        }
+
+        // Saved registrations changed elsewhere (Manage Login Information): the page offers them at once.
+        private void OnSettingsSaved(object sender, EventArgs e)
+        {
+            if (JsonConvert.SerializeObject(_settingsInteractor.GetRegistrations()) != _shownRegistrations)
+            {
+                Output.RefreshRegistrationList();
+            }
+        }
+
+        public override void Dispose()
+        {
+            if (_settingsInteractor is SettingsInteractor interactor)
+            {
+                interactor.SettingsSaved -= OnSettingsSaved;
+            }
+            base.Dispose();
         }
 
         // A code is looked up at the registration service, then saved as the current registration (keeping its

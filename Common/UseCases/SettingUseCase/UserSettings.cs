@@ -23,9 +23,9 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
 
         public bool IsKeySettingsDefault { get; set; } = true;
 
-        public bool? CmdToCtrlEnabled { get; set; }
+        public bool? CmdToCtrlEnabled { get; set; } = true;
 
-        public bool? RightClickShortcutEnabled { get; set; }
+        public bool? RightClickShortcutEnabled { get; set; } = true;
 
         public bool OptionToAltEnabled { get; set; }
 

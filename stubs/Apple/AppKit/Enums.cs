@@ -127,6 +127,7 @@ namespace AppKit
     public enum NSTrackingAreaOptions : ulong
     {
         MouseEnteredAndExited = 0x01,
+        MouseMoved = 0x02,
         ActiveInKeyWindow = 0x20,
         ActiveAlways = 0x80,
         InVisibleRect = 0x200

@@ -1,5 +1,6 @@
 // Stand-in for Apple's AppKit binding (.NET for macOS): the application object; Main plays the main nib (the AppDelegate and a main menu) and runs the main loop.
 using Foundation;
+using ObjCRuntime;
 
 namespace AppKit
 {
@@ -61,6 +62,8 @@ namespace AppKit
 
         // The visible windows, the key window last.
         internal List<NSWindow> Windows { get; } = new List<NSWindow>();
+
+        internal NSWindow KeyWindow => _keyWindow;
 
         public static void Init() => _ = SharedApplication;
 
@@ -137,6 +140,29 @@ namespace AppKit
             }
         }
 
+        // With no target the action goes to the key window's first responder; true when the receiver implements it.
+        public bool SendAction(Selector theAction, NSObject theTarget, NSObject sender) =>
+            Runtime.TryInvoke(theTarget ?? _keyWindow?.FirstResponder, theAction.Name, out _, sender);
+
+        // A key event goes through the local monitors, then to the key window: a key down to its views as a key equivalent
+        // first, then to its first responder.
+        internal void SendKeyEvent(NSEvent theEvent)
+        {
+            theEvent = NSEvent.Monitored(theEvent);
+            if (theEvent == null || _keyWindow == null)
+            {
+                return;
+            }
+            if (theEvent.Type == NSEventType.KeyDown && _keyWindow.ContentView?.PerformKeyEquivalent(theEvent) != true)
+            {
+                _keyWindow.FirstResponder?.KeyDown(theEvent);
+            }
+            else if (theEvent.Type == NSEventType.KeyUp)
+            {
+                _keyWindow.FirstResponder?.KeyUp(theEvent);
+            }
+        }
+
         public void EndSheet(NSWindow sheetWindow) => (sheetWindow as NSAlert.AlertPanel)?.Alert.End();
 
         void Stop()
@@ -162,6 +188,11 @@ namespace AppKit
             if (_keyWindow == window)
             {
                 _keyWindow = null;
+                Selectors.Send(window.Delegate, "windowDidResignKey:", window.Notification("NSWindowDidResignKeyNotification"));
+                if (Windows.Count > 0)
+                {
+                    MakeKey(Windows[^1]);
+                }
             }
             StandInConsole.WindowClosed(window);
             if (window is NSAlert.AlertPanel)

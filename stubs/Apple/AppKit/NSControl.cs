@@ -129,6 +129,9 @@ namespace AppKit
         public bool Bordered { get; set; }
         public NSColor ContentTintColor { get; set; }
 
+        // The nib's button type: "check", "radio", or null for a push button.
+        internal string ButtonType { get; set; }
+
         // A button's value is its state, as in AppKit.
         public override string StringValue
         {
@@ -144,7 +147,26 @@ namespace AppKit
 
         internal override string ConsoleValue => Title + (State == NSCellStateValue.On ? " [on]" : "");
 
-        public void PerformClick(NSObject sender) => SendAction();
+        // A click: a check box toggles, a radio button turns on and the others of its group (same superview and action) off, then the action.
+        public void PerformClick(NSObject sender)
+        {
+            if (ButtonType == "check")
+            {
+                State = State == NSCellStateValue.On ? NSCellStateValue.Off : NSCellStateValue.On;
+            }
+            else if (ButtonType == "radio")
+            {
+                foreach (var other in Superview?.Subviews.OfType<NSButton>() ?? Enumerable.Empty<NSButton>())
+                {
+                    if (other.ButtonType == "radio" && other.Action?.Name == Action?.Name)
+                    {
+                        other.State = NSCellStateValue.Off;
+                    }
+                }
+                State = NSCellStateValue.On;
+            }
+            SendAction();
+        }
     }
 
     public class NSPopUpButton : NSButton

@@ -88,31 +88,56 @@ namespace AppKit
         public static void Hide()
         {
         }
+
+        public void Set()
+        {
+        }
     }
 
     public delegate NSEvent LocalEventHandler(NSEvent theEvent);
 
     public class NSEvent : NSObject
     {
-        NSEvent()
+        static readonly List<(NSObject Token, NSEventMask Mask, LocalEventHandler Handler)> _monitors = new List<(NSObject, NSEventMask, LocalEventHandler)>();
+
+        internal NSEvent()
         {
         }
 
-        public static NSEventModifierMask CurrentModifierFlags => 0;
-        public static nuint CurrentPressedMouseButtons => 0;
+        // The keys and buttons that are down: the console's keyboard and mouse set them.
+        public static NSEventModifierMask CurrentModifierFlags { get; internal set; }
+        public static nuint CurrentPressedMouseButtons { get; internal set; }
 
-        public nint ButtonNumber { get; }
-        public bool HasPreciseScrollingDeltas { get; }
-        public ushort KeyCode { get; }
-        public NSEventModifierMask ModifierFlags { get; }
-        public NFloat ScrollingDeltaX { get; }
-        public NFloat ScrollingDeltaY { get; }
-        public NSEventType Type { get; }
+        public nint ButtonNumber { get; internal init; }
+        public string CharactersIgnoringModifiers { get; internal init; } = "";
+        public bool HasPreciseScrollingDeltas { get; internal init; }
+        public ushort KeyCode { get; internal init; }
+        public CGPoint LocationInWindow { get; internal init; }
+        public NSEventModifierMask ModifierFlags { get; internal init; }
+        public NFloat ScrollingDeltaX { get; internal init; }
+        public NFloat ScrollingDeltaY { get; internal init; }
+        public NSEventType Type { get; internal init; }
 
-        public static NSObject AddLocalMonitorForEventsMatchingMask(NSEventMask mask, LocalEventHandler handler) => new NSObject();
-
-        public static void RemoveMonitor(NSObject eventMonitor)
+        public static NSObject AddLocalMonitorForEventsMatchingMask(NSEventMask mask, LocalEventHandler handler)
         {
+            var token = new NSObject();
+            _monitors.Add((token, mask, handler));
+            return token;
+        }
+
+        public static void RemoveMonitor(NSObject eventMonitor) => _monitors.RemoveAll(m => m.Token == eventMonitor);
+
+        // The event after the local monitors of its type, in the order they were added; null once one of them swallows it.
+        internal static NSEvent Monitored(NSEvent theEvent)
+        {
+            foreach (var monitor in _monitors.ToList())
+            {
+                if (theEvent != null && ((ulong)monitor.Mask & (1UL << (int)theEvent.Type)) != 0)
+                {
+                    theEvent = monitor.Handler(theEvent);
+                }
+            }
+            return theEvent;
         }
     }
 
@@ -120,7 +145,17 @@ namespace AppKit
     {
         public NSTrackingArea(CGRect rect, NSTrackingAreaOptions options, NSObject owner, NSDictionary userInfo)
         {
+            Rect = rect;
+            Options = options;
+            Owner = owner;
         }
+
+        internal CGRect Rect { get; }
+        internal NSTrackingAreaOptions Options { get; }
+        internal NSObject Owner { get; }
+
+        // Whether the pointer was inside at the last mouse event.
+        internal bool Inside { get; set; }
     }
 
     public class NSGraphicsContext : NSObject

@@ -88,7 +88,9 @@ namespace AppKit
     {
         readonly List<NSView> _subviews = new List<NSView>();
         internal readonly List<NSLayoutConstraint> _constraints = new List<NSLayoutConstraint>();
+        readonly List<NSTrackingArea> _trackingAreas = new List<NSTrackingArea>();
         CGRect _frame;
+        CGRect? _trackedFrame;
         CGRect? _bounds;
         CALayer _layer;
         NSLayoutXAxisAnchor _leadingAnchor, _trailingAnchor;
@@ -183,12 +185,73 @@ namespace AppKit
         {
         }
 
-        public void AddTrackingArea(NSTrackingArea trackingArea)
+        public void AddTrackingArea(NSTrackingArea trackingArea) => _trackingAreas.Add(trackingArea);
+
+        public void RemoveTrackingArea(NSTrackingArea trackingArea) => _trackingAreas.Remove(trackingArea);
+
+        // The frontmost visible view under the point (in the superview's coordinates).
+        public NSView HitTest(CGPoint point)
         {
+            if (Hidden || !Inside(Frame, point))
+            {
+                return null;
+            }
+            var local = new CGPoint(point.X - Frame.X, point.Y - Frame.Y);
+            return _subviews.AsEnumerable().Reverse().Select(v => v.HitTest(local)).FirstOrDefault(v => v != null) ?? this;
         }
 
-        public void RemoveTrackingArea(NSTrackingArea trackingArea)
+        // The point in this view's coordinates, from the view's (or with none, from the window's).
+        public CGPoint ConvertPointFromView(CGPoint point, NSView view)
         {
+            var from = view?.OriginInWindow ?? default;
+            var to = OriginInWindow;
+            return new CGPoint(point.X + from.X - to.X, point.Y + from.Y - to.Y);
+        }
+
+        CGPoint OriginInWindow => new CGPoint((Superview?.OriginInWindow.X ?? 0) + Frame.X, (Superview?.OriginInWindow.Y ?? 0) + Frame.Y);
+
+        static bool Inside(CGRect rect, CGPoint point) =>
+            point.X >= rect.X && point.Y >= rect.Y && point.X < rect.X + rect.Width && point.Y < rect.Y + rect.Height;
+
+        // The pointer moved to the event's location: views whose frame changed since the last move update their tracking
+        // areas, then the areas' owners get mouseEntered:, mouseExited: and mouseMoved: as the point enters, leaves or moves in them.
+        internal void TrackMouse(NSEvent theEvent)
+        {
+            if (Hidden)
+            {
+                return;
+            }
+            if (_trackedFrame != Frame)
+            {
+                _trackedFrame = Frame;
+                UpdateTrackingAreas();
+            }
+            var point = ConvertPointFromView(theEvent.LocationInWindow, null);
+            foreach (var area in _trackingAreas.ToList())
+            {
+                var owner = area.Owner as NSResponder;
+                var inside = Inside(area.Options.HasFlag(NSTrackingAreaOptions.InVisibleRect) ? Bounds : area.Rect, point);
+                if (inside != area.Inside && area.Options.HasFlag(NSTrackingAreaOptions.MouseEnteredAndExited))
+                {
+                    if (inside)
+                    {
+                        owner?.MouseEntered(theEvent);
+                    }
+                    else
+                    {
+                        owner?.MouseExited(theEvent);
+                    }
+                }
+                area.Inside = inside;
+                if (inside && area.Options.HasFlag(NSTrackingAreaOptions.MouseMoved))
+                {
+                    owner?.MouseMoved(theEvent);
+                }
+            }
+            foreach (var view in Subviews)
+            {
+                view.TrackMouse(theEvent);
+            }
         }
 
         public void AddCursorRect(CGRect aRect, NSCursor cursor)
@@ -196,7 +259,7 @@ namespace AppKit
         }
 
         public virtual bool AcceptsFirstMouse(NSEvent theEvent) => false;
-        public virtual bool PerformKeyEquivalent(NSEvent theEvent) => false;
+        public virtual bool PerformKeyEquivalent(NSEvent theEvent) => Subviews.Any(v => !v.Hidden && v.PerformKeyEquivalent(theEvent));
 
         public virtual void DrawRect(CGRect dirtyRect)
         {

@@ -247,8 +247,11 @@ namespace AppKit
             set => _view = value;
         }
 
+        // The outlets, then the controls that a view built in code (an error view) makes and names.
         internal IEnumerable<(string Name, NSObject Item)> ConsoleItems =>
-            Nib.OutletsOf(this).Concat(_children.SelectMany(c => c.ConsoleItems));
+            Nib.OutletsOf(this).Concat(_children.SelectMany(c => c.ConsoleItems)).Concat((_view?.Subviews ?? Array.Empty<NSView>())
+                .Where(v => v.Identifier == null && !v.Hidden).SelectMany(v => v.GetType().GetProperties().Where(p => typeof(NSView).IsAssignableFrom(p.PropertyType))
+                    .Select(p => (p.Name, (NSObject)p.GetValue(v))).Where(i => v.Subviews.Contains(i.Item2))));
 
         internal IEnumerable<(NSObject Owner, string Selector)> ConsoleActions =>
             Nib.ActionsOf(this).Select(a => ((NSObject)this, a)).Concat(_children.SelectMany(c => c.ConsoleActions));

@@ -13,7 +13,8 @@ namespace AppKit
         const string NamePrefix = "class:";
 
         // What the app's nibs declare beyond their classes and outlets (Nibs.json beside the program): the table-cell
-        // prototypes (identifier -> custom class) and the button connections that the names don't tell (outlet -> action).
+        // prototypes (identifier -> custom class), the button connections that the names don't tell (outlet -> action)
+        // and the check boxes and radio buttons (outlet -> "check" or "radio").
         static readonly NibConnections Declared = NibConnections.Load(Path.Combine(AppContext.BaseDirectory, "Nibs.json"));
         static Dictionary<string, string> CellPrototypes => Declared.CellPrototypes;
         static Dictionary<string, string> ButtonActions => Declared.ButtonActions;
@@ -22,6 +23,7 @@ namespace AppKit
         {
             public Dictionary<string, string> CellPrototypes { get; set; } = new Dictionary<string, string>();
             public Dictionary<string, string> ButtonActions { get; set; } = new Dictionary<string, string>();
+            public Dictionary<string, string> ButtonTypes { get; set; } = new Dictionary<string, string>();
 
             public static NibConnections Load(string path) => File.Exists(path)
                 ? System.Text.Json.JsonSerializer.Deserialize<NibConnections>(File.ReadAllText(path), new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = true })
@@ -126,6 +128,10 @@ namespace AppKit
                         if (item is NSView view)
                         {
                             view.Identifier = property.Name;
+                            if (view is NSButton button)
+                            {
+                                button.ButtonType = Declared.ButtonTypes.GetValueOrDefault(property.Name);
+                            }
                             container?.AddSubview(view);
                             Connect(view, view, outlets, made);
                         }
@@ -148,8 +154,8 @@ namespace AppKit
                 foreach (var selector in actions.ToList())
                 {
                     var key = Simplify(selector);
-                    var button = buttons.FirstOrDefault(b => b.Button.Action == null && (exact ? b.Key == key : Math.Min(b.Key.Length, key.Length) > 3 && (b.Key.Contains(key) || key.Contains(b.Key)))).Button;
-                    if (button != null)
+                    // Every button of that name sends it (radio buttons of one group share an action), else the first that contains it.
+                    foreach (var (_, button) in buttons.Where(b => b.Button.Action == null && (exact ? b.Key == key : Math.Min(b.Key.Length, key.Length) > 3 && (b.Key.Contains(key) || key.Contains(b.Key)))).Take(exact ? buttons.Count : 1).ToList())
                     {
                         button.Target = owner;
                         button.Action = new Selector(selector);

@@ -3,7 +3,7 @@ using Foundation;
 
 namespace AppKit
 {
-    public static class StandInConsole
+    public static partial class StandInConsole
     {
         static readonly Dictionary<string, Action<string[]>> _commands = new Dictionary<string, Action<string[]>>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<object, string> _printed = new Dictionary<object, string>();
@@ -83,6 +83,18 @@ namespace AppKit
                             Console.WriteLine("open: no handler for URLs");
                         }
                         break;
+                    case "close" when rest.Length > 0:
+                        Close(rest);
+                        break;
+                    case "key" when words.Length >= 2:
+                        Key(words);
+                        break;
+                    case "mouse" when words.Length >= 2:
+                        Mouse(words);
+                        break;
+                    case "web" when words.Length >= 2:
+                        Web(words);
+                        break;
                     case "quit":
                         NSApplication.SharedApplication.Terminate(null);
                         break;
@@ -94,7 +106,7 @@ namespace AppKit
                             {
                                 extra = string.Concat(_commands.Keys.Select(k => $", {k} ..."));
                             }
-                            Console.WriteLine($"commands: show, set OUTLET TEXT, click OUTLET, select OUTLET INDEX, menu TITLE, open URL, quit{extra}");
+                            Console.WriteLine($"commands: show, set OUTLET TEXT, click OUTLET, select OUTLET INDEX, menu TITLE, open URL, close TITLE, key CODE [shift] [ctrl] [alt] [cmd], mouse move|down|up X Y [left|right|middle] [MODIFIERS], mouse scroll DY, web FIELD=VALUE ..., quit{extra}");
                         }
                         break;
                 }
@@ -115,6 +127,15 @@ namespace AppKit
                 Print(window, WindowText(window));
             }
         }
+
+        // The window's close button, the keyboard, the mouse and the web page's form: each in its own file.
+        static partial void Close(string title);
+
+        static partial void Key(string[] words);
+
+        static partial void Mouse(string[] words);
+
+        static partial void Web(string[] words);
 
         internal static void WindowClosed(NSWindow window)
         {
@@ -157,6 +178,9 @@ namespace AppKit
             {
                 case NSControl { Enabled: false }:
                     Console.WriteLine($"click: {name} is disabled");
+                    break;
+                case NSButton button:
+                    button.PerformClick(button);
                     break;
                 case NSControl control:
                     control.SendAction();

@@ -4,19 +4,21 @@ namespace WorkSpacesClient.Tests.Authentication
 {
     public class WebLoginPageTests
     {
-        // The web view stand-in loads no page and runs no script: what a user can reach is the page opened on the
-        // directory's login address; signing in on it needs typing into the page, which the console does not offer.
         [Fact]
-        public void ADirectoryWithWebLoginOpensItsLoginPageInTheWebView()
+        public void SignsInOnTheWebLoginPageAndPreparesTheWorkspace()
         {
             using var service = new ServiceRun();
             using var client = new ClientSession(service.Url);
             Journeys.Register(client, "WSLOCAL+WEB456");
+            client.WaitFor("/auth/web/login?registrationCode=WSLOCAL%2BWEB456\\nSign in\\nfields: username, password\" enabled");
 
-            var screen = client.WaitFor("/auth/web/login?registrationCode=WSLOCAL%2BWEB456\" enabled");
+            client.Send("web username=alice password=wrong");
+            client.WaitFor("/auth/web/login\\nIncorrect user name or password. Sign in\\nfields: username, password\" enabled");
+            client.Send("web username=alice password=Passw0rd!");
+            var screen = client.WaitFor(Journeys.SignedInTitle);
 
-            Assert.Contains("WebView WKWebView", screen);
-            Assert.DoesNotContain("RememberMeButton", screen.Substring(screen.LastIndexOf("--- window:")));
+            Assert.Contains("Username NSTextField \"alice\"", screen);
+            Assert.DoesNotContain("Signed in. You can return to WorkSpaces.", client.Screen);
         }
     }
 }

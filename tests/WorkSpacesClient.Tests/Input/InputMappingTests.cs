@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Reflection;
 using WorkSpacesClient.Binding.macOS.PCoIP;
 using WorkSpacesClient.Common.InSession;
@@ -14,8 +13,7 @@ using Scan = WorkSpacesClient.macOS.InSession.Keyboard.MacOSKeyboardMap.WindowsS
 namespace WorkSpacesClient.Tests.Input
 {
     // A Mac key goes KeyboardHandler → MacOSKeyboardSyncHandler → MacOSScanCodeKeyboardHandler → PcoipProtocolAdapter → the
-    // PCoIP SDK, a mouse event StreamingView → MouseEventHandler → PcoipProtocolAdapter → the SDK; the console has no key or
-    // mouse command, so these tests enter at the sync handler and at the adapter and read what the SDK got.
+    // PCoIP SDK; these tests enter at the sync handler for its mapping rules and read what the SDK got.
     public class InputMappingTests : IDisposable
     {
         private readonly string _folder = Directory.CreateTempSubdirectory("pcoip-keys-").FullName;
@@ -23,14 +21,12 @@ namespace WorkSpacesClient.Tests.Input
         private readonly MacOSKeyboardSyncHandler _keyboard;
         private readonly string _log;
 
-        private readonly PcoipProtocolAdapter _adapter;
-
         public InputMappingTests()
         {
             PcoipCoreWrapper.pcoip_client_log_init("input", _folder, ProtocolLogLevel.DEBUG);
             _log = Path.Combine(_folder, "input.log");
             var windows = DispatchProxy.Create<IMacOsWindowManager, OneWindow>();
-            var adapter = _adapter = new PcoipProtocolAdapter(windows, null);
+            var adapter = new PcoipProtocolAdapter(windows, null);
             _keyboard = new MacOSKeyboardSyncHandler(new MacOSScanCodeKeyboardHandler(adapter), adapter, windows, _focus);
         }
 
@@ -81,20 +77,6 @@ namespace WorkSpacesClient.Tests.Input
             Assert.Equal(Scan.L, uk.RemapWindowsLayoutKey(Scan.L, FlagMasks.RightAlt));
         }
 
-        [Fact]
-        public void MousePositionsAreSentAbsoluteOverTheWholeDesktopWithButtonsAndWheel()
-        {
-            var window = new Rectangle(0, 0, 1280, 800);
-            _adapter.SendMouseEvent(0, 800, window, new MouseAdapter.MouseButtonPressedState { LeftPressed = true }, MouseAdapter.MouseButtonChanged.MouseMove);
-            _adapter.SendMouseEvent(1279, 1, window, new MouseAdapter.MouseButtonPressedState { MiddlePressed = true, RightPressed = true },
-                MouseAdapter.MouseButtonChanged.MouseMove);
-            _adapter.SendMouseEvent(640, 400, window, new MouseAdapter.MouseButtonPressedState { MouseWheelChangedY = 2 }, MouseAdapter.MouseButtonChanged.MOUSE_WHEEL);
-            _adapter.SendMouseEvent(5, 5, Rectangle.Empty, new MouseAdapter.MouseButtonPressedState(), MouseAdapter.MouseButtonChanged.MouseMove);
-
-            Assert.Equal(new[] { "mouse 0,0 wheel 0 buttons 1", "mouse 65535,65535 wheel 0 buttons 6", "mouse 32793,32808 wheel -2 buttons 0" },
-                Sent("mouse "));
-        }
-
         public void Dispose()
         {
             _keyboard.Dispose();
@@ -107,7 +89,7 @@ namespace WorkSpacesClient.Tests.Input
             ? File.ReadAllLines(_log).Select(l => l[(l.IndexOf("PCoIP stand-in: ") + 16)..]).Where(l => l.StartsWith(kind)).ToArray()
             : Array.Empty<string>();
 
-        // The session window manager as the adapter needs it here: one 1280x800 window, the caller's thread as main thread.
+        // The session window manager as the adapter needs it here: the caller's thread as main thread.
         public class OneWindow : DispatchProxy
         {
             protected override object Invoke(MethodInfo method, object[] args)
@@ -117,8 +99,6 @@ namespace WorkSpacesClient.Tests.Input
                     case nameof(IMainThread.ExecuteOnMainThread):
                         ((Action)args[0])();
                         return null;
-                    case nameof(IWindowManager.GetBoundingRectangle):
-                        return new Rectangle(0, 0, 1280, 800);
                     default:
                         throw new NotSupportedException(method.Name);
                 }

@@ -95,6 +95,8 @@ namespace WorkSpacesClient.Tests.Registration
             using var service = new ServiceRun();
             using var client = new ClientSession(service.Url, HomeWith(Saved("WSLOCAL+ABC123", null), Saved("WSLOCAL+WEB456", null)));
             client.WaitForLog(Journeys.BeginPreSessionReached);
+            client.Send("menu Change registration code");
+            client.WaitFor("[1] WSLOCAL+WEB456");
 
             client.Send("menu Manage Login Information");
             var dialog = client.WaitFor("KeepMeLoggedInCheckBox NSButton");
@@ -111,6 +113,7 @@ namespace WorkSpacesClient.Tests.Registration
             client.WaitFor("--- window: Remove this registration code?");
             client.Send("click OK");
             client.WaitFor("RegistrationCodesTable NSTableView \"1 rows\"");
+            client.WaitFor("*[0] Office" + Environment.NewLine + "actions:");
             Assert.DoesNotContain("WEB456", File.ReadAllText(SettingsFile(client.Home)));
 
             client.Send("set SaveRegistrationCheckBox 0");
@@ -122,7 +125,7 @@ namespace WorkSpacesClient.Tests.Registration
             Assert.DoesNotContain("ABC123", settings);
         }
 
-        private static string SettingsFile(string home) => Path.Combine(home, ".config", "WorkSpaces", "settings.json");
+        private static string SettingsFile(string home) => Path.Combine(home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "UserSettings.json");
 
         private static string Saved(string code, string alias)
         {

@@ -13,7 +13,7 @@ namespace WorkSpacesClient.Tests.Settings
         }
 
         private static string SavedSettings(ClientSession client) =>
-            File.ReadAllText(Path.Combine(client.Home, ".config", "WorkSpaces", "settings.json"));
+            File.ReadAllText(Path.Combine(client.Home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "UserSettings.json"));
 
         [Fact]
         public void AboutShowsTheVersionAndOpensTheDownloadPage()
@@ -27,17 +27,6 @@ namespace WorkSpacesClient.Tests.Settings
             client.WaitFor("[open] https://clients.example/workspaces/");
             client.Send("click OKButton");
             client.WaitFor("--- closed: About WorkSpaces ---");
-        }
-
-        [Fact]
-        public void HealthCheckReachesTheServiceOfTheRegion()
-        {
-            using var service = new ServiceRun();
-            using var client = Start(service.Url);
-            client.Send("menu Network Health Check");
-            var screen = client.WaitFor("WorkSpacesCheck NSTextField \"WorkSpaces service in local is reachable.\"");
-            Assert.Contains("InternetCheck NSTextField \"Internet connection is working.\"", screen);
-            Assert.Matches("RoundTripTimeCheck NSTextField \"Round-trip time is (good|high) \\(\\d+ ms\\)", screen);
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace WorkSpacesClient.Tests.Updates
         {
             using var service = new ServiceRun();
             var home = Directory.CreateTempSubdirectory("workspaces-home-").FullName;
-            Directory.CreateDirectory(Path.Combine(home, ".config", "WorkSpaces"));
-            File.WriteAllText(Path.Combine(home, ".config", "WorkSpaces", "settings.json"), "{\"LastClientVersion\": \"5.29.0\"}");
+            Directory.CreateDirectory(Path.Combine(home, ".config", "Amazon Web Services", "Amazon WorkSpaces"));
+            File.WriteAllText(Path.Combine(home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "UserSettings.json"), "{\"LastClientVersion\": \"5.29.0\"}");
             using var client = new ClientSession(service.Url, home);
 
             Journeys.Register(client, "WSLOCAL+ABC123");
@@ -21,7 +21,7 @@ namespace WorkSpacesClient.Tests.Updates
             var screen = client.WaitFor(Banner);
             Assert.Contains("SubtitleLabel NSTextField \"If you are interested in finding out what is new, see the release notes\"", screen);
             client.WaitFor($"Sparkle: update 5.31.0 found at {service.Url}/updates/packages/WorkSpaces-5.31.0.pkg");
-            Assert.Contains("\"LastClientVersion\": \"5.30.0\"", File.ReadAllText(Path.Combine(home, ".config", "WorkSpaces", "settings.json")));
+            Assert.Contains("\"LastClientVersion\": \"5.30.0\"", File.ReadAllText(Path.Combine(home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "UserSettings.json")));
             Assert.Equal(0, client.Quit());
         }
 
@@ -35,7 +35,7 @@ namespace WorkSpacesClient.Tests.Updates
 
             var screen = client.WaitFor("SsoLaunchButton NSButton");
             Assert.DoesNotContain("TitleLabel", screen);
-            Assert.Contains("\"LastClientVersion\": \"5.30.0\"", File.ReadAllText(Path.Combine(client.Home, ".config", "WorkSpaces", "settings.json")));
+            Assert.Contains("\"LastClientVersion\": \"5.30.0\"", File.ReadAllText(Path.Combine(client.Home, ".config", "Amazon Web Services", "Amazon WorkSpaces", "UserSettings.json")));
             Assert.Equal(0, client.Quit());
         }
     }

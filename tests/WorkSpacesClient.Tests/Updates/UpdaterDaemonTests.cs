@@ -5,6 +5,7 @@ using WorkSpacesClient.macOS.Updater;
 using WorkSpacesClient.macOS.Updater.AutoUpdate;
 using WorkSpacesClient.macOS.Updater.Configuration;
 using WorkSpacesClient.macOS.Updater.Infrastructure;
+using WorkSpacesClient.macOS.Updater.Util;
 using WorkSpacesClient.macOS.Updater.Validators;
 using WorkSpacesClient.Tests.Driver;
 
@@ -29,7 +30,7 @@ namespace WorkSpacesClient.Tests.Updates
         [Fact]
         public async Task DaemonFindsDownloadsAndVerifiesTheUpdateUntilTheSignerTrustCheck()
         {
-            var info = CheckForUpdates(new Version(1, 0));
+            var info = CheckForUpdates(InstalledVersion());
             Assert.True(info.UpdateAvailable);
             Assert.Equal("5.31.0", info.UpdateVersion);
 
@@ -42,9 +43,25 @@ namespace WorkSpacesClient.Tests.Updates
         }
 
         [Fact]
-        public void NoUpdateWhenTheAppcastVersionIsNotNewer()
+        public void AnAppcastOfferingTheInstalledVersionIsNoUpdate()
         {
-            Assert.False(CheckForUpdates(new Version(5, 31, 0)).UpdateAvailable);
+            Assert.False(CheckForUpdates(InstalledVersion("5.31.0")).UpdateAvailable);
+        }
+
+        [Fact]
+        public void DaemonFollowsTheRegistrationTheClientSaved()
+        {
+            var users = Path.Combine(_folder, "Users");
+            var home = Directory.CreateDirectory(Path.Combine(users, "alice", "Library")).Parent.FullName;
+            // The Apple stand-in keeps Application Support in ~/.config: link it where a Mac has it.
+            Directory.CreateSymbolicLink(Path.Combine(home, "Library", "Application Support"), Path.Combine(home, ".config"));
+            using var client = new ClientSession(_service.Url, home);
+            Journeys.Register(client, "WSLOCAL+ABC123");
+            Assert.Equal(0, client.Quit());
+
+            // The organisation and region name the daemon's custom appcast.
+            var registration = new MacOSUpdaterConfiguration(_config.Device, users).CurrentRegistration;
+            Assert.Equal(("WSLOCAL+ABC123", "Example Corp", "local"), (registration.RegistrationCode, registration.OrgName, registration.Region.Name));
         }
 
         [Fact]
@@ -71,6 +88,15 @@ namespace WorkSpacesClient.Tests.Updates
             Assert.StartsWith("DSA signature does not match", altered.Message);
 
             await Assert.ThrowsAsync<FormatException>(() => new DsaSignatureValidator("not-a-signature").Validate(package));
+        }
+
+        // Reads the version as the daemon reads the installed client's: the built client's Info.plist (5.30.0) in an app bundle,
+        // or that plist with another version.
+        private Version InstalledVersion(string version = "5.30.0")
+        {
+            var contents = Directory.CreateDirectory(Path.Combine(_folder, "WorkSpaces.app", "Contents")).FullName;
+            File.WriteAllText(Path.Combine(contents, "Info.plist"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Info.plist")).Replace("5.30.0", version));
+            return ApplicationVersion.Read(Path.Combine(contents, "Info") + " CFBundleShortVersionString");
         }
 
         private UpdateInformation CheckForUpdates(Version current)

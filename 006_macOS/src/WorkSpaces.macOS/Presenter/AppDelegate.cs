@@ -79,6 +79,8 @@ namespace WorkSpacesClient.macOS
                 crashDetectionHelper.UploadLastCrash();
             }
 
+            _ = Task.Run(_bootstrap.GetContainer().Resolve<Common.UseCases.AutoLogUploadUseCase.LogUploadGateway>().UploadLogsAsync);
+
             IPerformanceCounter perfCounter = _bootstrap.GetContainer().Resolve<IPerformanceCounter>();
             _ = Task.Run(() =>
             {
@@ -120,7 +122,7 @@ namespace WorkSpacesClient.macOS
         {
             _bootstrap = new macOSBootstrap();
 
-            Log.SetUp(WorkSpacesClient.Common.Infrastructure.Diagnostics.LogLevel.DEBUG);
+            Log.SetUp(WorkSpacesClient.Common.Infrastructure.Diagnostics.LogLevel.DEBUG, _bootstrap.GetContainer().Resolve<IDevice>().LogFolder);
             Log.CleanUpLogs(maxNumberOfLogFiles: 30, maxSizeInBytes: 1048576000);
             Log.Info("Target framework " + RuntimeInformation.FrameworkDescription);
 

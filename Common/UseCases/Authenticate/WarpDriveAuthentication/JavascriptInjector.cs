@@ -2,6 +2,6 @@ namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
 {
     public static class JavascriptInjector
     {
-        public static string RetrievePageContent => throw new NotImplementedException();
+        public static string RetrievePageContent => "document.documentElement.outerHTML";
     }
 }

@@ -1,16 +1,14 @@
 using Newtonsoft.Json;
+using WorkSpacesClient.Common.Infrastructure;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
 
 namespace WorkSpacesClient.Common.UseCases.SettingUseCase.SettingPersistenceUseCase
 {
     public class SettingsPersistenceGateway
     {
-        public const string FileName = "settings.json";
-
-        public SettingsPersistenceGateway()
+        public SettingsPersistenceGateway(IDevice device)
         {
-            var applicationData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify);
-            FilePath = Path.Combine(applicationData, "WorkSpaces", FileName);
+            FilePath = Path.Combine(device.AppDataFolder, "UserSettings.json");
         }
 
         public string FilePath { get; }

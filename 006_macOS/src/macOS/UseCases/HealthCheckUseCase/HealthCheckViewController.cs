@@ -157,9 +157,9 @@ public class HealthCheckViewController : BaseViewController<IHealthCheckPresente
         InternetCheck.TextColor = Style.UNKNOWN_HEALTH_CHECK_TEXT_COLOR;
         WorkSpacesCheck.StringValue = LocalizedStrings.CONNECTION_IN_PROGRESS_WORKSPACES;
         WorkSpacesCheck.TextColor = Style.UNKNOWN_HEALTH_CHECK_TEXT_COLOR;
-        TcpCheck.StringValue = LocalizedStrings.CONNECTION_IN_PROGRESS_TCP;
+        TcpCheck.StringValue = string.Format(LocalizedStrings.CONNECTION_IN_PROGRESS_TCP, PORT_TCP);
         TcpCheck.TextColor = Style.UNKNOWN_HEALTH_CHECK_TEXT_COLOR;
-        UdpCheck.StringValue = LocalizedStrings.CONNECTION_IN_PROGRESS_UDP;
+        UdpCheck.StringValue = string.Format(LocalizedStrings.CONNECTION_IN_PROGRESS_UDP, PORT_UDP);
         UdpCheck.TextColor = Style.UNKNOWN_HEALTH_CHECK_TEXT_COLOR;
         RoundTripTimeCheck.StringValue = LocalizedStrings.CONNECTION_IN_PROGRESS_ROUND_TRIP_TIME;
         RoundTripTimeCheck.TextColor = Style.UNKNOWN_HEALTH_CHECK_TEXT_COLOR;

@@ -10,10 +10,10 @@ public class MacOSUpdaterConfiguration
 {
     private const string UPDATES_DIRNAME = "updates";
 
-    public MacOSUpdaterConfiguration(IDevice device)
+    public MacOSUpdaterConfiguration(IDevice device, string usersFolder = null)
     {
         Device = device;
-        CurrentRegistration = FindCurrentRegistration();
+        CurrentRegistration = FindCurrentRegistration(usersFolder ?? Constants.MAC_USERS_DIR);
         Region = CurrentRegistration?.Region ?? Regions.DefaultRegion;
     }
 
@@ -33,19 +33,19 @@ public class MacOSUpdaterConfiguration
 
     public string ClientProcessName => Constants.MAC_CLIENT_PROCESS_NAME;
 
-    private static RegistrationPersistenceDto FindCurrentRegistration()
+    private RegistrationPersistenceDto FindCurrentRegistration(string usersFolder)
     {
-        if (!Directory.Exists(Constants.MAC_USERS_DIR))
+        if (!Directory.Exists(usersFolder))
         {
             return null;
         }
 
-        var settingsFiles = Directory.GetDirectories(Constants.MAC_USERS_DIR)
+        var settingsFiles = Directory.GetDirectories(usersFolder)
             .Select(home => Path.Combine(home, Constants.MAC_USER_SETTINGS_RELATIVE_PATH))
             .Where(File.Exists)
             .OrderByDescending(File.GetLastWriteTimeUtc);
 
-        var persistence = new SettingsPersistenceGateway();
+        var persistence = new SettingsPersistenceGateway(Device);
         foreach (var settingsFile in settingsFiles)
         {
             try

@@ -24,7 +24,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             config.ImageScaling = DcvCocoaScaling.None;
             config.WebUrlPath = brokerResource.DCVTcpGatewayPath?.TrimEnd('/') ?? ""; 
 
-            switch(brokerResource.DCVTransportType)
+            switch(brokerResource.ProxySettings?.UseTCPOnlyForWSP == true ? DcvTransportType.TCP_ONLY : brokerResource.DCVTransportType)
             {
                 case DcvTransportType.QUIC_ONLY:
                     config.TransportSelection = DcvCocoaTransportSelection.Quic;
