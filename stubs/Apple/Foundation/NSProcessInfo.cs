@@ -58,6 +58,8 @@ namespace Foundation
 
         public static NSBundle MainBundle { get; } = new NSBundle(Path.Combine(AppContext.BaseDirectory, "Info.plist"));
 
+        public static NSBundle FromPath(string path) => Directory.Exists(path) ? new NSBundle(Path.Combine(path, "Contents", "Info.plist")) : null;
+
         public NSObject ObjectForInfoDictionary(string key) => _info.TryGetValue(key, out var value) ? new NSString(value) : null;
     }
 
