@@ -13,9 +13,9 @@ namespace WorkSpacesClient.Tests.Authentication
             using var client = new ClientSession(service.Url);
             Journeys.Register(client, "WSLOCAL+ABC123");
 
-            var screen = Journeys.SignIn(client);
+            Journeys.SignIn(client);
 
-            Assert.Contains("Username NSTextField \"alice\"", screen);
+            Assert.Contains("Username NSTextField \"alice\"", client.WaitFor(Journeys.SignedInTitle));
         }
 
         [Fact]

@@ -15,9 +15,9 @@ namespace WorkSpacesClient.Tests.Authentication
             client.Send("web username=alice password=wrong");
             client.WaitFor("/auth/web/login\\nIncorrect user name or password. Sign in\\nfields: username, password\" enabled");
             client.Send("web username=alice password=Passw0rd!");
-            var screen = client.WaitFor(Journeys.SignedInTitle);
+            client.WaitForLog(Journeys.PrepareWorkspaceReached);
 
-            Assert.Contains("Username NSTextField \"alice\"", screen);
+            Assert.Contains("(SNI ws-alice2.", client.WaitFor("pcoip: session"));
             Assert.DoesNotContain("Signed in. You can return to WorkSpaces.", client.Screen);
         }
     }

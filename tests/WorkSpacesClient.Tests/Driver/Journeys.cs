@@ -20,15 +20,17 @@ namespace WorkSpacesClient.Tests.Driver
 
         public const string SsoPageReady = "SsoLaunchButton NSButton \"Continue to sign in\" enabled";
         public const string SignedInTitle = "Preparing your WorkSpace";
+        public const string PrepareWorkspaceReached = "Navigating to Use Case WorkSpacesClient.Common.UseCases.PrepareWorkspaceUseCase.PrepareWorkspacePresenter";
 
         // On the SSO page: continues to the identity provider's page, signs in there as the browser would and hands the
-        // page's workspaces:// answer to the client; returns once the workspace is being prepared.
-        public static string SignIn(ClientSession client, string user = "alice", string password = "Passw0rd!")
+        // page's workspaces:// answer to the client; returns once the workspace is being prepared (a page that a PCoIP
+        // session may pass before it is printed, so the log tells).
+        public static void SignIn(ClientSession client, string user = "alice", string password = "Passw0rd!")
         {
             var (status, answer) = SignInInBrowser(client, user, password);
             Assert.Equal(HttpStatusCode.Redirect, status);
             client.Send($"open {answer}");
-            return client.WaitFor(SignedInTitle);
+            client.WaitForLog(PrepareWorkspaceReached);
         }
 
         // Clicks "Continue to sign in", reads the page the client opened in the browser and submits its form;
