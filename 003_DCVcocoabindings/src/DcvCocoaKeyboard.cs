@@ -7,7 +7,7 @@ namespace DCVcocoabindings {
 	[BaseType (typeof(NSObject))]
 	unsafe partial interface DcvCocoaKeyboard {
 		// -(BOOL)registerShortcut:(DcvCocoaShortcut * _Nonnull)shortcut :(void (^ _Nonnull)(void))handler;
-		[Export ("registerShortcut:handler:")]
+		[Export ("registerShortcut::")]
 		bool RegisterShortcut (DcvCocoaShortcut shortcut, DcvCocoaKeyboardShortcutEventHandler handler);
 
 		// -(void)sendSAS;

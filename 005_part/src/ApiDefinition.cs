@@ -37,6 +37,6 @@ namespace UpsparkleNet
     {
 		[Abstract]
 		[Export ("formatVersion:andVersion:")]
-		void FormatVersion (out string inOutVersionA, out string inOutVersionB);
+		void FormatVersion (ref string inOutVersionA, ref string inOutVersionB);
 	}
 }

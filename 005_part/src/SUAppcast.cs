@@ -27,6 +27,6 @@ namespace UpsparkleNet
 
 		// @property (readonly, copy, nonatomic) SUAppcast * _Nonnull copyWithoutDeltaUpdates __attribute__((ns_returns_retained));
 		[Export ("copyWithoutDeltaUpdates")]
-		SUAppcast CopyWithoutDeltaUpdates { get; }
+		SUAppcast CopyWithoutDeltaUpdates { [return: Release] get; }
 	}
 }

@@ -130,6 +130,9 @@ namespace ObjCRuntime
         public Type DelegateType { get; }
     }
 
+    [AttributeUsage(AttributeTargets.ReturnValue)]
+    public sealed class ReleaseAttribute : Attribute { }
+
     [AttributeUsage(AttributeTargets.Delegate | AttributeTargets.Method)]
     public sealed class UserDelegateTypeAttribute : Attribute
     {

@@ -89,7 +89,9 @@ namespace CrashManager
 						WillSetUpCrashHandlers ();
 						try {
 							EnableCrashReportingUnsafe (crashManager);
-							RegisterUncaughtExceptionHandler (crashEventHandler);
+							if (enabled) {
+								RegisterUncaughtExceptionHandler (crashEventHandler);
+							}
 						} finally {
 							DidSetUpCrashHandlers ();
 						}

@@ -198,8 +198,10 @@ public class ClientAutoUpdater
 
             return _currentState.UpdateInformation.UpdateAvailable;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            Log.Error("Failed to check for updates: " + ex.Message);
+            Metric.Emit(Operation.Auto, MetricResult.Failure);
             return false;
         }
     }
@@ -224,14 +226,14 @@ public class ClientAutoUpdater
         {
             using (var client = new HttpClient())
             {
-                var response = client.GetAsync(customAppcastURL).Result;
+                var response = client.GetAsync(customAppcastURL).GetAwaiter().GetResult();
                 if (response.IsSuccessStatusCode)
                 {
                     status = CommonConstants.CustomOverride.OverideStatus.OverideExists;
                 }
             }
         }
-        catch (HttpRequestException ex)
+        catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
         {
             Log.Debug("Network exception occured while checking for Update {0}", ex.Message);
             Metric.Emit(Operation.Auto, MetricName.CheckUpdatesNetworkFail, 1, new KeyValuePair<Dimension, string>(Dimension.Reason, ex.Message));

@@ -154,7 +154,7 @@ namespace Photon.DataChannel.Messages
       var tmp149 = new StringBuilder("RemoveApplicationsMessage(");
       if((Ids != null))
       {
-        tmp149.Append(", Ids: ");
+        tmp149.Append("Ids: ");
         Ids.ToString(tmp149);
       }
       tmp149.Append(')');

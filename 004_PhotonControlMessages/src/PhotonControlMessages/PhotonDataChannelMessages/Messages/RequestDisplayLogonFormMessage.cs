@@ -363,7 +363,7 @@ namespace Photon.DataChannel.Messages
     public override string ToString()
     {
       var tmp37 = new StringBuilder("RequestDisplayLogonFormMessage(");
-      tmp37.Append(", HasActiveConsoleSession: ");
+      tmp37.Append("HasActiveConsoleSession: ");
       HasActiveConsoleSession.ToString(tmp37);
       if((ActiveConsoleSession != null) && __isset.activeConsoleSession)
       {
