@@ -64,6 +64,10 @@ namespace WorkSpacesClient.Common.UseCases.SettingUseCase
 
         public void RemoveRegistration(string registrationCode)
         {
+            if (_unsavedRegistration?.RegistrationCode == registrationCode)
+            {
+                _unsavedRegistration = null;
+            }
             Settings.Registrations.RemoveAll(r => r.RegistrationCode == registrationCode);
             SaveUserSettings(Settings);
         }

@@ -49,5 +49,24 @@ namespace WorkSpacesClient.Tests.Authentication
             Assert.Contains("ActionLink NSButton \"Change registration code\"", errorPage);
             client.WaitFor(Journeys.SsoPageReady);
         }
+
+        [Fact]
+        public void AnAnswerToASignInThatThisRunDidNotStartIsRefused()
+        {
+            using var service = new ServiceRun();
+            string answer;
+            using (var earlier = new ClientSession(service.Url))
+            {
+                Journeys.Register(earlier, "WSLOCAL+ABC123");
+                answer = Journeys.SignInInBrowser(earlier, "alice", "Passw0rd!").Location;
+            }
+            using var client = new ClientSession(service.Url);
+            client.WaitFor("RegisterButton NSButton");
+
+            client.Send($"open {answer}");
+
+            client.WaitFor("We couldn't sign you in.");
+            Assert.DoesNotContain(Journeys.PrepareWorkspaceReached, client.Log);
+        }
     }
 }

@@ -139,7 +139,9 @@ namespace WorkSpacesClient.Common.UseCases.Authenticate.WarpDriveAuthentication
 
         public bool ShouldStopNavigating(Uri url)
         {
-            return url.AbsolutePath == CompletePath && HttpUtility.ParseQueryString(url.Query)["code"] != null;
+            return Uri.Compare(url, _authenticateInteractor.ServiceUri(CompletePath), UriComponents.SchemeAndServer, UriFormat.Unescaped,
+                    StringComparison.OrdinalIgnoreCase) == 0
+                && url.AbsolutePath == CompletePath && HttpUtility.ParseQueryString(url.Query)["code"] != null;
         }
 
         public void WebPageNavigating(Uri url)

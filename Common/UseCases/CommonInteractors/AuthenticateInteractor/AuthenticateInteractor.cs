@@ -53,7 +53,7 @@ namespace WorkSpacesClient.Common.UseCases.CommonInteractors.AuthenticateInterac
         // The browser came back with workspaces://…?code=…&state=…: the code is exchanged for a session.
         public Task CompleteSsoAsync(StartUpConfigDto dto)
         {
-            if (_pendingSsoState != null && dto.SsoState != _pendingSsoState)
+            if (_pendingSsoState == null || dto.SsoState != _pendingSsoState)
             {
                 throw new AuthenticateException(null, "The sign-in answer does not belong to the sign-in that was started");
             }

@@ -1,4 +1,5 @@
 using WorkSpacesClient.Common.Infrastructure;
+using WorkSpacesClient.Common.Services.Localization;
 using WorkSpacesClient.Common.UseCases.CommonGateways.WsBroker.PerformResourceAction;
 
 namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.SwitchRunningModeUseCase
@@ -37,7 +38,13 @@ namespace WorkSpacesClient.Common.UseCases.SelfServiceUseCase.SwitchRunningModeU
             try
             {
                 var details = await _selfServiceInteractor.RefreshAsync();
-                Output.SetRunningModeList(Enum.GetNames<RunningMode>().ToList(), SelfServiceInteractor.ToRunningMode(details.RunningMode).Value);
+                var runningMode = SelfServiceInteractor.ToRunningMode(details.RunningMode);
+                if (runningMode == null)
+                {
+                    Output.ShowErrorWithoutRetry(LocalizedStrings.SELF_SERVICE_ERROR_GENERIC);
+                    return;
+                }
+                Output.SetRunningModeList(Enum.GetNames<RunningMode>().ToList(), runningMode.Value);
             }
             catch (ResourceActionException e)
             {
