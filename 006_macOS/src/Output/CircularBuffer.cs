@@ -5,6 +5,7 @@ public class CircularBuffer {
     private readonly int _size;
     private int _writeIndex { get; set; }
     private int _readIndex { get; set; }
+    private int _unreadCount;
 
     public CircularBuffer(int size) {
         _buffer = new byte[size];
@@ -15,8 +16,9 @@ public class CircularBuffer {
 
     public void AddBytes(byte[] bytes, int writeSize) {
         lock (_buffer) {
-            if (_writeIndex < _readIndex) {
+            if (_unreadCount < 0) {
                 _writeIndex = _readIndex;
+                _unreadCount = 0;
             }
 
             for (var i = 0; i < writeSize; i++) {
@@ -24,6 +26,7 @@ public class CircularBuffer {
 
                 _writeIndex = (_writeIndex + 1) % _size;
             }
+            _unreadCount = Math.Min(_unreadCount + writeSize, _size);
         }
     }
 
@@ -37,6 +40,7 @@ public class CircularBuffer {
                 _buffer[_readIndex] = 0;
                 _readIndex = (_readIndex + 1) % _size;
             }
+            _unreadCount -= size;
         }
 
         return output;

@@ -6,6 +6,7 @@ using WorkSpacesClient.Common.Protocol.ProtocolAdapter;
 using WorkSpacesClient.macOS.InSession.IMacOsWindowManagerInterface;
 using WorkSpacesClient.macOS.InSession.Keyboard;
 using WorkSpacesClient.macOS.InSession.Keyboard.WindowsOSKeys;
+using WorkSpacesClient.macOS.InSession.Mouse;
 using WorkSpacesClient.macOS.InSession.ProtocolAdapter;
 using Keys = WorkSpacesClient.macOS.InSession.Keyboard.MacOSKeyboardMap.MacKeyCodes;
 using Scan = WorkSpacesClient.macOS.InSession.Keyboard.MacOSKeyboardMap.WindowsScanCodes;
@@ -18,6 +19,7 @@ namespace WorkSpacesClient.Tests.Input
     {
         private readonly string _folder = Directory.CreateTempSubdirectory("pcoip-keys-").FullName;
         private readonly FocusEvent _focus = new FocusEvent();
+        private readonly PcoipProtocolAdapter _adapter;
         private readonly MacOSKeyboardSyncHandler _keyboard;
         private readonly string _log;
 
@@ -26,8 +28,8 @@ namespace WorkSpacesClient.Tests.Input
             PcoipCoreWrapper.pcoip_client_log_init("input", _folder, ProtocolLogLevel.DEBUG);
             _log = Path.Combine(_folder, "input.log");
             var windows = DispatchProxy.Create<IMacOsWindowManager, OneWindow>();
-            var adapter = new PcoipProtocolAdapter(windows, null);
-            _keyboard = new MacOSKeyboardSyncHandler(new MacOSScanCodeKeyboardHandler(adapter), adapter, windows, _focus);
+            _adapter = new PcoipProtocolAdapter(windows, null);
+            _keyboard = new MacOSKeyboardSyncHandler(new MacOSScanCodeKeyboardHandler(_adapter), _adapter, windows, _focus);
         }
 
         [Fact]
@@ -77,6 +79,32 @@ namespace WorkSpacesClient.Tests.Input
             Assert.Equal(Scan.L, uk.RemapWindowsLayoutKey(Scan.L, FlagMasks.RightAlt));
         }
 
+        // German layout: right Option + L goes down as Q (the @ sign); Option let go first, L still goes up as Q.
+        [Fact]
+        public void AKeyGoesUpAsTheScanCodeItWentDownWith()
+        {
+            var handler = new MacOSScanCodeKeyboardHandler(_adapter);
+            var layout = typeof(MacOSScanCodeKeyboardHandler).GetField("_windowsKeyboardAdapter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(handler);
+            layout.GetType().GetField("_currentKeyHandler", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layout, new DEKeyHandler());
+
+            handler.SendMacKeyCodeDown(Keys.L, FlagMasks.RightAlt);
+            handler.SendMacKeyCodeUp(Keys.L, 0);
+
+            Assert.Equal(new[] { "key 0x10 DOWN", "key 0x10 UP" }, KeysSent());
+        }
+
+        // A monochrome cursor 32 pixels wide has no padding at the end of its mask rows; it is set on the session window.
+        [Fact]
+        public void AMaskedCursorAMultipleOf32PixelsWideIsSet()
+        {
+            var windows = DispatchProxy.Create<IMacOsWindowManager, OneWindow>();
+            var shape = new ShapeData { ShapeDataType = ShapeDataType.MonochromeCursor, Width = 32, Height = 32, AndDepth = 1, Data = new byte[2 * 32 * 4] };
+
+            CursorManager.CreateMaskedCursor(shape, windows);
+
+            Assert.Equal(new[] { "32x32" }, ((OneWindow)(object)windows).Cursors);
+        }
+
         public void Dispose()
         {
             _keyboard.Dispose();
@@ -89,15 +117,20 @@ namespace WorkSpacesClient.Tests.Input
             ? File.ReadAllLines(_log).Select(l => l[(l.IndexOf("PCoIP stand-in: ") + 16)..]).Where(l => l.StartsWith(kind)).ToArray()
             : Array.Empty<string>();
 
-        // The session window manager as the adapter needs it here: the caller's thread as main thread.
+        // The session window manager as the adapter needs it here: the caller's thread as main thread; the cursors set.
         public class OneWindow : DispatchProxy
         {
+            public List<string> Cursors { get; } = new List<string>();
+
             protected override object Invoke(MethodInfo method, object[] args)
             {
                 switch (method.Name)
                 {
                     case nameof(IMainThread.ExecuteOnMainThread):
                         ((Action)args[0])();
+                        return null;
+                    case nameof(IMacOsWindowManager.SetCursor):
+                        Cursors.Add($"{args[1]}x{args[2]}");
                         return null;
                     default:
                         throw new NotSupportedException(method.Name);

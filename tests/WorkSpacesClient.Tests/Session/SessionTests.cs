@@ -100,6 +100,23 @@ namespace WorkSpacesClient.Tests.Session
             Assert.DoesNotContain(SessionEnded, screen);
         }
 
+        // The server keeps streaming two heads to the one session window: after the retries the session ends on that
+        // mismatch, and nothing is mapped to the windows it closed.
+        [Fact]
+        public void AServerLayoutThatKeepsMismatchingTheWindowsEndsTheSession()
+        {
+            using var service = new ServiceRun();
+            using var client = new ClientSession(service.Url);
+            Journeys.StartSession(client);
+
+            for (var i = 0; i < 6; i++)
+            {
+                client.Send("dcv layout 1280x800 1280x800+1280+0");
+            }
+            var screen = client.WaitFor("Your displays could not be matched with your WorkSpace's display layout.");
+            Assert.DoesNotContain("Exception", screen);
+        }
+
         [Fact]
         public void RebuildEndsTheSessionFollowsTheWorkspaceAndReconnects()
         {

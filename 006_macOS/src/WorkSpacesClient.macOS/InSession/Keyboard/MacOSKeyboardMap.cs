@@ -116,7 +116,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			mapping.Add(MacKeyCodes.Keypad8NumLockOff, WindowsScanCodes.Up);
 			mapping.Add(MacKeyCodes.Keypad9NumLockOff, WindowsScanCodes.PageUp);
 			mapping.Add(MacKeyCodes.KeypadPeriodNumLockOff, WindowsScanCodes.Delete);
-			mapping.Add(MacKeyCodes.KeypadEquals, WindowsScanCodes.Keypad5);
+			mapping.Add(MacKeyCodes.KeypadEquals, WindowsScanCodes.EqualTo);
 			mapping.Add(MacKeyCodes.UpArrow, WindowsScanCodes.Up);
 			mapping.Add(MacKeyCodes.DownArrow, WindowsScanCodes.Down);
 			mapping.Add(MacKeyCodes.LeftArrow, WindowsScanCodes.Left);
@@ -164,7 +164,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			keyCodeMapping.Add(MacKeyCodes.Y, WindowsVirtualKeyCodes.Y);
 			keyCodeMapping.Add(MacKeyCodes.Z, WindowsVirtualKeyCodes.Z);
 			keyCodeMapping.Add(MacKeyCodes.Return, WindowsVirtualKeyCodes.Enter);
-			keyCodeMapping.Add(MacKeyCodes.Delete, WindowsVirtualKeyCodes.Delete);
+			keyCodeMapping.Add(MacKeyCodes.Delete, WindowsVirtualKeyCodes.Backspace);
 		}
 
 		public static bool IsExtended(ushort keycode) {
@@ -240,6 +240,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			public static uint Z = 0x5A;
 			public static uint Enter = 0x0D;
 			public static uint Delete = 0x2E;
+			public static uint Backspace = 0x08;
 		}
 
 		#endregion

@@ -7,6 +7,8 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 	public class MacOSScanCodeKeyboardHandler : IMacOSKeyboardEventHandler {
 		protected IKeyboardEventProtocolAdapter _keyboardEventProtocolAdapter;
 		private WindowsKeyboardAdapter _windowsKeyboardAdapter;
+		// The scan code each held key went down with: its key-up sends the same one whatever the modifiers are by then.
+		private readonly Dictionary<ushort, uint> _pressedScanCodes = new Dictionary<ushort, uint>();
 
 		public MacOSScanCodeKeyboardHandler(IKeyboardEventProtocolAdapter keyboardEventProtocolAdapter) {
 			_keyboardEventProtocolAdapter = keyboardEventProtocolAdapter;
@@ -21,6 +23,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 
 			var scancode = MacOSKeyboardMap.Get(keycode);
 			scancode = _windowsKeyboardAdapter.RemapWindowsLayoutKey(scancode, flagModifier);
+			_pressedScanCodes[keycode] = scancode;
 			var extended = MacOSKeyboardMap.IsExtended(keycode);
 			_keyboardEventProtocolAdapter.ScanCodeDown(scancode, extended);
 		}
@@ -32,7 +35,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			}
 
 			var scancode = MacOSKeyboardMap.Get(keycode);
-			scancode = _windowsKeyboardAdapter.RemapWindowsLayoutKey(scancode, flagModifier);
+			scancode = _pressedScanCodes.Remove(keycode, out var pressedScanCode) ? pressedScanCode : _windowsKeyboardAdapter.RemapWindowsLayoutKey(scancode, flagModifier);
 			var extended = MacOSKeyboardMap.IsExtended(keycode);
 			_keyboardEventProtocolAdapter.ScanCodeUp(scancode, extended);
 		}

@@ -31,7 +31,7 @@ namespace WorkSpacesClient.macOS.InSession.InSessionVC
             Layer.BackgroundColor = new CGColor(1, 1, 1);
 
             //configure mouse hover rectangle (needs to be set on backing view rather than base window content view for some reason)
-            NSTrackingArea trackingArea = new NSTrackingArea(Frame, NSTrackingAreaOptions.ActiveInKeyWindow | NSTrackingAreaOptions.MouseEnteredAndExited, this, null);
+            NSTrackingArea trackingArea = new NSTrackingArea(Bounds, NSTrackingAreaOptions.ActiveInKeyWindow | NSTrackingAreaOptions.MouseEnteredAndExited | NSTrackingAreaOptions.InVisibleRect, this, null);
             AddTrackingArea(trackingArea);
             TranslatesAutoresizingMaskIntoConstraints = false;
 

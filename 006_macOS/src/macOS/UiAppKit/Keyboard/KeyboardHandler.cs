@@ -167,7 +167,6 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard
             {
                 flagMask &= ~FlagMasks.LeftCommand;
                 flagMask |= FlagMasks.LeftControl;
-                return flagMask;
             }
 
             if ((flagMask & FlagMasks.RightCommand) == FlagMasks.RightCommand)

@@ -45,7 +45,7 @@ namespace WorkSpacesClient.macOS.InSession.Mouse
             var xor = data.Skip(data.Length / 2).Select(ReverseBits).ToArray();
             
             //number of bits skipped at the end of every mask row
-            var offset = 32 - (width % 32);
+            var offset = (32 - width % 32) % 32;
 
             if ((long)(height - 1) * (width + offset) + width > (long)mask.Length * 8)
                 return;

@@ -225,8 +225,8 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                 // If we are currently reconnecting we continue trying
                 if (State == ProtocolState.Reconnecting && ContinueReconnecting(code))
                 {
-                    Log.Error("Unable to connect with endpoint {endpoint} ({code}: {connectionError}), session ID: {sessionID}, is reconnection: {true}",
-                        code, connectionError, BrokerResource.SessionId);
+                    Log.Error("Unable to connect with endpoint {endpoint} ({code}: {connectionError}), session ID: {sessionID}, is reconnection: true",
+                        _connectionConfiguration.CurrentEndpoint.ToString(), code, connectionError, BrokerResource.SessionId);
                     Log.Info("Attempting another reconnect after {AutoReconnectDelayMs} ms", AutoReconnectDelayMs);
                     _cancellationTokenSource.Token.WaitHandle.WaitOne(AutoReconnectDelayMs);
                     if (!_cancellationTokenSource.IsCancellationRequested)
@@ -244,6 +244,8 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                             Log.Error("Unable to connect with endpoint {endpoint} ({code}: {connectionError}), session ID: {sessionID}, is reconnection: false",
                                 _connectionConfiguration.CurrentEndpoint.ToString(), code, connectionError, BrokerResource.SessionId);
                             _connectionConfiguration = _dcvConfigurationFactory.Create(BrokerResource, _connectionConfiguration.RemainingEndpoints);
+                            gwToken = _connectionConfiguration.GwToken;
+                            SetReconnectProviderCustomChannel();
                             Log.Info("Falling back to next endpoint: {endpoint}", _connectionConfiguration.CurrentEndpoint.ToString());
                             _fallbackCount++;
                             DCVConnect();
@@ -457,6 +459,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             _reconnectTokenProvider.Dispose();
             _gwTokenRefresher.NewTokenAvailable -= OnNewGatewayTokenAvailable;
             _gwTokenRefresher.Dispose();
+            (_windowManager.Settings as SettingsInteractor).SettingsSaved -= OnKeySettingsChangedEvent;
             DisposeObservers();
             DeleteKeyboardShortcuts();
             _dcvCocoaClient.Dispose();
@@ -690,6 +693,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                 _windowManager.CloseInSession(DisconnectReason.FailedMapTopology, "Mismatched local and remote display layout.");
                 State = ProtocolState.Disconnected;
                 MetricJournal.EmitDisconnectMetric((int)DisconnectReason.FailedMapTopology, "2.0.0.11", WorkSpacesClient.Common.Entity.Protocols.DCV);
+                return;
             }
             List<Topology> topologies = _topologyMapper.DisplayHeadToTopology(displayLayout.Heads);
             _protocolMetricsCalculator.LatestTopology = topologies;

@@ -228,8 +228,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
                 _pinSetupAlert.AccessoryView = customView;
             }
 
-            if(!string.IsNullOrWhiteSpace(errorMessage))
-                _pinSetupAlert.InformativeText = errorMessage;
+            _pinSetupAlert.InformativeText = string.IsNullOrWhiteSpace(errorMessage) ? LocalizedStrings.WEBAUTHN_PIN_SETUP_INFO_TEXT : errorMessage;
 
             _showOverlay.Invoke();
 

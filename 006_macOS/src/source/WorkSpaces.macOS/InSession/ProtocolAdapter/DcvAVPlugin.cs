@@ -73,7 +73,9 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
 
             if (_attachedWebcam != null)
             {
+                // Back to started, the webcam is no longer attached: attach it again.
                 deviceName = _attachedWebcam.Name;
+                _attachedWebcam = null;
             }
 
             DcvCocoaWebcamDevice newSelectedDevice = Webcam?.Devices?.FirstOrDefault(d => d.Name == deviceName);

@@ -50,7 +50,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
 
                 config.QuicPort = endpoint.port;
                 config.WebPort = ushort.TryParse(endpoint.tcpPort, out ushort gwTcpPort) ? gwTcpPort : endpoint.port;
-                config.TransportSelection = endpoint.transport.ToUpper(CultureInfo.InvariantCulture) == DcvGatewayType.Tcp.ToString()
+                config.TransportSelection = endpoint.transport.ToUpper(CultureInfo.InvariantCulture) == DcvGatewayType.Tcp.ToString().ToUpper(CultureInfo.InvariantCulture)
                     ? DcvCocoaTransportSelection.Tcp
                     : DcvCocoaTransportSelection.Quic;
                 config.Host = endpoint.hostname;
