@@ -34,6 +34,9 @@ namespace WorkSpacesClient.macOS
         [DllImport("/System/Library/Frameworks/IOKit.framework/IOKit", EntryPoint = "IOObjectRelease")]
         public static extern int IOObjectRelease(uint o);
 
+        [DllImport("/System/Library/Frameworks/CoreFoundation.framework/CoreFoundation", EntryPoint = "CFRelease")]
+        public static extern void CFRelease(nint cf);
+
         private const string IO_PLATFORM_EXPERT_DEVICE = "IOPlatformExpertDevice";
         private const string IO_PLATFORM_UUID = "IOPlatformUUID";
         private const uint MASTER_PORT = 0;
@@ -56,7 +59,7 @@ namespace WorkSpacesClient.macOS
             string serialNumber = null;
             try
             {
-                serialNumber = NetworkInterface.GetAllNetworkInterfaces().Where(nic => nic.OperationalStatus == OperationalStatus.Up).Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault();
+                serialNumber = NetworkInterface.GetAllNetworkInterfaces().Where(nic => nic.OperationalStatus == OperationalStatus.Up).Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault(address => !string.IsNullOrEmpty(address));
             }
             catch (NetworkInformationException e)
             {
@@ -91,6 +94,7 @@ namespace WorkSpacesClient.macOS
                     if (cfProperty != IntPtr.Zero)
                     {
                         guid = NSString.FromHandle(cfProperty);
+                        CFRelease(cfProperty);
                     }
 
                     IOObjectRelease(service); //force memory management on the C# side

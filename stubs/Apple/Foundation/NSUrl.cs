@@ -24,7 +24,7 @@ namespace Foundation
         // As NSURL: a URL that is not hierarchical (about:blank, mailto:…) has no path.
         public string Path => !Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? _url : _url.Contains("//") ? Uri.UnescapeDataString(uri.AbsolutePath) : null;
 
-        internal string Host => Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? uri.Host : null;
+        public string Host => Uri.TryCreate(_url, UriKind.Absolute, out var uri) ? uri.Host : null;
 
         public override string ToString() => _url;
     }

@@ -39,16 +39,49 @@ namespace WebKit
         internal readonly Dictionary<string, IWKScriptMessageHandler> _handlers = new Dictionary<string, IWKScriptMessageHandler>();
 
         public void AddScriptMessageHandler(IWKScriptMessageHandler scriptMessageHandler, string name) => _handlers[name] = scriptMessageHandler;
+
+        public void RemoveScriptMessageHandler(string name) => _handlers.Remove(name);
+    }
+
+    // The cookies the web views keep; each answer comes on the main thread.
+    public class WKHttpCookieStore : NSObject
+    {
+        public void GetAllCookies(Action<NSHttpCookie[]> completionHandler)
+        {
+            var cookies = WKWebView._cookies.GetAllCookies().Where(c => !c.Expired).Select(c => new NSHttpCookie(c.Name, c.Value, c.Path, c.Domain)).ToArray();
+            MainLoop.Post(() => completionHandler(cookies));
+        }
+
+        public void DeleteCookie(NSHttpCookie cookie, Action completionHandler)
+        {
+            foreach (var stored in WKWebView._cookies.GetAllCookies().Where(c => c.Name == cookie.Name && c.Domain == cookie.Domain && c.Path == cookie.Path))
+            {
+                stored.Expired = true;
+            }
+            if (completionHandler != null)
+            {
+                MainLoop.Post(completionHandler);
+            }
+        }
+    }
+
+    public class WKWebsiteDataStore : NSObject
+    {
+        internal static readonly WKWebsiteDataStore Default = new WKWebsiteDataStore();
+
+        public WKHttpCookieStore HttpCookieStore { get; } = new WKHttpCookieStore();
     }
 
     public class WKWebViewConfiguration : NSObject
     {
         public WKUserContentController UserContentController { get; } = new WKUserContentController();
+        public WKWebsiteDataStore WebsiteDataStore { get; } = WKWebsiteDataStore.Default;
     }
 
     public class WKWebView : NSView
     {
-        static readonly HttpClient _http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseProxy = false });
+        internal static readonly CookieContainer _cookies = new CookieContainer();
+        static readonly HttpClient _http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseProxy = false, CookieContainer = _cookies });
         WKNavigation _navigation;
         string _html = "";
 

@@ -77,6 +77,7 @@ public class BaseViewController<TPresenterInput> : NSViewController where TPrese
             }
             disposedValue = true;
         }
+        base.Dispose(disposing);
     }
 
     #endregion

@@ -210,7 +210,7 @@ namespace WorkSpacesClient.macOS.UseCases.SmartCardPinUseCase
             SmartCardPinTitle.StringValue = LocalizedStrings.TITLE_PRE_SESSION_HEALTHY;
             SmartCardPinInputLabel.StringValue = LocalizedStrings.SMARTCARD_PIN_PAGE_ENTER_PIN_MSG;
             SmartCardPinDescription.StringValue = LocalizedStrings.SMARTCARD_PIN_PAGE_LOG_IN_MSG;
-            SmartCardPinSubmitButton.StringValue = LocalizedStrings.SMARTCARD_PIN_PAGE_SUBMIT;
+            SmartCardPinSubmitButton.Title = LocalizedStrings.SMARTCARD_PIN_PAGE_SUBMIT;
             PinOutlet.PlaceholderString = LocalizedStrings.SMART_CARD_PIN_HINT_TEXT;
             NeedHelpLabel.StringValue = LocalizedStrings.SMARTCARD_PIN_PAGE_HELP_TITLE;
         }

@@ -20,12 +20,12 @@ public class ErrorViewController : BaseWorkspaceStatusViewController<IErrorPrese
 {
     private NSImage _statusIcon;
 
-    public ErrorViewController(ObjCRuntime.NativeHandle handle)
+    public ErrorViewController(ObjCRuntime.NativeHandle handle) : base(handle)
     {
         Initialize();
     }
     [Export("initWithCoder:")]
-    public ErrorViewController(NSCoder coder)
+    public ErrorViewController(NSCoder coder) : base(coder)
     {
         Initialize();
     } 

@@ -118,7 +118,7 @@ public class RegistrationViewController : BaseViewController<IRegistrationPresen
             else if (platformAssets?.IsCoBranded == true && File.Exists(platformAssets.WorkSpaceBrandedUrlFullPath))
             {
                 Metric.Emit(Operation.None, MetricName.CobrandingWorkspaceLocalStorage);
-                Logo.Image = NSImage.ImageNamed(platformAssets.WorkSpaceBrandedUrlFullPath);
+                Logo.Image = new NSImage(platformAssets.WorkSpaceBrandedUrlFullPath);
             }
             else
                 Logo.Image = NSImage.ImageNamed("WSLogo");

@@ -191,7 +191,7 @@ namespace WorkSpacesClient.macOS.UseCases.BaseWorkspaceStatusUseCase
             if (platformAssets?.IsCoBranded == true && File.Exists(platformAssets.WorkSpaceBrandedUrlFullPath))
             {
                 Metric.Emit(Operation.scopeNone, MetricName.ClientBrandedCorporate, value: 1);
-                LogoImageView.Image = NSImage.ImageNamed(platformAssets.WorkSpaceBrandedUrlFullPath);
+                LogoImageView.Image = new NSImage(platformAssets.WorkSpaceBrandedUrlFullPath);
             }
             else
             {

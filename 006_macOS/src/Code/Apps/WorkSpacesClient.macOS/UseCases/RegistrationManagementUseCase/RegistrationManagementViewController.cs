@@ -128,7 +128,7 @@ namespace WorkSpacesClient.macOS.UseCases.RegistrationManagementUseCase
             var currentlySelectedEntry = (int)RegistrationCodesTable.SelectedRow;
             if (currentlySelectedEntry != -1 && currentlySelectedEntry < _cachedRegistrationCodes.Count())
             {
-                RegistrationManagementTableCellView cell = (RegistrationManagementTableCellView)RegistrationCodesTable.GetView(0, currentlySelectedEntry, false);
+                RegistrationManagementTableCellView cell = (RegistrationManagementTableCellView)RegistrationCodesTable.GetView(0, currentlySelectedEntry, true);
 				cell.WantsLayer = true;
                 cell.Layer.BorderWidth = Style.TABLE_CELL_BORDER_WIDTH_NORMAL;
                 cell.Layer.BackgroundColor = Style.TABLE_CELL_BACKGROUND_NORMAL.CGColor;
@@ -364,6 +364,7 @@ namespace WorkSpacesClient.macOS.UseCases.RegistrationManagementUseCase
                     else
                     {
                         sender.State = NSCellStateValue.On;
+                        SetTableTitle();
                     }
                 }));
             }
@@ -454,7 +455,7 @@ namespace WorkSpacesClient.macOS.UseCases.RegistrationManagementUseCase
 
             if (RegistrationCodesTable.SelectedRow >= 0)
             {
-                var selectedCell = (RegistrationManagementTableCellView)RegistrationCodesTable.GetView(0, (int)RegistrationCodesTable.SelectedRow, false);
+                var selectedCell = (RegistrationManagementTableCellView)RegistrationCodesTable.GetView(0, (int)RegistrationCodesTable.SelectedRow, true);
                 var currentAliasName = selectedCell.Alias.StringValue;
                 var newAliasName = string.IsNullOrEmpty(DescriptionInput.StringValue) ? RegistrationCode.StringValue : DescriptionInput.StringValue;
                 if (currentAliasName != newAliasName)

@@ -159,6 +159,10 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
         public async Task<SecureString> RetrievePasswordAsync(string js)
         {
             var authValue = await EvaluateJavaScriptAsync(js);
+            if (authValue == null)
+            {
+                return null;
+            }
             var password = new SecureString();
             foreach (char c in authValue!)
                 password.AppendChar(c);
@@ -199,7 +203,7 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                     LogoImageView.Image = NSImage.ImageNamed("WSLogo");
                 }
 
-                legalDescription = Presenter.CreateLegalBannerHtmlString(assetDto.BannerDescription, false, legalTextViewer);
+                legalDescription = Presenter.CreateLegalBannerHtmlString(assetDto?.BannerDescription, false, legalTextViewer);
             }
             else
             {
@@ -219,9 +223,9 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                         LogoImageView.Image = NSImage.ImageNamed("WSLogo");
                     }
 
-                    if (dto.DeviceTypeOsx.LoginMessage != null)
+                    if (dto.DeviceTypeOsx.LoginMessage != null && dto.DeviceTypeOsx.LoginMessage.TryGetValue("en_US", out var loginMessage))
                     {
-                        dto.DeviceTypeOsx.LoginMessage.TryGetValue("en_US", out legalTextViewer1);
+                        legalTextViewer1 = loginMessage;
                     }
                     legalDescription = Presenter.CreateLegalBannerHtmlString(legalTextViewer1, true, legalTextViewer);
                 }
@@ -624,10 +628,10 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                 _errView = new GenericErrorView(new CGRect(new CGPoint(22, 85), new CGSize(330, 500)));
                 _errView.NavigateButton.Target = this;
                 _errView.NavigateButton.Action = new Selector("Retry");
-                _errView.ErrorMessageLabel.StringValue = errorMessage;
                 _errView.NavigateButton.Title = LocalizedStrings.RETRY;
                 View.AddSubview(_errView, NSWindowOrderingMode.Above, null);
             }
+            _errView.ErrorMessageLabel.StringValue = errorMessage;
         }
 
         [Export("Retry")]
@@ -679,13 +683,16 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
 
         public void DeleteCookies()
         {
-            var cookieStorage = NSHttpCookieStorage.SharedStorage;
+            var cookieStorage = WebView.Configuration.WebsiteDataStore.HttpCookieStore;
 
-            foreach (var cookie in cookieStorage.CookiesForUrl(_loginUrl))
+            cookieStorage.GetAllCookies(cookies =>
             {
-                Log.Debug($" Deleting Cookie : {cookie.Name} for URL {this._loginUrl}");
-                cookieStorage.DeleteCookie(cookie);
-            }
+                foreach (var cookie in cookies.Where(c => ("." + _loginUrl?.Host).EndsWith("." + c.Domain.TrimStart('.'))))
+                {
+                    Log.Debug($" Deleting Cookie : {cookie.Name} for URL {this._loginUrl}");
+                    cookieStorage.DeleteCookie(cookie, null);
+                }
+            });
         }
 
         public override void OnDispose()
@@ -695,6 +702,7 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                 bannerViewController.OnClose -= HandleBannerClose;
                 bannerViewController.OnReleaseNotesClicked -= HandleReleaseNotes;
             }
+            WebView?.Configuration.UserContentController.RemoveScriptMessageHandler(NATIVE_BRIDGE_NAME);
             ReleaseDesignerOutlets();
             base.OnDispose();
 
