@@ -20,7 +20,7 @@ namespace WorkSpacesClient.Common.UseCases.ProxyUseCase
         {
             var proxySettings = _settingsInteractor.GetProxySettings();
             Output.SetData(proxySettings);
-            ShowIPv6Setting(proxySettings.ProxyType);
+            ShowIPv6Setting(proxySettings?.ProxyType ?? ProxyType.NoProxy);
             return Task.CompletedTask;
         }
 

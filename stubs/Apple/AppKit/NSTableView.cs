@@ -131,6 +131,20 @@ namespace AppKit
 
         public void ReloadData() => LoadRows();
 
+        // rowForView: the row whose view is the view or holds it, -1 for a view of no row.
+        public nint RowForView(NSView view)
+        {
+            for (var inner = view; inner != null && _rows != null; inner = inner.Superview)
+            {
+                var row = Array.IndexOf(_rows, inner);
+                if (row >= 0)
+                {
+                    return row;
+                }
+            }
+            return -1;
+        }
+
         public void SelectRow(nint row, bool byExtendingSelection)
         {
             if (row != SelectedRow)

@@ -61,6 +61,17 @@ namespace Foundation
 
         public override NSObject ValueForKey(NSString key) => Items.TryGetValue(key, out var value) ? value : null;
 
+        // mutableCopy (NSObject's in the binding): a mutable dictionary with the same entries.
+        public NSObject MutableCopy()
+        {
+            var copy = new NSMutableDictionary();
+            foreach (var (key, value) in Items)
+            {
+                copy.Items[key] = value;
+            }
+            return copy;
+        }
+
         public IEnumerator<KeyValuePair<NSObject, NSObject>> GetEnumerator() => Items.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

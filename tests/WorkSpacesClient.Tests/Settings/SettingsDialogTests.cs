@@ -54,6 +54,23 @@ namespace WorkSpacesClient.Tests.Settings
         }
 
         [Fact]
+        public void ProxyOpensOnSettingsThatHoldNoProxySettingsAndSavesTheChoice()
+        {
+            var home = Directory.CreateTempSubdirectory("workspaces-home-").FullName;
+            var folder = Directory.CreateDirectory(Path.Combine(home, ".config", "Amazon Web Services", "Amazon WorkSpaces")).FullName;
+            File.WriteAllText(Path.Combine(folder, "UserSettings.json"), "{\"ProxySettings\": null}");
+            using var client = new ClientSession(home: home);
+            client.WaitFor("RegisterButton NSButton");
+            client.Send("menu Proxy Settings");
+            client.WaitFor("SaveButton NSButton \"Save\" disabled");
+
+            client.Send("click IsSystemProxyEnabled");
+            client.Send("click SaveButton");
+            client.WaitFor("--- closed: Proxy Settings ---");
+            Assert.Contains("\"ProxyType\": 1", SavedSettings(client));
+        }
+
+        [Fact]
         public void GermanRedrawsTheMenuAndTheRegistrationPageAndIsSaved()
         {
             using var client = Start();

@@ -75,6 +75,7 @@ namespace WorkSpacesClient.macOS.UseCases.SessionEndedUseCase
             else
             {
                 Message.StringValue = dto.LocalizedMessage;
+                Message.Hidden = false;
             }
             ActionLink.Hidden = !dto.ShouldShowLinks;
             BackToLoginLink.Hidden = !dto.ShouldShowLinks;

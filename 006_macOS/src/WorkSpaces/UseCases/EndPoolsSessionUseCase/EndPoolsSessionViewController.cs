@@ -62,9 +62,9 @@ public class EndPoolsSessionViewController : BaseViewController<ITerminateUseCas
         EndSessionParagraph.Selectable = true;
     }
     
-    public override void ViewDidLayout()
+    public override void ViewDidAppear()
     {
-        base.ViewDidLayout();
+        base.ViewDidAppear();
 
         View.Window.MakeKeyAndOrderFront(null);
 

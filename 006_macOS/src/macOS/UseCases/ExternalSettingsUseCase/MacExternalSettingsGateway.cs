@@ -16,11 +16,11 @@ public class MacExternalSettingsGateway : IExternalSettingsGateway
         }
         NSUserDefaults defaults = new NSUserDefaults();
         string? value = defaults?.PersistentDomainForName(domain)?.ValueForKey(new NSString(key))?.ToString();
+        defaults?.Dispose();
         if (value == null)
         {
             throw new Exception($"No value found for key: {key}");
         }
-        defaults?.Dispose();
         return (T)Convert.ChangeType(value, typeof(T));
     }
 
@@ -33,7 +33,7 @@ public class MacExternalSettingsGateway : IExternalSettingsGateway
         }
         
         NSUserDefaults defaults = new NSUserDefaults();
-        NSDictionary? domainDictionary = defaults?.PersistentDomainForName(domain);
+        NSMutableDictionary? domainDictionary = defaults?.PersistentDomainForName(domain)?.MutableCopy() as NSMutableDictionary;
 
         if (domainDictionary is null)
         {
@@ -44,7 +44,7 @@ public class MacExternalSettingsGateway : IExternalSettingsGateway
             throw new Exception($"No value found for key: {key}");
         }
 
-        domainDictionary.SetValueForKey(Convert.ChangeType(data, typeof(T)) as NSString, new NSString(key));
+        domainDictionary.SetValueForKey(new NSString(data.ToString()), new NSString(key));
         defaults?.SetPersistentDomain(domainDictionary, domain);
         defaults?.Dispose();
     }

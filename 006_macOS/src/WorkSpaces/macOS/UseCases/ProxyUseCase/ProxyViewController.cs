@@ -147,11 +147,11 @@ namespace WorkSpacesClient.macOS.UseCases.ProxyUseCase
             IsNoProxyEnabled.IntValue = _initial_ProxyType == ProxyType.NONE ? 1 : 0;
             IsSystemProxyEnabled.IntValue = _initial_ProxyType == ProxyType.SYSTEM ? 1 : 0;
             IsCustomProxyEnabled.IntValue = _initial_ProxyType == ProxyType.CUSTOM ? 1 : 0;
-            Address.StringValue = proxySettings.ProxyAddress;
-            Port.StringValue = proxySettings.ProxyPort;
-            UseTCPOnlyForWSPCheckBox.State = proxySettings.UseTCPOnlyForWSP  ? NSCellStateValue.On : NSCellStateValue.Off;
-            UseTCPProxyForWSPCheckBox.State = proxySettings.UseProxyForWSPTCP ? NSCellStateValue.On : NSCellStateValue.Off;
-            UseDualStackIPv6CheckBox.State = proxySettings.UseDualStackIPv6 ? NSCellStateValue.On : NSCellStateValue.Off;
+            Address.StringValue = _initial_customProxyAddress;
+            Port.StringValue = _initial_customProxyPort;
+            UseTCPOnlyForWSPCheckBox.State = _initial_useTCPForWSP ? NSCellStateValue.On : NSCellStateValue.Off;
+            UseTCPProxyForWSPCheckBox.State = _initial_useTcpProxyForWSP ? NSCellStateValue.On : NSCellStateValue.Off;
+            UseDualStackIPv6CheckBox.State = _initial_useDualStackIPv6 ? NSCellStateValue.On : NSCellStateValue.Off;
 
             SetVisualState();
         }

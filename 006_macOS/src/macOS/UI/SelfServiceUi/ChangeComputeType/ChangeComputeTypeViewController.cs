@@ -116,7 +116,7 @@ namespace WorkSpacesClient.macOS.UseCases.SelfServiceUseCase.ChangeComputeTypeUs
             item.ComputeTypeOption.ContentTintColor = Style.DESCRIPTIVE_TEXT_COLOR_DARK_BG;
             item.ComputeTypeOption.Activated += (sender, e) =>
             {
-                ComputeTypeList.SelectRow(row, false);
+                ComputeTypeList.SelectRow(ComputeTypeList.RowForView(item), false);
             };
             item.ComputeTypeDescription.StringValue = Presenter.GetComputeTypeDescription(_computeTypeList[(int)row]);
             item.ComputeTypeDescription.TextColor = Style.DESCRIPTIVE_TEXT_COLOR_DARK_BG;
@@ -131,6 +131,10 @@ namespace WorkSpacesClient.macOS.UseCases.SelfServiceUseCase.ChangeComputeTypeUs
                 _currentComputeTypeRow = (int)row;
                 item.AccessibilityChildren = new NSObject[] { item.ComputeTypeOption, item.InUseLabel, item.ComputeTypeDescription };
 
+            }
+            else
+            {
+                item.InUseLabel.Hidden = true;
             }
             return item;
         }

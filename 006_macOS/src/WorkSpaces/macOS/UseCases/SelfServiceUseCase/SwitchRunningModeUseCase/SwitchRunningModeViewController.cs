@@ -107,7 +107,7 @@ public class SwitchRunningModeViewController : BaseViewController<ISwitchRunning
 
         view.RunningModeRadioButton.Activated += (sender, e) =>
         {
-            RunningModeList.SelectRow(row, false);
+            RunningModeList.SelectRow(RunningModeList.RowForView(view), false);
         };
 
         view.AccessibilityChildren = new NSObject[]
@@ -144,6 +144,10 @@ public class SwitchRunningModeViewController : BaseViewController<ISwitchRunning
                                     view.InUseLabel.StringValue + ", " +
                                     view.RunningModeDescription.StringValue + ". "
                                     + (row+1) + " of " + _runningModeList.Count;
+        }
+        else
+        {
+            view.InUseLabel.Hidden = true;
         }
         
         view.RunningModeDescription.TextColor = Style.DESCRIPTIVE_TEXT_COLOR;

@@ -30,7 +30,7 @@ namespace WorkSpacesClient.macOS.UseCases.IdleDisconnectTimeout
         public override void ViewWillAppear()
         {
             base.ViewWillAppear();
-            this.idleDisconnectTimeoutTextField.StringValue = string.Format(LocalizedStrings.IDLE_DISCONNECT_TIMEOUT_SECONDS_MESSAGE, 0);
+            this.idleDisconnectTimeoutTextField.StringValue = string.Format(LocalizedStrings.IDLE_DISCONNECT_TIMEOUT_SECONDS_MESSAGE, _remainingTime);
             this.idleDisconnectTimeoutActionText.StringValue = LocalizedStrings.IDLE_DISCONNECT_TIMEOUT_ACTION_MESSAGE;
         }
 

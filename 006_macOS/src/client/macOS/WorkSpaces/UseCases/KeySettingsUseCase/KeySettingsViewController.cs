@@ -89,12 +89,12 @@ public partial class KeySettingsViewController :
         }
         else
         {
-            _initial_cmdToCtrlEnabeld = getSettings?.CmdToCtrlEnabled == true;
+            _initial_cmdToCtrlEnabeld = getSettings?.CmdToCtrlEnabled ?? true;
             var isCmdToCtrlEnabled = _currentSettings.CmdToCtrlEnabled ?? true;
             CmdToCtrlCheckBox.State = isCmdToCtrlEnabled ? NSCellStateValue.On : NSCellStateValue.Off;
         }
 
-        _initial_ctrlClickEnabled = getSettings?.RightClickShortcutEnabled == true;
+        _initial_ctrlClickEnabled = getSettings?.RightClickShortcutEnabled ?? true;
         var isCtrlClickEnabled = _currentSettings.RightClickShortcutEnabled ?? true;
         RightClickShortcutCheckBox.State = isCtrlClickEnabled ? NSCellStateValue.On : NSCellStateValue.Off;
 

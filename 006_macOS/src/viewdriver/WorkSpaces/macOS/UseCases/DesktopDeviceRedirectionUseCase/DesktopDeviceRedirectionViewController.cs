@@ -24,6 +24,7 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
              
 
         private List<DeviceRedirectionTableCellView> _cellViews = new List<DeviceRedirectionTableCellView>();
+        private bool _isInitialFocusSet;
 		public DesktopDeviceRedirectionViewController (NativeHandle handle) : base (handle)
 		{
 			Initialize ();
@@ -93,7 +94,11 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
                     _cellViews[i].DeviceRedirectionComboBox.NextKeyView = nextKeyView;
                 }
 
-                _cellViews[0].DeviceRedirectionComboBox.BecomeFirstResponder();
+                if (!_isInitialFocusSet)
+                {
+                    _cellViews[0].DeviceRedirectionComboBox.BecomeFirstResponder();
+                    _isInitialFocusSet = true;
+                }
             }
         }
 
@@ -171,7 +176,14 @@ namespace WorkSpacesClient.macOS.UseCases.DesktopDeviceRedirectionUseCase
             cellView.Delegate = new WeakReference(this);
             cellView.AccessibilityElement = true;
 
-            _cellViews.Add(cellView);
+            if (row < _cellViews.Count)
+            {
+                _cellViews[(int)row] = cellView;
+            }
+            else
+            {
+                _cellViews.Add(cellView);
+            }
 
             return cellView;
         }
