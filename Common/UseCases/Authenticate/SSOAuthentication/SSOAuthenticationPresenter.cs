@@ -10,7 +10,7 @@ using WorkSpacesClient.Common.UseCases.StartupUseCase;
 
 namespace WorkSpacesClient.Common.UseCases.Authenticate.SSOAuthentication
 {
-    // The user signs in on the identity provider's page in the browser; the sign-in URL is renewed before it expires.
+    // The user signs in on the identity provider's page in the browser; the sign-in URL is renewed when it expires.
     public class SSOAuthenticationPresenter : PresenterBase<ISSOAuthenticationPresenterOutput>, ISSOAuthenticationPresenterInput
     {
         private readonly AuthenticateInteractor _authenticateInteractor;
