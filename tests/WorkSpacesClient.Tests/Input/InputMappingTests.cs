@@ -3,7 +3,7 @@ using WorkSpacesClient.Binding.macOS.PCoIP;
 using WorkSpacesClient.Common.InSession;
 using WorkSpacesClient.Common.Protocol;
 using WorkSpacesClient.Common.Protocol.ProtocolAdapter;
-using WorkSpacesClient.macOS.InSession.IMacOsWindowManagerInterface;
+using WorkSpacesClient.macOS.InSession;
 using WorkSpacesClient.macOS.InSession.Keyboard;
 using WorkSpacesClient.macOS.InSession.Keyboard.WindowsOSKeys;
 using WorkSpacesClient.macOS.InSession.Mouse;
