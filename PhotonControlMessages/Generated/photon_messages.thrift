@@ -1,4 +1,4 @@
-// The types that ServerMessage.cs, client.cs, RemoveApplicationsMessage.cs and
+// The types that ServerMessage.cs, ClientMessage.cs, RemoveApplicationsMessage.cs and
 // RequestDisplayLogonFormMessage.cs use, with only the fields the client reads.
 // Generated with: thrift --gen netstd -out /tmp/out photon_messages.thrift, then the files of
 // /tmp/out/Photon/DataChannel/Messages but the two noted at the end copied into this folder.
@@ -70,7 +70,7 @@ struct GetSupportedRegionalSettingsRequest {}
 struct SmartCardLogonRequest {}
 struct GetUserLogonCertificateResponse {}
 
-// Already in this part as generated C# (their generated files are not copied here);
+// Already in this project as generated C# (their generated files are not copied here);
 // listed so that the extension class carries DeepCopy for their lists.
 struct RemoveApplicationsMessage {
   1: required list<string> ids
