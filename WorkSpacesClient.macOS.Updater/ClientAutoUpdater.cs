@@ -464,7 +464,7 @@ public class ClientAutoUpdater
 
         var arguments = BuildInstallCommandArgs(installerPkgPath);
         
-        int timeOutMs = Constants.INSTALLATION_TIMEOUT_SECONDS;
+        int timeOutMs = Constants.INSTALLATION_TIMEOUT_MS;
 
         var result = await ProcessLauncher.RunCommand("/usr/sbin/installer", arguments, timeOutMs);
 

@@ -45,6 +45,6 @@ namespace WorkSpacesClient.macOS.Updater
         public const string WS_INSTALL_LOG_FILE                    = "/tmp/ws_installer.log";
         public const string WS_DISABLE_UPDATE_DAEMON_LOG_FILE      = "/tmp/ws_disable_auto_update.log";
 
-        public const int INSTALLATION_TIMEOUT_SECONDS = 900000;
+        public const int INSTALLATION_TIMEOUT_MS = 900000;
     }
 }
