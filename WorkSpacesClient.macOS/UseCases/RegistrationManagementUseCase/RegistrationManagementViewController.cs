@@ -378,8 +378,8 @@ namespace WorkSpacesClient.macOS.UseCases.RegistrationManagementUseCase
         [Action("OnRemoveClicked:")]
         void OnRemoveClicked(NSButton sender)
         {
-            var registrationCodeDialogText = _cachedRegistrationCodes.Find(r => r.RegistrationCode == RegistrationCode.StringValue);
-            var regCodeInfo = string.IsNullOrEmpty(registrationCodeDialogText.CustomDescription) ? registrationCodeDialogText.RegistrationCode : $"{(registrationCodeDialogText.CustomDescription)}-{registrationCodeDialogText.RegistrationCode}";
+            var selectedRegistration = _cachedRegistrationCodes.Find(r => r.RegistrationCode == RegistrationCode.StringValue);
+            var regCodeInfo = string.IsNullOrEmpty(selectedRegistration.CustomDescription) ? selectedRegistration.RegistrationCode : $"{(selectedRegistration.CustomDescription)}-{selectedRegistration.RegistrationCode}";
             var messageText = LocalizedStrings.REMOVE_REGISTRATION_CONFIRMATION_DIALOG_MESSAGE + regCodeInfo;
             // Setting up alert
             var alert = new NSAlert()

@@ -98,7 +98,7 @@ namespace WorkSpacesClient.macOS.UseCases.StreamingSettingsUseCase
         #endregion
 
         #region Implementation of IStreamingSettingsPresenterOutput
-        public void SetHelpUrl(string v)
+        public void SetHelpUrl(string helpUrl)
         {
             HighDpiDescription.StringValue = LocalizedStrings.HIGH_DPI_MODE_DESCRIPTION;
             HighDpiDescription.Editable = false;
@@ -106,7 +106,7 @@ namespace WorkSpacesClient.macOS.UseCases.StreamingSettingsUseCase
 
             LearnMoreLink.Activated += (sender, e) =>
             {
-                NSWorkspace.SharedWorkspace.OpenUrl(new Uri(v));
+                NSWorkspace.SharedWorkspace.OpenUrl(new Uri(helpUrl));
             };
 
             LearnMoreLink.AccessibilityRole = NSAccessibilityRoles.LinkRole;

@@ -207,15 +207,15 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
             }
             else
             {
-                var legalTextViewer1 = LocalizedStrings.DEFAULT_LEGAL_DESCRIPTION;
+                var legalText = LocalizedStrings.DEFAULT_LEGAL_DESCRIPTION;
                 if (dto.DeviceTypeOsx != null)
                 {
                     Metric.Emit(Operation.CoBranding, MetricName.ClientBranded);
                     if (dto.DeviceTypeOsx.LogoUrl != null)
                     {
-                        using (var NSUrl = new NSUrl(dto.DeviceTypeOsx.LogoUrl))
+                        using (var url = new NSUrl(dto.DeviceTypeOsx.LogoUrl))
                         {
-                            LogoImageView.Image = new NSImage(NSUrl);
+                            LogoImageView.Image = new NSImage(url);
                         }
                     }
                     else
@@ -225,14 +225,14 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
 
                     if (dto.DeviceTypeOsx.LoginMessage != null && dto.DeviceTypeOsx.LoginMessage.TryGetValue("en_US", out var loginMessage))
                     {
-                        legalTextViewer1 = loginMessage;
+                        legalText = loginMessage;
                     }
-                    legalDescription = Presenter.CreateLegalBannerHtmlString(legalTextViewer1, true, legalTextViewer);
+                    legalDescription = Presenter.CreateLegalBannerHtmlString(legalText, true, legalTextViewer);
                 }
                 else
                 {
                     LogoImageView.Image = NSImage.ImageNamed("WSLogo");
-                    legalDescription = Presenter.CreateLegalBannerHtmlString(legalTextViewer1, false, legalTextViewer);
+                    legalDescription = Presenter.CreateLegalBannerHtmlString(legalText, false, legalTextViewer);
                 }
             }
 
@@ -476,15 +476,15 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
         }
 
         [Export("webView:didFailNavigation:withError:")]
-        void DidFailNavigation(WKWebView webView, WKNavigation navigation, NSError nSError)
+        void DidFailNavigation(WKWebView webView, WKNavigation navigation, NSError error)
         {
-            WarpDrivePageLoadFailed(nSError);
+            WarpDrivePageLoadFailed(error);
         }
 
         [Export("webView:didFailProvisionalNavigation:withError:")]
-        void DidFailProvisionalNavigation(WKWebView webView, WKNavigation navigation, NSError nSError)
+        void DidFailProvisionalNavigation(WKWebView webView, WKNavigation navigation, NSError error)
         {
-            WarpDrivePageLoadFailed(nSError);
+            WarpDrivePageLoadFailed(error);
         }
 
         [Export("webView:didFinishNavigation:")]
@@ -492,7 +492,7 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
         {
         }
 
-        void WarpDrivePageLoadFailed(NSError nSError)
+        void WarpDrivePageLoadFailed(NSError error)
         {
             // no error page when the navigation was stopped on purpose
             if (this._stoppedNavigating)
@@ -500,17 +500,17 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                 return;
             }
             Metric.Emit(Operation.WarpDriveAuthenticationPage, MetricName.Faults, 1,
-                new KeyValuePair<Dimension, string>(Dimension.ErrorCode, nSError.Code.ToString()));
-            Log.Debug("Fail to load WarpDrive URL. Error : " + nSError.ToString());
-            ShowErrorView(nSError.LocalizedDescription);
+                new KeyValuePair<Dimension, string>(Dimension.ErrorCode, error.Code.ToString()));
+            Log.Debug("Fail to load WarpDrive URL. Error : " + error.ToString());
+            ShowErrorView(error.LocalizedDescription);
         }
 
         [Export("webView:didReceiveAuthenticationChallenge:completionHandler:")]
         public virtual void DidReceiveAuthenticationChallenge(WKWebView webView, NSUrlAuthenticationChallenge challenge, Action<NSUrlSessionAuthChallengeDisposition, NSUrlCredential> completionHandler)
         {
-            NSUrlProtectionSpace nSUrlProtectionSpace = challenge.ProtectionSpace;
-            string host = nSUrlProtectionSpace.Host;
-            int port = (int)nSUrlProtectionSpace.Port;
+            NSUrlProtectionSpace protectionSpace = challenge.ProtectionSpace;
+            string host = protectionSpace.Host;
+            int port = (int)protectionSpace.Port;
             string authenticationMethod = challenge.ProtectionSpace.AuthenticationMethod;
             Log.Debug($"WKWebView DidReceiveAuthenticationChallenge called while accessing host : {host} and port : {port} with authentication method {authenticationMethod}");
 
@@ -598,12 +598,12 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
                 if (certificateIdentity != null && certificateIdentity.PrivateKey != null)
                 {
                     Log.Debug("Found a valid smart card certificate " + certificate.SubjectSummary);
-                    var temp = certificate.ToX509Certificate2();
-                    var sb = $"Name: {temp.GetNameInfo(X509NameType.SimpleName, true)} {Environment.NewLine} " +
-                        $"Subject: {temp.Subject} {Environment.NewLine} " +
-                        $"Expires: {temp.NotBefore} to {temp.NotAfter} {Environment.NewLine} " +
-                        $"Serial: {temp.GetSerialNumberString()}";
-                    certMap[sb] = certificateIdentity;
+                    var x509Certificate = certificate.ToX509Certificate2();
+                    var certName = $"Name: {x509Certificate.GetNameInfo(X509NameType.SimpleName, true)} {Environment.NewLine} " +
+                        $"Subject: {x509Certificate.Subject} {Environment.NewLine} " +
+                        $"Expires: {x509Certificate.NotBefore} to {x509Certificate.NotAfter} {Environment.NewLine} " +
+                        $"Serial: {x509Certificate.GetSerialNumberString()}";
+                    certMap[certName] = certificateIdentity;
                 }
             }
             return certMap;
