@@ -116,11 +116,8 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
 
         public void SetRememberMeOnUi(bool adminEnabled, bool userEnabled)
         {
-            bool adminRememberMeEnabled = adminEnabled;
-            bool userRememberMeEnabled = userEnabled;
-
-            RememberMeButton.Hidden = !adminRememberMeEnabled;
-            RememberMeButton.State = userRememberMeEnabled ? NSCellStateValue.On : NSCellStateValue.Off;
+            RememberMeButton.Hidden = !adminEnabled;
+            RememberMeButton.State = userEnabled ? NSCellStateValue.On : NSCellStateValue.Off;
         }
 
         public void AuthFailed(string errorMessage)
@@ -409,7 +406,7 @@ namespace WorkSpacesClient.macOS.UseCases.WarpDriveAuthenticationUseCase
 
                     if (webViewHeightConstraint != null)
                     {
-                        webViewHeightConstraint.Constant = (NFloat)273;
+                        webViewHeightConstraint.Constant = 273;
                     }
 
                     if (bannerViewController.StyledReleaseButton != null && bannerViewController.StyledCloseButton != null)
