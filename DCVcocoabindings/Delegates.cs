@@ -1,4 +1,4 @@
-// The block types of the DCV binding, missing from part 003, with the shapes Trampolines.cs and the client give them.
+// The block types of the DCV binding, with the shapes Trampolines.cs and the client give them.
 using Foundation;
 
 namespace DCVcocoabindings {

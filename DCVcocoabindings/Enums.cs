@@ -1,4 +1,4 @@
-// The enums of the DCV binding, missing from part 003: only the values the client and the DCV stand-in use.
+// The enums of the DCV binding: only the values the client and the DCV stand-in use.
 namespace DCVcocoabindings {
 	public enum DcvCocoaClientStatus : uint {
 		Disconnected = 0,

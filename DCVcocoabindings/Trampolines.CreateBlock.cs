@@ -1,4 +1,4 @@
-// The CreateBlock halves of the block trampolines, missing beside Trampolines.cs, written as the binding generator emits them.
+// The CreateBlock halves of the block trampolines in Trampolines.cs, written as the binding generator emits them.
 using System;
 
 using DCVcocoabindings;

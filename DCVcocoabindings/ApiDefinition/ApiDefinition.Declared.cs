@@ -1,4 +1,4 @@
-// Binding-generator input for the DCV classes that 003's definitions name but do not declare (their generated output is in 003 or in stubs/DcvSdk).
+// Binding-generator input for the DCV classes that the other definitions name but do not declare (their generated classes are beside Trampolines.cs or in stubs/DcvSdk).
 using Foundation;
 
 namespace DCVcocoabindings {
