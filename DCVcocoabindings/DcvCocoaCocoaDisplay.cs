@@ -109,7 +109,7 @@ public class DcvCocoaDisplay : NSObject
 	[BindingImpl (BindingImplOptions.GeneratedCode | BindingImplOptions.Optimizable)]
 	public virtual void RequestLayout (DcvCocoaDisplayLayout layout)
 	{
-		var nativelayout = layout.GetNonNullHandle (selLayoutX);
+		var nativelayout = layout.GetNonNullHandle (nameof (layout));
 		if (IsDirectBinding) {
 			Messaging.void_objc_msgSend_NativeHandle (this.Handle, selRequestLayout_XHandle, nativelayout);
 		} else {

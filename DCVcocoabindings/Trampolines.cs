@@ -882,13 +882,13 @@ namespace ObjCRuntime {
 			{
 				if (arg0 == null)
 					throw new ArgumentNullException ("arg0");
-				var a0 = arg1.GetHandle ();
+				var a1 = arg1.GetHandle ();
 				if (arg3 == null)
 					throw new ArgumentNullException ("arg3");
-				var a1 = CFString.CreateNative (arg0);
+				var a0 = CFString.CreateNative (arg0);
 				var a3 = CFString.CreateNative (arg3);
-				this.invoker (this.BlockPointer, a1, a0, arg2, a3);
-				CFString.ReleaseNative (a1);
+				this.invoker (this.BlockPointer, a0, a1, arg2, a3);
+				CFString.ReleaseNative (a0);
 				CFString.ReleaseNative (a3);
 			}
 		}
