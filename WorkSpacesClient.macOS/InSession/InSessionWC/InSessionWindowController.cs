@@ -428,7 +428,7 @@ namespace WorkSpacesClient.macOS.InSession.InSessionWC
 
         private bool ShouldDelegateToApplication(NSEvent nsEvent)
         {
-            return (nsEvent.KeyCode == 12 && ((ulong)nsEvent.ModifierFlags & (ulong)NSEventModifierMask.CommandKeyMask) > 0) ||  KeyboardHandler == null;
+            return (nsEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.Q && ((ulong)nsEvent.ModifierFlags & (ulong)NSEventModifierMask.CommandKeyMask) > 0) ||  KeyboardHandler == null;
         }
 
 		public WindowPosition GetPosition()

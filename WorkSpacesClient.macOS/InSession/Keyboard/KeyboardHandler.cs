@@ -13,15 +13,15 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard
         public const string QtClientUserDefaultsDomain = "com.amazon.Amazon WorkSpaces Client";
         public const string QtClientUserDefaultsKeyMapCmdToCtrl = "remap_cmd_to_ctrl";
 
-        private readonly ModifierKeyState _leftAltDown = new ModifierKeyState(FlagMasks.LeftAlt, 58, "Left Alt", false);
-        private readonly ModifierKeyState _rightAltDown = new ModifierKeyState(FlagMasks.RightAlt, 61, "Right Alt", false);
-        private readonly ModifierKeyState _leftShiftDown = new ModifierKeyState(FlagMasks.LeftShift, 56, "Left Shift", false);
-        private readonly ModifierKeyState _rightShiftDown = new ModifierKeyState(FlagMasks.RightShift, 60, "Right Shift", false);
-        private readonly ModifierKeyState _leftCommandDown = new ModifierKeyState(FlagMasks.LeftCommand, 55, "Left Command", false);
-        private readonly ModifierKeyState _rightCommandDown = new ModifierKeyState(FlagMasks.RightCommand, 54, "Right Command", false);
-        private readonly ModifierKeyState _leftControlDown = new ModifierKeyState(FlagMasks.LeftControl, 59, "Left Control", false);
-        private readonly ModifierKeyState _rightControlDown = new ModifierKeyState(FlagMasks.RightControl, 62, "Right Control", false);
-        private readonly ModifierKeyState _capsLockOn = new ModifierKeyState(FlagMasks.CapsLock, 57, "Caps Lock", false);
+        private readonly ModifierKeyState _leftAltDown = new ModifierKeyState(FlagMasks.LeftAlt, MacKeyCodes.LeftAlt, "Left Alt", false);
+        private readonly ModifierKeyState _rightAltDown = new ModifierKeyState(FlagMasks.RightAlt, MacKeyCodes.RightOption, "Right Alt", false);
+        private readonly ModifierKeyState _leftShiftDown = new ModifierKeyState(FlagMasks.LeftShift, MacKeyCodes.Shift, "Left Shift", false);
+        private readonly ModifierKeyState _rightShiftDown = new ModifierKeyState(FlagMasks.RightShift, MacKeyCodes.RightShift, "Right Shift", false);
+        private readonly ModifierKeyState _leftCommandDown = new ModifierKeyState(FlagMasks.LeftCommand, MacKeyCodes.Command, "Left Command", false);
+        private readonly ModifierKeyState _rightCommandDown = new ModifierKeyState(FlagMasks.RightCommand, MacKeyCodes.RightCommand, "Right Command", false);
+        private readonly ModifierKeyState _leftControlDown = new ModifierKeyState(FlagMasks.LeftControl, MacKeyCodes.LeftControl, "Left Control", false);
+        private readonly ModifierKeyState _rightControlDown = new ModifierKeyState(FlagMasks.RightControl, MacKeyCodes.RightControl, "Right Control", false);
+        private readonly ModifierKeyState _capsLockOn = new ModifierKeyState(FlagMasks.CapsLock, MacKeyCodes.CapsLock, "Caps Lock", false);
 
         private IEnumerable<ModifierKeyState> _combinations;
         private IMacOSKeyboardSyncEventHandler _keyboardSyncEventHandler;
@@ -59,7 +59,7 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard
                     _toggleFullScreenMenuAction.ToggleFullScreenMode();
                     handled = true;
                 }
-                else if (theEvent.KeyCode == 111)
+                else if (theEvent.KeyCode == MacKeyCodes.F12)
                 {
                     _disconnectWorkspaceMenuAction.DisconnectWorkspace();
                     handled = true;
@@ -148,10 +148,10 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard
         {
             _keyboardSyncEventHandler.SendMacKeyCodeDown(MacKeyCodes.LeftAlt, 0);
             _keyboardSyncEventHandler.SendMacKeyCodeDown(MacKeyCodes.LeftControl, 0);
-            _keyboardSyncEventHandler.SendMacKeyCodeDown(117, 0);
+            _keyboardSyncEventHandler.SendMacKeyCodeDown(MacKeyCodes.ForwardDelete, 0);
             _keyboardSyncEventHandler.SendMacKeyCodeUp(MacKeyCodes.LeftAlt, 0);
             _keyboardSyncEventHandler.SendMacKeyCodeUp(MacKeyCodes.LeftControl, 0);
-            _keyboardSyncEventHandler.SendMacKeyCodeUp(117, 0);
+            _keyboardSyncEventHandler.SendMacKeyCodeUp(MacKeyCodes.ForwardDelete, 0);
         }
 
         private ulong GetEffectiveFlagMask(ulong flagMask)

@@ -126,8 +126,8 @@ namespace WorkSpacesClient.macOS.InSession.Keyboard {
 			mapping.Add(MacKeyCodes.RightOption, WindowsScanCodes.RightAlt);
 			mapping.Add(MacKeyCodes.RightCommand, WindowsScanCodes.RightWin);
 			mapping.Add(MacKeyCodes.Command, WindowsScanCodes.LeftWin); //From RDP client code in windows client and rdp spec
-			mapping.Add(MacKeyCodes.Insert, 0x52); //Extened with 0xe0 
-			mapping.Add(MacKeyCodes.Home, 0x47); //Extended with 0xe0
+			mapping.Add(MacKeyCodes.Insert, WindowsScanCodes.Insert); //Extened with 0xe0 
+			mapping.Add(MacKeyCodes.Home, WindowsScanCodes.Home); //Extended with 0xe0
 			mapping.Add(MacKeyCodes.PageUp, WindowsScanCodes.PageUp);
 			mapping.Add(MacKeyCodes.PageDown, WindowsScanCodes.PageDown);
 			mapping.Add(MacKeyCodes.End, WindowsScanCodes.End);

@@ -470,7 +470,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             switch (lockKey)
             {
                 case LockKey.CapsLock:
-                    scancode = 57;
+                    scancode = MacOSKeyboardMap.MacKeyCodes.CapsLock;
                     break;
                 case LockKey.NumLock:
                 case LockKey.ScrollLock:

@@ -107,7 +107,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
             _showOverlay.Invoke();
             _touchAlert.BeginSheetForResponse(SessionWindow, response => {
                 Log.Info("User cancelled webauthn request");
-                if (response == 1000 && _cancelRequest != null)
+                if (response == (long)NSAlertButtonReturn.First && _cancelRequest != null)
                 {
                     _cancelRequest();
                     if (touchRequestType == TouchRequestType.Verification)
@@ -184,7 +184,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
 
             _showOverlay.Invoke();
             _pinAlert.BeginSheetForResponse(SessionWindow, response => {
-                if (response == 1000)
+                if (response == (long)NSAlertButtonReturn.First)
                 {
                     if (_setPin != null && input != null)
                     {
@@ -237,7 +237,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
 
             _pinSetupAlert.AlertStyle = alertStyle;
             _pinSetupAlert.BeginSheetForResponse(SessionWindow, response => {
-                if (response == 1000)
+                if (response == (long)NSAlertButtonReturn.First)
                 {
                     string pin = pin_txt_field?.StringValue;
                     string confirm_pin = pin_confirm_txt_field?.StringValue;
@@ -295,7 +295,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
 
             _confirmationAlert.InformativeText = String.Format(LocalizedStrings.WEBAUTHN_CONFIRMATION_TEXT, relayingParty, username);
             _confirmationAlert.BeginSheetForResponse(SessionWindow, response => {
-                if (response == 1000)
+                if (response == (long)NSAlertButtonReturn.First)
                 {
                     if (_confirmRegistration != null)
                     {
@@ -366,7 +366,7 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
             }
             _credentialAlert.BeginSheetForResponse(SessionWindow, result => {
                 Log.Info("User cancelled webauthn request");
-                if (result == 1000)
+                if (result == (long)NSAlertButtonReturn.First)
                 {
                     if (_cancelRequest != null)
                     {
