@@ -84,7 +84,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                         case ProxyType.Custom:
                             Log.Debug("Using custom proxy");
                             dcvCocoaProxyConfig.Host = proxySettings.ProxyAddress;
-                            dcvCocoaProxyConfig.Port = (ushort)ushort.Parse(proxySettings.ProxyPort);
+                            dcvCocoaProxyConfig.Port = ushort.Parse(proxySettings.ProxyPort);
                             dcvCocoaProxyConfig.Type = DcvCocoaProxyType.Manual;
                             break;
                         case ProxyType.System:

@@ -352,7 +352,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             MetricTracker.Start();
             GetReconnectInfo(_dcvCocoaClient.Info.ServerExtensionData);
             _reconnectTokenProvider = new WAdapter.ReconnectionTokenProvider(reconnectionToken, _dcvCocoaClient, _customHandle, PrintAdapterLog);
-            _gwTokenRefresher = new WAdapter.GatewayTokenRefresher(_connectionConfiguration.Host, (uint)_connectionConfiguration.WebPort, GetProxyForWAdapter(), _dcvsession.SessionId, gwToken, PrintAdapterLog);
+            _gwTokenRefresher = new WAdapter.GatewayTokenRefresher(_connectionConfiguration.Host, _connectionConfiguration.WebPort, GetProxyForWAdapter(), _dcvsession.SessionId, gwToken, PrintAdapterLog);
             _gwTokenRefresher.NewTokenAvailable += OnNewGatewayTokenAvailable;
             SetupHandlers();
             OnRTTUpdated((int)(_dcvCocoaClient?.Info?.Statistics?.Latency ?? 0));
@@ -546,7 +546,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             _smartcardObserver = _dcvCocoaClient.AddObserver("smartcard.smartcardStatus", NSKeyValueObservingOptions.New, (change) => OnSmartcardStatusChanged(change));
             _avPlugin = (DcvAVPlugin)_dcvAVPluginFactory.Create(_dcvCocoaClient, _lastWebcamName);
             
-            ((_windowManager.Settings as SettingsInteractor) as SettingsInteractor).SettingsSaved += OnKeySettingsChangedEvent;
+            (_windowManager.Settings as SettingsInteractor).SettingsSaved += OnKeySettingsChangedEvent;
             bool cmdToCtrlRemapEnabled;
             if (_windowManager.Settings.IsKeySettingsDefault)
             {
@@ -1179,7 +1179,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
         {
             try
             {
-                ((_windowManager as MacOsWindowManager))?.UpdateInSessionTransitionViewMessage(message);
+                (_windowManager as MacOsWindowManager)?.UpdateInSessionTransitionViewMessage(message);
             }
             catch (Exception e)
             {

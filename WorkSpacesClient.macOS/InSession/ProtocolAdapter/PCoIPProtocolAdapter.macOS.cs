@@ -313,13 +313,13 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
         {
             if (isExtended)
                 scancode += 0x0100;
-            PcoipCoreWrapper.pcoip_client_keyboard_key_send((UInt32)scancode, (byte)PCoIPClientKeyEventType.PCOIP_CLIENT_KEY_EVENT_TYPE_DOWN);
+            PcoipCoreWrapper.pcoip_client_keyboard_key_send(scancode, (byte)PCoIPClientKeyEventType.PCOIP_CLIENT_KEY_EVENT_TYPE_DOWN);
         }
         public void ScanCodeUp(uint scancode, bool isExtended)
         {
             if (isExtended)
                 scancode += 0x0100;
-            PcoipCoreWrapper.pcoip_client_keyboard_key_send((UInt32)scancode, (byte)PCoIPClientKeyEventType.PCOIP_CLIENT_KEY_EVENT_TYPE_UP);
+            PcoipCoreWrapper.pcoip_client_keyboard_key_send(scancode, (byte)PCoIPClientKeyEventType.PCOIP_CLIENT_KEY_EVENT_TYPE_UP);
         }
        
         public void VirtualKeyCodeDown(int keycode)

@@ -24,13 +24,12 @@ namespace WorkSpacesClient.macOS.InSession.Webauthn
                 oldCell = new NSTextField();
             }
             //set the item
-            var dataSource = _dataSource;
             oldCell.Cell = new CenterTextFieldCell();
             oldCell.BackgroundColor = NSColor.Clear;
             oldCell.Bordered = false;
             oldCell.Selectable = false;
             oldCell.Editable = false;
-            oldCell.StringValue = dataSource.userProfiles[(int)row];
+            oldCell.StringValue = _dataSource.userProfiles[(int)row];
 
             return oldCell;
         }
