@@ -1,6 +1,5 @@
 using System;
 using Autofac;
-using MacOSWindowManager = WorkSpacesClient.macOS.InSession.IMacOsWindowManager;
 using WorkSpacesClient.Common.Protocol;
 using WorkSpacesClient.macOS.InSession.ProtocolAdapter;
 using WorkSpacesClient.Common.InSession;
@@ -12,11 +11,11 @@ namespace WorkSpacesClient.macOS.InSession
     public class MacSessionFactory : ISessionFactory
     {
         private readonly ILifetimeScope _lifetimeScope;
-        private readonly MacOSWindowManager _windowManager;
+        private readonly IMacOsWindowManager _windowManager;
         private readonly ProtocolManager _protocolManager;
         private readonly FocusEvent _focusEvent;
 
-        public MacSessionFactory(ILifetimeScope lifetimeScope, MacOSWindowManager windowManager, ProtocolManager protocolManager, FocusEvent focusEvent)
+        public MacSessionFactory(ILifetimeScope lifetimeScope, IMacOsWindowManager windowManager, ProtocolManager protocolManager, FocusEvent focusEvent)
         {
             _lifetimeScope = lifetimeScope;
             _windowManager = windowManager;

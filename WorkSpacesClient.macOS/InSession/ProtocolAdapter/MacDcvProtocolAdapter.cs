@@ -37,7 +37,6 @@ using Exception = System.Exception;
 using IOException = System.IO.IOException;
 using IProtocolAdapter = WorkSpacesClient.Common.Protocol.ProtocolAdapter.IProtocolAdapter;
 using Math = System.Math;
-using MetricJournal = WorkSpacesClient.Common.Services.Metrics.Metric;
 using MetricResult = WorkSpacesClient.Common.Services.Metrics.MetricResult;
 using NSError = Foundation.NSError;
 using NSObject = Foundation.NSObject;
@@ -45,7 +44,6 @@ using NSObservedChange = Foundation.NSObservedChange;
 using NSUserNotification = Foundation.NSUserNotification;
 using NSUserNotificationCenter = Foundation.NSUserNotificationCenter;
 using ProbeEndpoint = DCVcocoabindings.DcvCocoaProbeEndpoint;
-using Resources = WorkSpacesClient.Common.Services.Localization.LocalizedStrings;
 using String = System.String;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -337,7 +335,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             }
             _windowManager.CloseInSession(disconnectReason, connectionError.ToString());
             State = ProtocolState.Disconnected;
-            MetricJournal.EmitDisconnectMetric((int)code, "2.0.0.11", WorkSpacesClient.Common.Entity.Protocols.DCV);
+            Metric.EmitDisconnectMetric((int)code, "2.0.0.11", WorkSpacesClient.Common.Entity.Protocols.DCV);
         }
 
         private void OnSuccessfulConnection()
@@ -497,7 +495,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             _windowManager.CloseInSession(disconnectReason, disconnectMessage);
             State = ProtocolState.Disconnected;
             _sessionManager.CurrentSession.DcvConnectionEndpoint = null;
-            MetricJournal.EmitDisconnectMetric(reason, "2.0.0.11", Protocols.DCV);
+            Metric.EmitDisconnectMetric(reason, "2.0.0.11", Protocols.DCV);
         }
 
         private bool TriggerAutoReconnect(DCVcocoabindings.DcvCocoaDisconnectionReason e)
@@ -600,8 +598,8 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
         private void ShowSystemNotification() {
             NSUserNotification notification = new NSUserNotification
             {
-                Title = Resources.IDLE_DISCONNECT_TIMEOUT_TITLE,
-                InformativeText = Resources.IDLE_DISCONNECT_TIMEOUT_GENERIC_MESSAGE,
+                Title = LocalizedStrings.IDLE_DISCONNECT_TIMEOUT_TITLE,
+                InformativeText = LocalizedStrings.IDLE_DISCONNECT_TIMEOUT_GENERIC_MESSAGE,
                 SoundName = NSUserNotification.NSUserNotificationDefaultSoundName
             };
 
@@ -691,7 +689,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                 _failedTopologyMap = true;
                 _windowManager.CloseInSession(DisconnectReason.FailedMapTopology, "Mismatched local and remote display layout.");
                 State = ProtocolState.Disconnected;
-                MetricJournal.EmitDisconnectMetric((int)DisconnectReason.FailedMapTopology, "2.0.0.11", WorkSpacesClient.Common.Entity.Protocols.DCV);
+                Metric.EmitDisconnectMetric((int)DisconnectReason.FailedMapTopology, "2.0.0.11", WorkSpacesClient.Common.Entity.Protocols.DCV);
                 return;
             }
             List<Topology> topologies = _topologyMapper.DisplayHeadToTopology(displayLayout.Heads);
@@ -1018,7 +1016,7 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
             }
 
             float probeSuccessRate = _numProbes > 0 ? reachableEndpoints.Count / _numProbes * 100.0f : 0.0f;
-            MetricJournal.Emit(Operation.STREAMINGMETRIC, MetricName.SUCCESS, probeSuccessRate);
+            Metric.Emit(Operation.STREAMINGMETRIC, MetricName.SUCCESS, probeSuccessRate);
 
             if (reachableEndpoints.Count == 0)
             {
