@@ -332,11 +332,11 @@ namespace WorkSpacesClient.macOS.InSession.InSessionWC
                 return;
             var sizeFactorX = (double)LocalImageDimension.Width / AgentPerceivedWindowDimensions.Width;
             var sizeFactorY = (double)LocalImageDimension.Height / AgentPerceivedWindowDimensions.Height;
-            var LocalImageDimensionWidth = width * sizeFactorX;
-            var LocalImageDimensionHeight = height * sizeFactorY;
+            var cursorWidth = width * sizeFactorX;
+            var cursorHeight = height * sizeFactorY;
             var adjustedHotX = hotX * sizeFactorX;
             var adjustedHotY = hotY * sizeFactorY;
-            using (var nsImage = new NSImage(cgImage, new CoreGraphics.CGSize(LocalImageDimensionWidth, LocalImageDimensionHeight)))
+            using (var nsImage = new NSImage(cgImage, new CoreGraphics.CGSize(cursorWidth, cursorHeight)))
             {
                 var cursor = new NSCursor(nsImage, new CoreGraphics.CGPoint(adjustedHotX, adjustedHotY));
                 InSessionViewController?.SetCursor(cursor);

@@ -466,11 +466,11 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
         {
             if (toState == fromState) return;
 
-            ushort scancode;
+            ushort keycode;
             switch (lockKey)
             {
                 case LockKey.CapsLock:
-                    scancode = MacOSKeyboardMap.MacKeyCodes.CapsLock;
+                    keycode = MacOSKeyboardMap.MacKeyCodes.CapsLock;
                     break;
                 case LockKey.NumLock:
                 case LockKey.ScrollLock:
@@ -480,8 +480,8 @@ namespace WorkSpacesClient.macOS.InSession.ProtocolAdapter
                     Log.Warning("Entered PCoIP SyncLockKey without a valid lock key");
                     return;
             }
-            uint scancodeFromPC = MacOSKeyboardMap.Get(scancode);
-            bool isExtendedKey = MacOSKeyboardMap.IsExtended(scancode);
+            uint scancodeFromPC = MacOSKeyboardMap.Get(keycode);
+            bool isExtendedKey = MacOSKeyboardMap.IsExtended(keycode);
             ScanCodeDown(scancodeFromPC, isExtendedKey);
             ScanCodeUp(scancodeFromPC, isExtendedKey);
         }
