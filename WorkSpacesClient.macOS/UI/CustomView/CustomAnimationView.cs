@@ -52,9 +52,9 @@ namespace WorkSpacesClient.macOS.UI.CustomView
             animation.RepeatCount = float.PositiveInfinity;
 
             StatusIcon.Layer.AnchorPoint = new CGPoint(0.5, 0.5);
-            var xx = StatusIcon.Frame.GetMidX();
-            var yy = StatusIcon.Frame.GetMidY();
-            StatusIcon.Layer.Position = new CGPoint(xx, yy);
+            var midX = StatusIcon.Frame.GetMidX();
+            var midY = StatusIcon.Frame.GetMidY();
+            StatusIcon.Layer.Position = new CGPoint(midX, midY);
 
             StatusIcon.Layer.AddAnimation(animation, null);
         }
