@@ -51,7 +51,7 @@ namespace WorkSpacesClient.macOS.Util
 
             if (TitleLabel != null)
             {
-                TitleLabel.Font = NSFont.BoldSystemFontOfSize((nfloat)Style.DEFAULT_FONT_SIZE);
+                TitleLabel.Font = NSFont.BoldSystemFontOfSize(Style.DEFAULT_FONT_SIZE);
                 TitleLabel.StringValue = "You have successfully updated to version x";
                 RemoveWidthConstraint(TitleLabel);
             }
@@ -85,7 +85,7 @@ namespace WorkSpacesClient.macOS.Util
                 _styledReleaseButton.HoverBackgroundColor = Style.UPDATE_BANNER_BUTTON_HOVER.CGColor;
                 _styledReleaseButton.Layer.BackgroundColor = _styledReleaseButton.NormalBackgroundColor;
                 _styledReleaseButton.ContentTintColor = NSColor.White;
-                _styledReleaseButton.Font = NSFont.SystemFontOfSize((nfloat)Style.DEFAULT_FONT_SIZE, NSFontWeight.Medium);
+                _styledReleaseButton.Font = NSFont.SystemFontOfSize(Style.DEFAULT_FONT_SIZE, NSFontWeight.Medium);
                 _styledReleaseButton.TranslatesAutoresizingMaskIntoConstraints = false;
                 _styledReleaseButton.Activated += HandleReleaseNotes;
                 View.AddSubview(_styledReleaseButton);
