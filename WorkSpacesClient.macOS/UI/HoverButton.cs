@@ -1,5 +1,6 @@
 using CoreGraphics;
 using AppKit;
+using WorkSpacesClient.macOS.InSession.Keyboard;
 
 namespace WorkSpacesClient.macOS.UI
 {
@@ -46,7 +47,7 @@ namespace WorkSpacesClient.macOS.UI
         public override void KeyDown(NSEvent theEvent)
         {
             //Send KeyDown to. return and space
-            if (theEvent.KeyCode == 36 || theEvent.KeyCode == 76 || theEvent.KeyCode == 49)
+            if (theEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.Return || theEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.KeypadEnter || theEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.Space)
             {
                 this.PerformClick(this);
             }

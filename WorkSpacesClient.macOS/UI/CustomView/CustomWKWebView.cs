@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using AppKit;
 using WebKit;
 using WorkSpacesClient.Common.Infrastructure.Diagnostics;
+using WorkSpacesClient.macOS.InSession.Keyboard;
 
 namespace WorkSpacesClient.macOS.UI.CustomView
 {
@@ -59,7 +60,7 @@ namespace WorkSpacesClient.macOS.UI.CustomView
         {
             // The enter key will trigger a key event when the element looses focus.
             //  Forcing a delay and a full UI update will trigger the focus event even when the element looses focus.
-            if (keyboardEvent.KeyCode == 36 || keyboardEvent.KeyCode == 76) // return or enter
+            if (keyboardEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.Return || keyboardEvent.KeyCode == MacOSKeyboardMap.MacKeyCodes.KeypadEnter) // return or enter
             {
                 Log.Verbose($"setup delay enter key event keydown ? {isKeyDown}");
 
