@@ -261,7 +261,7 @@ namespace WorkSpacesClient.macOS.UseCases.Authenticate.SSOAuthentication
             }
 
             // Store the current width
-            nfloat views_4width = View.Frame.Width;
+            nfloat viewWidth = View.Frame.Width;
 
             // Initialize the banner view controller
             bannerViewController = new UpdateNotificationBannerViewController();
@@ -286,7 +286,7 @@ namespace WorkSpacesClient.macOS.UseCases.Authenticate.SSOAuthentication
             bannerViewController.View.Hidden = true;
 
             // Keep the view at the stored width
-            View.WidthAnchor.ConstraintEqualTo(views_4width).Active = true;
+            View.WidthAnchor.ConstraintEqualTo(viewWidth).Active = true;
         }
 
         private void HandleBannerClose()
