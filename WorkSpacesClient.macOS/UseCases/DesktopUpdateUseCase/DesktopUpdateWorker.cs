@@ -17,7 +17,7 @@ public class DesktopUpdateWorker : SUUpdaterDelegate, IDesktopUpdateWorker
     {
         _updater = SUUpdater.SharedUpdater;
         _updater.AutomaticallyChecksForUpdates = false;
-        _updater.WeakDelegate = (NSObject)this;
+        _updater.WeakDelegate = this;
     }
 
     public void SetFeedURL(string feedURL)
